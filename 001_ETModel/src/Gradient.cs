@@ -165,7 +165,7 @@ public class Gradient : BaseMeshEffect
             case Blend.Multiply:
                 return colorA * colorB;
             // Overwrite, and any unknown mode, replaces the vertex color including alpha.
-            case Blend.Overwrite:
+            case Blend.Override:
             default:
                 return colorB;
         }

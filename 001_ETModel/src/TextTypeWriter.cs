@@ -23,6 +23,9 @@ public class TextTypeWriter : MonoBehaviour
         text__ = this.gameObject.GetComponent<Text>();
         if (text__ == null)
             return;
+        // UpdateText before Start already took the content and shortened the shown text.
+        if (targetContent__ != string.Empty)
+            return;
         targetContent__ = text__.text;
         // Count is overwritten here, so later texts keep the clamped value.
         if(Count <= 0 || Count > targetContent__.Length)

@@ -3,6 +3,18 @@ using System;
 namespace ETModel
 {
     /// <summary>
+    /// Build switches of the client. IsLocal: a local (desktop) run, with no frame cap and no
+    /// gyroscope. IsHotUpdate: fetch the version list, notice and bundles from the patch server.
+    /// IsCacheModel: pool unit models and effects in CacheComponent instead of destroying them.
+    /// </summary>
+    public static class Define
+    {
+        public static bool IsLocal = true;
+        public static bool IsHotUpdate = false;
+        public static bool IsCacheModel = false;
+    }
+
+    /// <summary>
     /// Flags: roles combine with | and are tested per bit.
     /// </summary>
     [Flags]

@@ -11,7 +11,7 @@ namespace ETModel
     {
         public static long Id = 0;
 
-        public static async Task<long> Create(Unit self, string effectname, float lifetime, float delaytime, Transform parent, float scalezoom, float shake)
+        public static async Task<long> Create(Unit self, string effectname, float lifetime, float delaytime, Transform parent, float scalezoom = 1f, float shake = 0f)
         {
            return  await Create(self, effectname, lifetime, delaytime, parent, Vector3.zero, Vector3.zero, scalezoom,shake);
         }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LORMELIN.Framework;
-using LORMELIN.Helper;
 
 namespace ETModel
 {

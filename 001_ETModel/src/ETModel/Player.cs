@@ -1,6 +1,4 @@
-using LORMELIN.Framework;
 using UnityEngine;
-using cfg;
 
 namespace ETModel
 {

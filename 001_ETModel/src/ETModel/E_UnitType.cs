@@ -1,0 +1,15 @@
+namespace ETModel
+{
+    public enum E_UnitType
+    {
+        Invalid = -1,
+        MainPlayer,
+        FightActor,
+        Monster,
+        NPC,
+        Player,
+        Transfer,
+        Trigger,
+        Avatar,
+    }
+}

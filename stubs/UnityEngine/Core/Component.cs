@@ -1,0 +1,180 @@
+// Stand-in for the Unity engine (see README.md): Component (a part of a GameObject) and Behaviour (a component that can be enabled).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject gameObject__;
+
+        public GameObject gameObject
+        {
+            get { return gameObject__; }
+        }
+
+        public Transform transform
+        {
+            get { return (object)gameObject__ == null ? null : gameObject__.transform__; }
+        }
+
+        public string tag
+        {
+            get { return gameObject__.tag; }
+            set { gameObject__.tag = value; }
+        }
+
+        internal override string GetName()
+        {
+            return (object)gameObject__ == null ? base.GetName() : gameObject__.name;
+        }
+
+        internal override void SetName(string value)
+        {
+            if ((object)gameObject__ == null)
+            {
+                base.SetName(value);
+            }
+            else
+            {
+                gameObject__.name = value;
+            }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return gameObject__.CompareTag(tag);
+        }
+
+        /// <summary>
+        /// Called once the component is on its GameObject (engine components register here).
+        /// </summary>
+        internal virtual void OnAttached()
+        {
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject__.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return gameObject__.GetComponent(type);
+        }
+
+        public Component GetComponent(string type)
+        {
+            return gameObject__.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return gameObject__.GetComponents<T>();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            gameObject__.GetComponents(results);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return gameObject__.GetComponents(type);
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return gameObject__.GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return gameObject__.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return gameObject__.GetComponentInChildren(type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            return gameObject__.GetComponentInChildren(type, includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return gameObject__.GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return gameObject__.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return gameObject__.GetComponentInParent<T>(false);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            return gameObject__.GetComponentInParent<T>(includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            return gameObject__.GetComponentInParent(type);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            return gameObject__.GetComponentsInParent<T>(false);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            return gameObject__.GetComponentsInParent<T>(includeInactive);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabled__ = true;
+
+        /// <summary>
+        /// On an active scene object a change sends OnEnable or OnDisable.
+        /// </summary>
+        public bool enabled
+        {
+            get { return enabled__; }
+            set
+            {
+                if (enabled__ == value)
+                {
+                    return;
+                }
+                enabled__ = value;
+                Runtime.OnEnabledChanged(this);
+            }
+        }
+
+        /// <summary>
+        /// For a MonoBehaviour: OnEnable has run and OnDisable has not run since (as in Unity, false
+        /// during Awake). For an engine behaviour: enabled on an active scene object.
+        /// </summary>
+        public bool isActiveAndEnabled
+        {
+            get
+            {
+                MonoBehaviour mono = this as MonoBehaviour;
+                if ((object)mono != null)
+                {
+                    return mono.enableCalled__ && !destroyed__;
+                }
+                return enabled__ && !destroyed__ && (object)gameObject__ != null && gameObject__.inScene__ && gameObject__.activeInHierarchy;
+            }
+        }
+    }
+}

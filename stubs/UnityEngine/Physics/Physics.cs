@@ -1,0 +1,226 @@
+// Stand-in for the Unity engine (see README.md): Physics.Raycast against the scene's colliders, RaycastHit, Collision and ContactPoint.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        internal Vector3 point__;
+        internal Vector3 normal__;
+        internal float distance__;
+        internal Collider collider__;
+
+        public Vector3 point
+        {
+            get { return point__; }
+            set { point__ = value; }
+        }
+
+        public Vector3 normal
+        {
+            get { return normal__; }
+            set { normal__ = value; }
+        }
+
+        public float distance
+        {
+            get { return distance__; }
+            set { distance__ = value; }
+        }
+
+        public Collider collider
+        {
+            get { return collider__; }
+        }
+
+        public Transform transform
+        {
+            get { return collider__ == null ? null : collider__.transform; }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return collider__ == null ? null : collider__.attachedRigidbody; }
+        }
+    }
+
+    /// <summary>
+    /// Raycasts see the enabled colliders on active scene objects whose layer is in the mask (by
+    /// default every layer but Ignore Raycast), triggers included; the nearest hit wins.
+    /// </summary>
+    public class Physics
+    {
+        public const int IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = -5;
+        public const int AllLayers = -1;
+
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        public static bool Raycast(Vector3 origin, Vector3 direction)
+        {
+            RaycastHit hit;
+            return Raycast(origin, direction, out hit, float.PositiveInfinity, DefaultRaycastLayers);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
+        {
+            RaycastHit hit;
+            return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+        {
+            RaycastHit hit;
+            return Raycast(origin, direction, out hit, maxDistance, layerMask);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        {
+            return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        {
+            return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            float length = direction.magnitude;
+            if (length < 1e-12f)
+            {
+                return false;
+            }
+            Vector3 d = direction / length;
+            bool found = false;
+            foreach (Collider collider in Runtime.ActiveSceneComponents<Collider>())
+            {
+                if (!collider.enabled || (layerMask & (1 << collider.gameObject.layer)) == 0)
+                {
+                    continue;
+                }
+                float distance;
+                Vector3 normal;
+                if (!collider.Intersect(origin, d, out distance, out normal) || distance > maxDistance)
+                {
+                    continue;
+                }
+                if (!found || distance < hitInfo.distance__)
+                {
+                    found = true;
+                    hitInfo.distance__ = distance;
+                    hitInfo.point__ = origin + d * distance;
+                    hitInfo.normal__ = normal;
+                    hitInfo.collider__ = collider;
+                }
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The physics step after FixedUpdate (nothing moves while timeScale is 0).
+        /// </summary>
+        internal static void Step(float dt)
+        {
+            if (Time.timeScale <= 0f)
+            {
+                return;
+            }
+            foreach (Rigidbody body in Runtime.ActiveSceneComponents<Rigidbody>())
+            {
+                body.Step(dt);
+            }
+        }
+    }
+
+    public struct ContactPoint
+    {
+        internal Vector3 point__;
+        internal Vector3 normal__;
+        internal Collider thisCollider__;
+        internal Collider otherCollider__;
+
+        public Vector3 point
+        {
+            get { return point__; }
+        }
+
+        public Vector3 normal
+        {
+            get { return normal__; }
+        }
+
+        public Collider thisCollider
+        {
+            get { return thisCollider__; }
+        }
+
+        public Collider otherCollider
+        {
+            get { return otherCollider__; }
+        }
+
+        public float separation
+        {
+            get { return 0f; }
+        }
+    }
+
+    /// <summary>
+    /// Made by Host.CreateCollision for OnCollisionEnter/Exit messages (contacts are not simulated).
+    /// </summary>
+    public class Collision
+    {
+        private readonly GameObject gameObject__;
+        private readonly ContactPoint[] contacts__;
+
+        internal Collision(GameObject other, Vector3 point, Vector3 normal)
+        {
+            gameObject__ = other;
+            ContactPoint contact = new ContactPoint();
+            contact.point__ = point;
+            contact.normal__ = normal;
+            contact.otherCollider__ = other == null ? null : other.GetComponent<Collider>();
+            contacts__ = new[] { contact };
+        }
+
+        public GameObject gameObject
+        {
+            get { return gameObject__; }
+        }
+
+        public Transform transform
+        {
+            get { return gameObject__ == null ? null : gameObject__.transform; }
+        }
+
+        public Collider collider
+        {
+            get { return gameObject__ == null ? null : gameObject__.GetComponent<Collider>(); }
+        }
+
+        public Rigidbody rigidbody
+        {
+            get { return gameObject__ == null ? null : gameObject__.GetComponent<Rigidbody>(); }
+        }
+
+        public Vector3 relativeVelocity
+        {
+            get { return Vector3.zero; }
+        }
+
+        public ContactPoint[] contacts
+        {
+            get { return (ContactPoint[])contacts__.Clone(); }
+        }
+
+        public int contactCount
+        {
+            get { return contacts__.Length; }
+        }
+
+        public ContactPoint GetContact(int index)
+        {
+            return contacts__[index];
+        }
+    }
+}

@@ -1,0 +1,236 @@
+// Stand-in for the Unity engine (see README.md): Animator (kept parameters, triggers and the state asked for; nothing animates) and its controller types.
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum AnimatorControllerParameterType
+    {
+        Float = 1,
+        Int = 3,
+        Bool = 4,
+        Trigger = 9
+    }
+
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; }
+
+        public AnimatorControllerParameterType type { get; set; }
+
+        public int nameHash
+        {
+            get { return Animator.StringToHash(name); }
+        }
+
+        public float defaultFloat { get; set; }
+
+        public int defaultInt { get; set; }
+
+        public bool defaultBool { get; set; }
+    }
+
+    /// <summary>
+    /// Read from a ".controller" file: one parameter a line, "name" (a trigger) or "name:Trigger",
+    /// "name:Bool", "name:Float", "name:Int".
+    /// </summary>
+    public class RuntimeAnimatorController : Object
+    {
+        internal readonly List<AnimatorControllerParameter> parameters__ = new List<AnimatorControllerParameter>();
+
+        internal RuntimeAnimatorController()
+        {
+        }
+
+        internal static RuntimeAnimatorController Read(string text)
+        {
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            foreach (string raw in text.Split('\n'))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                AnimatorControllerParameter parameter = new AnimatorControllerParameter();
+                parameter.type = AnimatorControllerParameterType.Trigger;
+                int colon = line.IndexOf(':');
+                if (colon >= 0)
+                {
+                    string typeName = line.Substring(colon + 1).Trim();
+                    line = line.Substring(0, colon).Trim();
+                    switch (typeName.ToLowerInvariant())
+                    {
+                        case "bool":
+                            parameter.type = AnimatorControllerParameterType.Bool;
+                            break;
+                        case "float":
+                            parameter.type = AnimatorControllerParameterType.Float;
+                            break;
+                        case "int":
+                        case "integer":
+                            parameter.type = AnimatorControllerParameterType.Int;
+                            break;
+                    }
+                }
+                parameter.name = line;
+                controller.parameters__.Add(parameter);
+            }
+            return controller;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal int shortNameHash__;
+        internal float normalizedTime__;
+
+        public int shortNameHash
+        {
+            get { return shortNameHash__; }
+        }
+
+        public float normalizedTime
+        {
+            get { return normalizedTime__; }
+        }
+
+        public bool IsName(string name)
+        {
+            return Animator.StringToHash(name) == shortNameHash__;
+        }
+    }
+
+    /// <summary>
+    /// Triggers stay set until ResetTrigger (no state machine consumes them); GetBool reads a
+    /// trigger too, as in Unity. Play records the state name for GetCurrentAnimatorStateInfo.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        private RuntimeAnimatorController controller__;
+        private float speed__ = 1f;
+        private readonly Dictionary<string, bool> bools__ = new Dictionary<string, bool>();
+        private readonly Dictionary<string, float> floats__ = new Dictionary<string, float>();
+        private readonly Dictionary<string, int> ints__ = new Dictionary<string, int>();
+        private string state__ = string.Empty;
+        private float stateTime__;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return controller__; }
+            set { controller__ = value; }
+        }
+
+        /// <summary>
+        /// The controller's parameters (none without a controller).
+        /// </summary>
+        public AnimatorControllerParameter[] parameters
+        {
+            get
+            {
+                if (controller__ == null)
+                {
+                    return new AnimatorControllerParameter[0];
+                }
+                return controller__.parameters__.ToArray();
+            }
+        }
+
+        public int parameterCount
+        {
+            get { return controller__ == null ? 0 : controller__.parameters__.Count; }
+        }
+
+        public float speed
+        {
+            get { return speed__; }
+            set { speed__ = value; }
+        }
+
+        public bool applyRootMotion { get; set; }
+
+        public void SetTrigger(string name)
+        {
+            bools__[name] = true;
+        }
+
+        public void ResetTrigger(string name)
+        {
+            bools__[name] = false;
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            bools__[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            bool value;
+            return bools__.TryGetValue(name, out value) && value;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            floats__[name] = value;
+        }
+
+        public float GetFloat(string name)
+        {
+            float value;
+            return floats__.TryGetValue(name, out value) ? value : 0f;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            ints__[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int value;
+            return ints__.TryGetValue(name, out value) ? value : 0;
+        }
+
+        public void Play(string stateName)
+        {
+            Play(stateName, -1, 0f);
+        }
+
+        public void Play(string stateName, int layer)
+        {
+            Play(stateName, layer, 0f);
+        }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            state__ = stateName ?? string.Empty;
+            stateTime__ = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorStateInfo info = new AnimatorStateInfo();
+            info.shortNameHash__ = StringToHash(state__);
+            info.normalizedTime__ = stateTime__;
+            return info;
+        }
+
+        /// <summary>
+        /// The CRC-32 of the UTF-8 name, as Unity does.
+        /// </summary>
+        public static int StringToHash(string name)
+        {
+            uint crc = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? string.Empty))
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++)
+                {
+                    crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+                }
+            }
+            return (int)~crc;
+        }
+    }
+}

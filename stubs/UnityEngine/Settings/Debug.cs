@@ -1,0 +1,101 @@
+// Stand-in for the Unity engine (see README.md): Debug (log lines to the console) and the engine's exception types.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Log writes the message to standard output; LogWarning prefixes "[Warning] ", LogError and
+    /// LogException "[Error] ".
+    /// </summary>
+    public static class Debug
+    {
+        private static readonly object lock__ = new object();
+
+        public static void Log(object message)
+        {
+            Write(string.Empty, message);
+        }
+
+        public static void Log(object message, Object context)
+        {
+            Write(string.Empty, message);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write(string.Empty, string.Format(format, args));
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write("[Warning] ", message);
+        }
+
+        public static void LogWarning(object message, Object context)
+        {
+            Write("[Warning] ", message);
+        }
+
+        public static void LogWarningFormat(string format, params object[] args)
+        {
+            Write("[Warning] ", string.Format(format, args));
+        }
+
+        public static void LogError(object message)
+        {
+            Write("[Error] ", message);
+        }
+
+        public static void LogError(object message, Object context)
+        {
+            Write("[Error] ", message);
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            Write("[Error] ", string.Format(format, args));
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Write("[Error] ", exception);
+        }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            Write("[Error] ", exception);
+        }
+
+        private static void Write(string prefix, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            lock (lock__)
+            {
+                Console.Out.WriteLine(prefix + text);
+                Console.Out.Flush();
+            }
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException()
+        {
+        }
+
+        public UnityException(string message) : base(message)
+        {
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException()
+        {
+        }
+
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,272 @@
+// Stand-in for the Unity engine (see README.md): Input (keys, mouse, touches, axes, gyroscope) as the host feeds them.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began = 0,
+        Moved = 1,
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 rawPosition { get; set; }
+
+        public Vector2 deltaPosition { get; set; }
+
+        public float deltaTime { get; set; }
+
+        public int tapCount { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    /// <summary>
+    /// The device's gyroscope; the rates come from Host.SetGyroscope.
+    /// </summary>
+    public sealed class Gyroscope
+    {
+        internal Vector3 rotationRate__;
+        internal Vector3 rotationRateUnbiased__;
+
+        internal Gyroscope()
+        {
+        }
+
+        public bool enabled { get; set; }
+
+        public float updateInterval { get; set; }
+
+        public Vector3 rotationRate
+        {
+            get { return rotationRate__; }
+        }
+
+        public Vector3 rotationRateUnbiased
+        {
+            get { return rotationRateUnbiased__; }
+        }
+
+        public Quaternion attitude
+        {
+            get { return Quaternion.identity; }
+        }
+    }
+
+    /// <summary>
+    /// A frame sees the state the host set before it (Host.SetKey, SetMouse, SetTouches,
+    /// SetAxis). GetKeyDown/GetKeyUp (and the mouse ones) compare with the previous frame. Touches
+    /// the host did not set again move on by themselves: Began and Moved become Stationary, Ended
+    /// and Canceled go away.
+    /// </summary>
+    public sealed class Input
+    {
+        private static readonly HashSet<KeyCode> keysHost__ = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> keysFrame__ = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> keysPrevious__ = new HashSet<KeyCode>();
+        private static readonly Dictionary<string, float> axes__ = new Dictionary<string, float>();
+        private static Vector3 mousePosition__ = Vector3.zero;
+        private static bool mouseHost__;
+        private static bool mouseFrame__;
+        private static bool mousePrevious__;
+        private static Touch[] touchesHost__ = new Touch[0];
+        private static Touch[] touchesFrame__ = new Touch[0];
+        private static bool touchesSet__;
+        private static readonly Gyroscope gyro__ = new Gyroscope();
+
+        public static bool GetKey(KeyCode key)
+        {
+            return keysFrame__.Contains(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return keysFrame__.Contains(key) && !keysPrevious__.Contains(key);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return !keysFrame__.Contains(key) && keysPrevious__.Contains(key);
+        }
+
+        public static bool anyKey
+        {
+            get { return keysFrame__.Count > 0 || mouseFrame__; }
+        }
+
+        public static bool anyKeyDown
+        {
+            get
+            {
+                foreach (KeyCode key in keysFrame__)
+                {
+                    if (!keysPrevious__.Contains(key))
+                    {
+                        return true;
+                    }
+                }
+                return mouseFrame__ && !mousePrevious__;
+            }
+        }
+
+        public static Vector3 mousePosition
+        {
+            get { return mousePosition__; }
+        }
+
+        public static bool mousePresent
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Only the left button (0) is fed by the host.
+        /// </summary>
+        public static bool GetMouseButton(int button)
+        {
+            return button == 0 && mouseFrame__;
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && mouseFrame__ && !mousePrevious__;
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button == 0 && !mouseFrame__ && mousePrevious__;
+        }
+
+        public static float GetAxis(string axisName)
+        {
+            float value;
+            return axes__.TryGetValue(axisName, out value) ? value : 0f;
+        }
+
+        public static float GetAxisRaw(string axisName)
+        {
+            return GetAxis(axisName);
+        }
+
+        public static int touchCount
+        {
+            get { return touchesFrame__.Length; }
+        }
+
+        public static Touch[] touches
+        {
+            get { return (Touch[])touchesFrame__.Clone(); }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index < 0 || index >= touchesFrame__.Length)
+            {
+                throw new UnityException("Index out of bounds.");
+            }
+            return touchesFrame__[index];
+        }
+
+        public static bool touchSupported
+        {
+            get { return true; }
+        }
+
+        public static bool multiTouchEnabled { get; set; } = true;
+
+        public static Gyroscope gyro
+        {
+            get { return gyro__; }
+        }
+
+        // ---- host side ----
+
+        internal static void SetKey(KeyCode key, bool down)
+        {
+            if (down)
+            {
+                keysHost__.Add(key);
+            }
+            else
+            {
+                keysHost__.Remove(key);
+            }
+        }
+
+        internal static void SetMouse(Vector3 position, bool down)
+        {
+            mousePosition__ = position;
+            mouseHost__ = down;
+        }
+
+        internal static void SetTouches(Touch[] touches)
+        {
+            touchesHost__ = touches == null ? new Touch[0] : (Touch[])touches.Clone();
+            touchesSet__ = true;
+        }
+
+        internal static void SetAxis(string axisName, float value)
+        {
+            axes__[axisName] = value;
+        }
+
+        internal static void SetGyro(Vector3 rotationRate, Vector3 rotationRateUnbiased)
+        {
+            gyro__.rotationRate__ = rotationRate;
+            gyro__.rotationRateUnbiased__ = rotationRateUnbiased;
+        }
+
+        internal static void BeginFrame()
+        {
+            keysPrevious__ = keysFrame__;
+            keysFrame__ = new HashSet<KeyCode>(keysHost__);
+            mousePrevious__ = mouseFrame__;
+            mouseFrame__ = mouseHost__;
+            if (!touchesSet__)
+            {
+                List<Touch> next = new List<Touch>();
+                foreach (Touch touch in touchesHost__)
+                {
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                    {
+                        continue;
+                    }
+                    Touch moved = touch;
+                    moved.phase = TouchPhase.Stationary;
+                    moved.deltaPosition = Vector2.zero;
+                    next.Add(moved);
+                }
+                touchesHost__ = next.ToArray();
+            }
+            touchesSet__ = false;
+            touchesFrame__ = (Touch[])touchesHost__.Clone();
+        }
+
+        internal static void Reset()
+        {
+            keysHost__.Clear();
+            keysFrame__ = new HashSet<KeyCode>();
+            keysPrevious__ = new HashSet<KeyCode>();
+            axes__.Clear();
+            mousePosition__ = Vector3.zero;
+            mouseHost__ = false;
+            mouseFrame__ = false;
+            mousePrevious__ = false;
+            touchesHost__ = new Touch[0];
+            touchesFrame__ = new Touch[0];
+            touchesSet__ = false;
+            gyro__.enabled = false;
+            gyro__.updateInterval = 0f;
+            gyro__.rotationRate__ = Vector3.zero;
+            gyro__.rotationRateUnbiased__ = Vector3.zero;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the Unity engine's UI (see README.md): BaseEventData and PointerEventData, the data passed to event handlers.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        private readonly EventSystem eventSystem__;
+
+        public BaseEventData(EventSystem eventSystem)
+        {
+            eventSystem__ = eventSystem;
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton
+        {
+            Left = 0,
+            Right = 1,
+            Middle = 2
+        }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+            pointerId = -1;
+            button = InputButton.Left;
+        }
+
+        public int pointerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 delta { get; set; }
+
+        public Vector2 pressPosition { get; set; }
+
+        public InputButton button { get; set; }
+    }
+}
