@@ -34,10 +34,13 @@ namespace Tests
             }
         }
 
-        private static void RunUntil(Func<bool> done, int maxFrames = 600)
+        /// <summary>
+        /// Web requests complete in real time, so frames go on for at least that many seconds.
+        /// </summary>
+        private static void RunUntil(Func<bool> done, int maxFrames = 600, double seconds = 0)
         {
-            // Web requests complete in real time, so each frame also lets a little pass.
-            for (int i = 0; i < maxFrames && !done(); i++)
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; !done() && (i < maxFrames || watch.Elapsed.TotalSeconds < seconds); i++)
             {
                 Host.Frame(1f / 30f);
                 System.Threading.Thread.Sleep(2);
@@ -97,7 +100,7 @@ namespace Tests
             Define.IsHotUpdate = true;
             PathHelper.PatchServerUrl = "http://127.0.0.1:9";
             Start.Program.BuildScene();
-            RunUntil(() => Loading("Msg")?.activeSelf == true);
+            RunUntil(() => Loading("Msg")?.activeSelf == true, 600, 20);
             Assert.Equal(XXLoadingText.LoadingFail, Loading("Msg/TextContent").GetComponent<Text>().text);
 
             Define.IsHotUpdate = false;

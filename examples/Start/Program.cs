@@ -20,20 +20,55 @@ namespace Start
             Init init = BuildScene();
             Log.Debug("host: scene built, Init waits for the splash");
 
-            bool entered = false;
-            for (int frame = 0; frame < maxFrames && !Host.QuitRequested; frame++)
+            Step[] steps = Steps(init);
+            int next = 0;
+            for (int frame = 0; frame < maxFrames && next < steps.Length && !Host.QuitRequested; frame++)
             {
                 Host.Frame(1f / 30f);
-                if (!entered && Game.Hotfix.Update != null)
+                for (; next < steps.Length && steps[next].Done(); next++)
                 {
-                    entered = true;
-                    Log.Debug($"host: hot-update code running after {frame + 1} frames");
-                    break;
+                    Log.Debug($"host: frame {frame + 1}: {steps[next].Text()}");
                 }
             }
+            bool entered = next == steps.Length;
             Host.Quit();
-            Log.Debug(entered ? "host: quit" : "host: quit before the hand-over");
+            Log.Debug($"host: quit; Game.Scene disposed: {Game.Scene.GetComponent<ResourcesComponent>() == null}");
             return entered ? 0 : 1;
+        }
+
+        private class Step
+        {
+            public Func<bool> Done;
+            public Func<string> Text;
+        }
+
+        private static Step S(Func<bool> done, Func<string> text)
+        {
+            return new Step { Done = done, Text = text };
+        }
+
+        /// <summary>
+        /// The steps of the start-up chain, as the host sees them after each frame.
+        /// </summary>
+        private static Step[] Steps(Init init)
+        {
+            return new[]
+            {
+                S(() => init.enabled, () => "splash done, Init enabled"),
+                S(() => Game.Scene.GetComponent<ResourcesComponent>() != null,
+                    () => $"Init.Start: screen adjustor {Init.ScreenAdjustor}, sound pool loaded, the eight components added"),
+                S(() => UILoadingComponent.Instance != null,
+                    () => $"LoadingBegin: UILoading shown, hint \"{GameObject.Find("Global/UI/UILoading(Clone)/TextHint").GetComponent<Text>().text}\""),
+                S(() => VersionList.Instance.DictData.Count > 0,
+                    () => $"local config read: {VersionList.Instance.DictData.Count} version(s), {GameNoticeConfig.Instance.DictData.Count} notice(s)"),
+                S(() => VersionList.Instance.CurVersionData != null,
+                    () => $"version {XXGameVersion.GameVersion} open: {VersionList.Instance.CurVersionData.OpenState}"),
+                S(() => Game.Scene.GetComponent<BundleDownloaderComponent>() != null,
+                    () => $"bundle check: {Game.Scene.GetComponent<BundleDownloaderComponent>().TotalSize} bytes to fetch"),
+                S(() => Game.Scene.GetComponent<MessageDispatherComponent>() != null,
+                    () => "OpcodeTypeComponent and MessageDispatherComponent added"),
+                S(() => Game.Hotfix.Update != null, () => "handed over to the hot-update code"),
+            };
         }
 
         /// <summary>

@@ -165,6 +165,16 @@ namespace UnityEngine
             Input.SetGyro(rotationRate, rotationRate);
         }
 
+        /// <summary>
+        /// A left click on the UI object at the screen position (there is no screen raycast: the
+        /// host names the object). It goes through the current EventSystem to the nearest
+        /// IPointerClickHandler on the object or its parents; see UnityEngine.EventSystems.PointerInput.
+        /// </summary>
+        public static void Click(GameObject target, Vector2 position)
+        {
+            UnityEngine.EventSystems.PointerInput.Click(target, position);
+        }
+
         // ---- messages the engine does not simulate ----
 
         /// <summary>

@@ -94,6 +94,11 @@ namespace UnityEngine
                 rootTransform.position = position.Value;
                 rootTransform.rotation = rotation.Value;
             }
+            else if ((object)parent == null && (object)sourceTransform.parent__ != null)
+            {
+                rootTransform.rotation = sourceTransform.rotation;
+                rootTransform.position = sourceTransform.position;
+            }
             else if (worldPositionStays && (object)parent != null)
             {
                 Vector3 worldScale = sourceTransform.lossyScale;

@@ -131,8 +131,11 @@ namespace UnityEngine
         // ---- Instantiate ----
 
         /// <summary>
-        /// A GameObject (or a Component's GameObject) is cloned with its whole tree into the scene;
-        /// the root clone is named "name(Clone)" and gets Awake/OnEnable when active.
+        /// A GameObject (or a Component's GameObject) is cloned with its whole tree into the scene
+        /// (see Cloner); the root copy is named "name(Clone)", and Awake/OnEnable run before this
+        /// returns when it is active. Without a parent the copy is a root at the original's world
+        /// position and rotation; under a parent it keeps the original's local values (its world
+        /// ones with instantiateInWorldSpace). Any other object is copied with "(Clone)" added.
         /// </summary>
         public static Object Instantiate(Object original)
         {

@@ -13,9 +13,9 @@ namespace UnityEngine
     /// its rect is Screen.width x Screen.height divided by scaleFactor. In overlay (or camera mode
     /// without a camera) one canvas unit is scaleFactor pixels in world space, the rect's lower left
     /// at the world origin. In camera mode the canvas faces the camera at planeDistance and fills
-    /// its view. The placement is renewed at the start of each frame, before LateUpdate and OnGUI,
-    /// when a property changes, when the screen size changes and before RectTransformUtility reads
-    /// it.
+    /// its view. The placement is renewed at the start of each frame and before OnGUI, when a
+    /// property changes, when the screen size changes, after Instantiate and before
+    /// RectTransformUtility reads it.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
