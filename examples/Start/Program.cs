@@ -107,7 +107,9 @@ namespace Start
 
             Camera uiCamera = Child(Child(global, "Camera"), "UICamera").AddComponent<Camera>();
             GameObject canvas = Child(Child(global, "UI"), "Canvas");
-            canvas.AddComponent<Canvas>().worldCamera = uiCamera;
+            Canvas uiCanvas = canvas.AddComponent<Canvas>();
+            uiCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+            uiCanvas.worldCamera = uiCamera;
 
             GameObject joystick = Child(canvas, "Joystick");
             joystick.SetActive(false);

@@ -24,18 +24,5 @@ namespace Google.Protobuf
             return this.factory();
         }
 
-        public T ParseFrom(byte[] data)
-        {
-            return this.ParseFrom(data, 0, data.Length);
-        }
-
-        public T ParseFrom(byte[] data, int offset, int length)
-        {
-            T message = this.factory();
-            CodedInputStream input = new CodedInputStream(data, offset, length);
-            message.MergeFrom(input);
-            input.CheckReadEndOfStreamTag();
-            return message;
-        }
     }
 }
