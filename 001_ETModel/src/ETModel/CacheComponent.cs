@@ -23,6 +23,7 @@ namespace ETModel
         public static CacheComponent Instance { get; private set; }
         bool bClear;
         private List<string> listPreloading = new List<string>();
+        private HashSet<string> loading__ = new HashSet<string>();
 
         private Dictionary<string, Stack<GameObject>> dict_effect_cache__ = new Dictionary<string, Stack<GameObject>>();    //特效
         private Dictionary<string, Stack<GameObject>> dict_model_cache__ = new Dictionary<string, Stack<GameObject>>();    //角色模型
@@ -48,26 +49,28 @@ namespace ETModel
 
         public bool IsPreloading(string effectname)
         {
-            return listPreloading.Contains(effectname);
+            return loading__.Contains(effectname);
         }
 
         /// <summary>
-        /// async void, so callers cannot await it. A name is recorded only after its load finishes,
-        /// so IsPreloading stays false while the load is running.
+        /// async void, so callers cannot await it. IsPreloading is true while a name's load is
+        /// running; the name is recorded in listPreloading once it has finished.
         /// </summary>
         public async void Preloading(List<string> listEffect)
         {
             foreach (var t in listEffect)
             {
                 string bundleName = t;
-                if(listPreloading.Contains(bundleName))
+                if(listPreloading.Contains(bundleName) || loading__.Contains(bundleName))
                 {
                     continue;
                 }
 
                 // Loads run one after another; a repeated name later in the same list is skipped
                 // because the earlier copy is recorded by then.
+                loading__.Add(bundleName);
                 await ETModel.Game.Scene.GetComponent<ResourcesLoaderComponent>().LoadAsync(bundleName);
+                loading__.Remove(bundleName);
                 listPreloading.Add(bundleName);
             }
         }
@@ -140,6 +143,7 @@ namespace ETModel
         {
             bClear = true;
             listPreloading.Clear();
+            loading__.Clear();
 
             foreach (var stack in dict_effect_cache__)
             {

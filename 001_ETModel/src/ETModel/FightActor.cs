@@ -90,7 +90,7 @@ namespace ETModel
             this.UnitType = E_UnitType.FightActor;
             initDir = createInfo.Dir.normalized;
 
-            // Camp -1 makes the unit neutral. A camp equal to the main player id makes it a
+            // Camp -1 makes the unit neutral, with no head display. A camp equal to the main player id makes it a
             // friend; any other camp makes it an enemy. ActorType must be set before Init, because
             // it picks the boss or plain enemy head info.
             if (createInfo.Camp == -1)
@@ -116,7 +116,7 @@ namespace ETModel
             }
             XXCommonFunction.SetLayer(this.Body.transform, LayerMask.NameToLayer("FightActor"));
             // Depth and FightCamera are passed here, so they must be set before Init.
-            headInfo.Init(this, Depth, FightCamera, createInfo.HeightOffest);
+            headInfo?.Init(this, Depth, FightCamera, createInfo.HeightOffest);
 
             // An existing WhiteLighting on the body is reused; one is added only if none exists.
             WhiteLighting = Body.GetComponent<WhiteLighting>();
@@ -130,21 +130,21 @@ namespace ETModel
         }
         public void UpdateBuff(Dictionary<int,BuffInfo> dictBuff)
         {
-            headInfo.UpdateBuffs(dictBuff);
+            headInfo?.UpdateBuffs(dictBuff);
         }
         public void UpdateShield(int shield)
         {
             this.Shield = shield;
-            headInfo.UpdateShield(shield);
+            headInfo?.UpdateShield(shield);
         }
         public void UpdateTp(int tp)
         {
             this.Tp = tp;
-            headInfo.UpdateTp(tp);
+            headInfo?.UpdateTp(tp);
         }
         public void AddBuffTag(string tagIcon)
         {
-            headInfo.AddBuffTag(tagIcon);
+            headInfo?.AddBuffTag(tagIcon);
         }
 
         private float tpTemp = 0f;
@@ -253,7 +253,8 @@ namespace ETModel
         private Vector3 vRepelTarget = Vector3.zero;
         /// <summary>
         /// Stacked knockbacks add their durations. Speed is distance over the total remaining time
-        /// and is kept only if higher. For example, 2 units over 0.5 s gives speed 4. A second hit
+        /// and is kept only if higher
+        /// than that of the knockbacks still running. For example, 2 units over 0.5 s gives speed 4. A second hit
         /// with 0.3 s left adds 0.5 s, so 3 units over 0.8 s gives 3.75, and 4 is kept. The latest
         /// target always replaces the earlier one.
         /// </summary>
@@ -266,6 +267,7 @@ namespace ETModel
             else
             {
                 fRepelTime = t;
+                fRepelSpeed = 0f;
             }
             float fValue = distance / fRepelTime;
             if(fValue > fRepelSpeed)

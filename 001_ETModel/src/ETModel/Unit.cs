@@ -167,15 +167,16 @@ namespace ETModel
 				if (IsDisposed)
 					return;
 
-				// While stealth is on, any assignment ends up false. ModelRenderer and headInfo
-				// must be non-null once the value changes.
+				// While stealth is on, any assignment ends up false. ModelRenderer must be non-null
+				// once the value changes; units without a head display (Trigger, Transfer,
+				// AvatarPreview, a neutral FightActor) have none to show.
 				if (bModelShow__ != value)
 				{
 					bModelShow__ = bStealthHide__ ? false : value;
 					foreach (var ren in ModelRenderer)
 						ren.enabled = bModelShow__;
 
-					headInfo.Show = bModelShow__;
+					headInfo?.Show = bModelShow__;
 				}
 			}
 		}
@@ -223,7 +224,8 @@ namespace ETModel
 
 		public void PlaySkillVoice()
 		{
-			if (XXDataConvert.IsInvalid(skillVoice))
+			// PlaySFX skips the callback at SFX volume 0, which would leave the flag set.
+			if (XXDataConvert.IsInvalid(skillVoice) || XXSoundManager.VolumeSFX <= 0)
 				return;
 
 			// The flag is static, so at most one skill voice plays at a time across all units. The
@@ -398,7 +400,7 @@ namespace ETModel
 		public void LevelUp(int newLevel)
 		{
 			Level = newLevel;
-			headInfo.UpdateLevel(newLevel);
+			headInfo?.UpdateLevel(newLevel);
 		}
 
 		public void StarUp(int newStar)
@@ -442,13 +444,13 @@ namespace ETModel
 			// newShrun is the amount lost. For example, MaxHp 100 and newShrun 30 give Hp 70. The
 			// clamp applies, so values above MaxHp leave 0.
 			Hp = MaxHp - newShrun;
-			headInfo.UpdateHp(Hp);
+			headInfo?.UpdateHp(Hp);
 		}
 
 		public void UpdateHp(int hp)
 		{
 			Hp = hp;
-			headInfo.UpdateHp(hp);
+			headInfo?.UpdateHp(hp);
 		}
 
 		public void UpdateDamage(int type, int damage, bool crit, bool dodge, float delayTime)
@@ -458,9 +460,9 @@ namespace ETModel
 			XXTimer.CreateTimer(() =>
 			{
 				if (dodge)
-					headInfo.AddBuffTag("ArtFont,ui_zy_miss");
+					headInfo?.AddBuffTag("ArtFont,ui_zy_miss");
 				else if (type != -1)
-					headInfo.AddDamage(type, damage, crit);
+					headInfo?.AddDamage(type, damage, crit);
 			}, delayTime);
 		}
 
