@@ -90,9 +90,9 @@ namespace ETModel
             this.UnitType = E_UnitType.FightActor;
             initDir = createInfo.Dir.normalized;
 
-            // Camp -1 makes the unit neutral, with no head display. A camp equal to the main player id makes it a
-            // friend; any other camp makes it an enemy. ActorType must be set before Init, because
-            // it picks the boss or plain enemy head info.
+            // Camp -1 makes the unit neutral, with no head display. A camp equal to the main player
+            // id makes it a friend; any other camp makes it an enemy. ActorType must be set before
+            // Init, because it picks the boss or plain enemy head info.
             if (createInfo.Camp == -1)
             {
                 this.Group = E_GroupType.Neutral;
@@ -253,10 +253,9 @@ namespace ETModel
         private Vector3 vRepelTarget = Vector3.zero;
         /// <summary>
         /// Stacked knockbacks add their durations. Speed is distance over the total remaining time
-        /// and is kept only if higher
-        /// than that of the knockbacks still running. For example, 2 units over 0.5 s gives speed 4. A second hit
-        /// with 0.3 s left adds 0.5 s, so 3 units over 0.8 s gives 3.75, and 4 is kept. The latest
-        /// target always replaces the earlier one.
+        /// and is kept only if higher than that of the knockbacks still running. For example, 2 units
+        /// over 0.5 s gives speed 4. A second hit with 0.3 s left adds 0.5 s, so 3 units over 0.8 s
+        /// gives 3.75, and 4 is kept. The latest target always replaces the earlier one.
         /// </summary>
         public void Repel(float t,float distance,Vector3 des)
         {
