@@ -110,7 +110,7 @@ public class CustomShape : MaskableGraphic
         }
         indices.Add(0);
         indices.Add(end);
-        indices.Add(1);
+        indices.Add(posList.Count == 3 ? 2 : 1);
     }
 
 

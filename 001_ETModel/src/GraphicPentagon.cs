@@ -63,7 +63,7 @@ public class GraphicPentagon : Graphic
 
         for (int i = 0; i < size; i++)
         {
-            listCurrentPoint[i].localPosition = arrayCurrentPosition[i];
+            listCurrentPoint[i].localPosition = tsCenterPoint.localPosition + arrayCurrentPosition[i];
         }
 
         for (int i = 0; i < size; i++)

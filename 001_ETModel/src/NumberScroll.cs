@@ -83,7 +83,7 @@ public class NumberScroll : MonoBehaviour
     {
         cur += add * Time.unscaledDeltaTime;
 
-        if ((int)cur >= newNumber)
+        if (add > 0 ? (int)cur >= newNumber : (int)cur <= newNumber)
         {
             cur = newNumber;
             textRoot.text = string.Format("{0}{1}{2}", (int)cur, append, strMax);

@@ -129,6 +129,11 @@ public class ScaleScrollView : ScrollRect
     {
         base.Awake();
         GetReference();
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
         RegistEvent();
     }
 

@@ -175,6 +175,16 @@ namespace UnityEngine
             UnityEngine.EventSystems.PointerInput.Click(target, position);
         }
 
+        /// <summary>
+        /// A controller whose animationClips are the clips (one made in the editor in Unity).
+        /// </summary>
+        public static RuntimeAnimatorController CreateAnimatorController(params AnimationClip[] clips)
+        {
+            RuntimeAnimatorController controller = new RuntimeAnimatorController();
+            controller.clips__.AddRange(clips);
+            return controller;
+        }
+
         // ---- messages the engine does not simulate ----
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace UnityEngine
         private Dictionary<string, Color> colors__ = new Dictionary<string, Color>();
         private Dictionary<string, float> floats__ = new Dictionary<string, float>();
         private Dictionary<string, Vector4> vectors__ = new Dictionary<string, Vector4>();
+        private Dictionary<string, Vector4[]> vectorArrays__ = new Dictionary<string, Vector4[]>();
         private Dictionary<string, Texture> textures__ = new Dictionary<string, Texture>();
         private HashSet<string> keywords__ = new HashSet<string>();
         private int renderQueue__ = -1;
@@ -107,6 +108,17 @@ namespace UnityEngine
             return vectors__.TryGetValue(name, out value) ? value : Vector4.zero;
         }
 
+        public void SetVectorArray(string name, List<Vector4> values)
+        {
+            vectorArrays__[name] = values.ToArray();
+        }
+
+        public Vector4[] GetVectorArray(string name)
+        {
+            Vector4[] value;
+            return vectorArrays__.TryGetValue(name, out value) ? value : null;
+        }
+
         public void SetTexture(string name, Texture value)
         {
             textures__[name] = value;
@@ -138,6 +150,7 @@ namespace UnityEngine
             colors__ = new Dictionary<string, Color>(mat.colors__);
             floats__ = new Dictionary<string, float>(mat.floats__);
             vectors__ = new Dictionary<string, Vector4>(mat.vectors__);
+            vectorArrays__ = new Dictionary<string, Vector4[]>(mat.vectorArrays__);
             textures__ = new Dictionary<string, Texture>(mat.textures__);
             keywords__ = new HashSet<string>(mat.keywords__);
             renderQueue__ = mat.renderQueue__;

@@ -37,9 +37,18 @@ namespace UnityEngine
     public class RuntimeAnimatorController : Object
     {
         internal readonly List<AnimatorControllerParameter> parameters__ = new List<AnimatorControllerParameter>();
+        internal readonly List<AnimationClip> clips__ = new List<AnimationClip>();
 
         internal RuntimeAnimatorController()
         {
+        }
+
+        /// <summary>
+        /// The clips the host gave it (Host.CreateAnimatorController); none for one read from a file.
+        /// </summary>
+        public AnimationClip[] animationClips
+        {
+            get { return clips__.ToArray(); }
         }
 
         internal static RuntimeAnimatorController Read(string text)

@@ -24,6 +24,11 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
+        /// Kept only: the stand-in has no screen raycast to test pixels against.
+        /// </summary>
+        public float alphaHitTestMinimumThreshold { get; set; }
+
+        /// <summary>
         /// Clamped to 0..1. Only a Filled image uses it in Unity; the stand-in keeps the value.
         /// </summary>
         public float fillAmount

@@ -139,6 +139,15 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
+        /// Adds the vertices, and the indices as they are (as Unity does: meant for an empty helper).
+        /// </summary>
+        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
+        {
+            verts.ForEach(AddVert);
+            indices__.AddRange(indices);
+        }
+
+        /// <summary>
         /// Replaces the contents with a plain triangle list: every three vertices make one triangle.
         /// </summary>
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
