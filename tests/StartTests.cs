@@ -37,7 +37,7 @@ namespace Tests
         /// <summary>
         /// Web requests complete in real time, so frames go on for at least that many seconds.
         /// </summary>
-        private static void RunUntil(Func<bool> done, int maxFrames = 600, double seconds = 0)
+        internal static void RunUntil(Func<bool> done, int maxFrames = 600, double seconds = 0)
         {
             System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
             for (int i = 0; !done() && (i < maxFrames || watch.Elapsed.TotalSeconds < seconds); i++)
@@ -50,7 +50,7 @@ namespace Tests
         /// <summary>
         /// A child of the loading screen, active or not.
         /// </summary>
-        private static GameObject Loading(string path)
+        internal static GameObject Loading(string path)
         {
             return GameObject.Find("Global/UI/UILoading(Clone)")?.transform.Find(path)?.gameObject;
         }

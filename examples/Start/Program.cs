@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using ETModel;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,8 +14,19 @@ namespace Start
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// Arguments: the most frames to run (600), and "--hot-update url" to patch from the patch
+        /// server at url first (the host then accepts the download dialog as a player would).
+        /// </summary>
         public static int Main(string[] args)
         {
+            int hotUpdate = Array.IndexOf(args, "--hot-update");
+            if (hotUpdate >= 0)
+            {
+                Define.IsHotUpdate = true;
+                PathHelper.PatchServerUrl = args[hotUpdate + 1];
+                args = args.Where((arg, i) => i != hotUpdate && i != hotUpdate + 1).ToArray();
+            }
             int maxFrames = args.Length > 0 ? int.Parse(args[0]) : 600;
             string root = FindRoot();
             Setup(root, Path.Combine(root, "run", "persistent"));
@@ -25,9 +38,20 @@ namespace Start
             for (int frame = 0; frame < maxFrames && next < steps.Length && !Host.QuitRequested; frame++)
             {
                 Host.Frame(1f / 30f);
+                if (Define.IsHotUpdate && UILoadingComponent.Instance != null)
+                {
+                    // Web requests complete in real time.
+                    Thread.Sleep(33);
+                }
                 for (; next < steps.Length && steps[next].Done(); next++)
                 {
                     Log.Debug($"host: frame {frame + 1}: {steps[next].Text()}");
+                }
+                GameObject tips = GameObject.Find("Global/UI/UILoading(Clone)/UpdateTips");
+                if (tips != null)
+                {
+                    Log.Debug($"host: frame {frame + 1}: download dialog \"{tips.transform.Find("TextSize").GetComponent<Text>().text}\", accepted");
+                    tips.GetComponent<Button>().onClick.Invoke();
                 }
             }
             bool entered = next == steps.Length;
@@ -59,11 +83,11 @@ namespace Start
                     () => $"Init.Start: screen adjustor {Init.ScreenAdjustor}, sound pool loaded, the eight components added"),
                 S(() => UILoadingComponent.Instance != null,
                     () => $"LoadingBegin: UILoading shown, hint \"{GameObject.Find("Global/UI/UILoading(Clone)/TextHint").GetComponent<Text>().text}\""),
-                S(() => VersionList.Instance.DictData.Count > 0,
-                    () => $"local config read: {VersionList.Instance.DictData.Count} version(s), {GameNoticeConfig.Instance.DictData.Count} notice(s)"),
+                S(() => VersionList.Instance.DictData.Count > 0 && GameNoticeConfig.Instance.DictData.Count > 0,
+                    () => $"{(Define.IsHotUpdate ? "config from the patch server" : "local config read")}: {VersionList.Instance.DictData.Count} version(s), {GameNoticeConfig.Instance.DictData.Count} notice(s)"),
                 S(() => VersionList.Instance.CurVersionData != null,
                     () => $"version {XXGameVersion.GameVersion} open: {VersionList.Instance.CurVersionData.OpenState}"),
-                S(() => Game.Scene.GetComponent<BundleDownloaderComponent>() != null,
+                S(() => Game.Scene.GetComponent<BundleDownloaderComponent>()?.TotalSize > 0 || Game.Scene.GetComponent<BundleDownloaderComponent>()?.Progress == 100,
                     () => $"bundle check: {Game.Scene.GetComponent<BundleDownloaderComponent>().TotalSize} bytes to fetch"),
                 S(() => Game.Scene.GetComponent<MessageDispatherComponent>() != null,
                     () => "OpcodeTypeComponent and MessageDispatherComponent added"),

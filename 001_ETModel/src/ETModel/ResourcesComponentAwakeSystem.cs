@@ -417,6 +417,7 @@ namespace ETModel
 
                 AssetsLoaderAsync assetsLoaderAsync = ComponentFactory.Create<AssetsLoaderAsync, AssetBundle>(assetBundle);
                 UnityEngine.Object[] assets = await assetsLoaderAsync.LoadAllAssetsAsync();
+                assetsLoaderAsync.Dispose();
 
                 foreach (UnityEngine.Object asset in assets)
                 {
@@ -483,6 +484,7 @@ namespace ETModel
 
             AssetsLoaderAsync assetsLoaderAsync = ComponentFactory.Create<AssetsLoaderAsync, AssetBundle>(assetBundle);
             UnityEngine.Object[] assets = await assetsLoaderAsync.LoadAllAssetsAsync();
+            assetsLoaderAsync.Dispose();
 
             foreach (UnityEngine.Object asset in assets)
             {
