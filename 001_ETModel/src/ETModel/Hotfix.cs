@@ -24,7 +24,8 @@ namespace ETModel
             byte[] pdb = ((TextAsset)ResourcesComponent.Instance.GetAsset("code", "Hotfix.pdb")).bytes;
             this.appDomain = new ILRuntime.Runtime.Enviorment.AppDomain();
             this.appDomain.LoadAssembly(new MemoryStream(dll), new MemoryStream(pdb), null);
-            Log.Debug("hot-update code loaded from code.unity3d");
+            ILRuntime.Runtime.Generated.CLRBindings.Initialize(this.appDomain);
+            Log.Debug("hot-update code loaded from code.unity3d, CLR bindings registered");
         }
 
         public void GotoHotfix()

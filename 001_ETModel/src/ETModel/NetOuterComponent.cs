@@ -1,6 +1,13 @@
 namespace ETModel
 {
-    public class NetOuterComponent : Component
+    /// <summary>
+    /// The client's network to the game servers.
+    /// </summary>
+    public class NetOuterComponent : NetworkComponent
     {
+        public NetOuterComponent()
+        {
+            this.MessagePacker = new ProtobufPacker();
+        }
     }
 }

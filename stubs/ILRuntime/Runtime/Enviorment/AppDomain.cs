@@ -1,4 +1,4 @@
-// Stand-in for ILRuntime (see README.md): the domain loads the hot-update assembly with System.Reflection and calls into it.
+// Stand-in for ILRuntime (see README.md): the domain loads the hot-update assembly with System.Reflection and calls into it, and keeps the CLR bindings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +13,12 @@ namespace ILRuntime.Runtime.Enviorment
     public class AppDomain
     {
         private readonly List<Assembly> assemblies = new List<Assembly>();
+
+        // What the CLR bindings registered, by member; the interpreter's calls look them up here.
+        public readonly Dictionary<MethodBase, CLRRedirectionDelegate> RedirectMap = new Dictionary<MethodBase, CLRRedirectionDelegate>();
+        public readonly Dictionary<FieldInfo, CLRFieldGetterDelegate> FieldGetterMap = new Dictionary<FieldInfo, CLRFieldGetterDelegate>();
+        public readonly Dictionary<FieldInfo, CLRFieldSetterDelegate> FieldSetterMap = new Dictionary<FieldInfo, CLRFieldSetterDelegate>();
+        public readonly Dictionary<Type, CLRCreateDefaultInstanceDelegate> CreateDefaultInstanceMap = new Dictionary<Type, CLRCreateDefaultInstanceDelegate>();
 
         public AppDomain()
         {
@@ -63,6 +69,42 @@ namespace ILRuntime.Runtime.Enviorment
             {
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// A null member (a binding whose lookup found nothing) is left out; a second registration
+        /// replaces the first. The same holds for the three below.
+        /// </summary>
+        public void RegisterCLRMethodRedirection(MethodBase mi, CLRRedirectionDelegate func)
+        {
+            if (mi != null)
+            {
+                this.RedirectMap[mi] = func;
+            }
+        }
+
+        public void RegisterCLRFieldGetter(FieldInfo f, CLRFieldGetterDelegate getter)
+        {
+            if (f != null)
+            {
+                this.FieldGetterMap[f] = getter;
+            }
+        }
+
+        public void RegisterCLRFieldSetter(FieldInfo f, CLRFieldSetterDelegate setter)
+        {
+            if (f != null)
+            {
+                this.FieldSetterMap[f] = setter;
+            }
+        }
+
+        public void RegisterCLRCreateDefaultInstance(Type t, CLRCreateDefaultInstanceDelegate createDefaultInstance)
+        {
+            if (t != null)
+            {
+                this.CreateDefaultInstanceMap[t] = createDefaultInstance;
             }
         }
 
