@@ -49,8 +49,8 @@ public class TextFly : MonoBehaviour
         if (bStart__)
         {
             timer__ += Time.deltaTime;
-            // Rises SPEED world units per second. z is reset to 0.
-            gameObject.transform.position = new Vector3(this.Pos.x, this.Pos.y + Time.deltaTime * SPEED);
+            // Rises (falls when not up) SPEED world units per second. z is reset to 0.
+            gameObject.transform.position = new Vector3(this.Pos.x, this.Pos.y + Time.deltaTime * (bUp__ ? SPEED : -SPEED));
             if (timer__ > SHOW_TIME)
             {
                 bStart__ = false;

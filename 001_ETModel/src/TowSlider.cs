@@ -40,7 +40,7 @@ public class TowSlider : MonoBehaviour
             timer = 0;
         }
         timer += Time.deltaTime * addSpeed;
-        temp += Mathf.Lerp(current, current + add, timer);
+        temp = Mathf.Lerp(current, current + add, timer);
         imageSlider0.fillAmount = temp / max;
         if (temp >= (current + add))//提前结束
         {

@@ -52,10 +52,10 @@ public static class UnityTools {
 
         // 计算出来后要按象限了
         switch (GetDegQuadrant(deg)) {
-            case E_QuadrantType.First: return new Vector2(x0, y0);
-            case E_QuadrantType.Second: return new Vector2(-x0, y0);
-            case E_QuadrantType.Third: return new Vector2(-x0, -y0);
-            case E_QuadrantType.Fourth: return new Vector2(x0, -y0);
+            case E_QuadrantType.First: return new Vector2(x1 + x0, y1 + y0);
+            case E_QuadrantType.Second: return new Vector2(x1 - x0, y1 + y0);
+            case E_QuadrantType.Third: return new Vector2(x1 - x0, y1 - y0);
+            case E_QuadrantType.Fourth: return new Vector2(x1 + x0, y1 - y0);
         }
 
         return Vector2.zero;

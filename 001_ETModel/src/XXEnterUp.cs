@@ -31,11 +31,10 @@ public class XXEnterUp : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
 	}
 	public void OnPointerUp(PointerEventData eventData)
 	{
+		// The release itself fires ActionUp once, in Update.
 		if(bEnter)
 		{
 			bEnter = false;
-			if (ActionUp == null) return ;
-			ActionUp();
 		}
 	}
 	/// <summary>

@@ -79,7 +79,6 @@ public class xxTweenPosition : MonoBehaviour
     {
       if (this.type != Style.PingPong)
         return;
-      this.mFactor += this.amountPerDelta * Time.deltaTime;
       if ((double) this.mFactor > 1.0)
       {
         // Overshoot is reflected, 1.1 becomes 0.9, and the direction flips.

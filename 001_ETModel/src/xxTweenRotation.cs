@@ -84,7 +84,6 @@ public class xxTweenRotation : MonoBehaviour
     {
       if (this.type != Style.PingPong)
         return;
-      this.mFactor += this.amountPerDelta * Time.deltaTime;
       if ((double) this.mFactor > 1.0)
       {
         // Reflects 1.1 to 0.9 and reverses direction.

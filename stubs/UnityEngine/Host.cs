@@ -175,6 +175,32 @@ namespace UnityEngine
             UnityEngine.EventSystems.PointerInput.Click(target, position);
         }
 
+        /// <summary>
+        /// A pointer event on the UI object, named by its handler method: "OnPointerDown",
+        /// "OnPointerUp", "OnPointerEnter", "OnPointerExit" or "OnDrag" (see
+        /// UnityEngine.EventSystems.PointerInput.Send). The mouse button is Host.SetMouse's.
+        /// </summary>
+        public static void Pointer(GameObject target, string handlerName, Vector2 position)
+        {
+            UnityEngine.EventSystems.PointerInput.Send(target, handlerName, position);
+        }
+
+        /// <summary>
+        /// The labels GUILayout drew in the last frame's OnGUI pass.
+        /// </summary>
+        public static IReadOnlyList<string> GuiLabels
+        {
+            get { return GUILayout.Labels; }
+        }
+
+        /// <summary>
+        /// The materials Graphics.Blit was called with in the last frame (OnRenderImage).
+        /// </summary>
+        public static IReadOnlyList<Material> Blits
+        {
+            get { return Graphics.Blits; }
+        }
+
         // ---- messages the engine does not simulate ----
 
         /// <summary>

@@ -53,6 +53,23 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
+        public Vector2 mainTextureOffset
+        {
+            get { return GetTextureOffset("_MainTex"); }
+            set { SetTextureOffset("_MainTex", value); }
+        }
+
+        public void SetTextureOffset(string name, Vector2 value)
+        {
+            SetVector(name + "_ST_Offset", value);
+        }
+
+        public Vector2 GetTextureOffset(string name)
+        {
+            Vector4 offset = GetVector(name + "_ST_Offset");
+            return new Vector2(offset.x, offset.y);
+        }
+
         public int renderQueue
         {
             get { return renderQueue__; }

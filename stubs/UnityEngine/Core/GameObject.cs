@@ -14,6 +14,7 @@ namespace UnityEngine
         internal Transform transform__;
         internal bool activeSelf__ = true;
         internal bool inScene__;
+        internal bool activating__;
         internal bool dontDestroyOnLoad__;
         private int layer__;
         private string tag__ = "Untagged";

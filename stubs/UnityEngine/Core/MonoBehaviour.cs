@@ -13,6 +13,7 @@ namespace UnityEngine
         internal bool awoken__;
         internal bool started__;
         internal bool enableCalled__;
+        internal bool inOnEnable__;
 
         /// <summary>
         /// Runs the routine up to its first yield now; null (with an error) on an inactive object.

@@ -9,7 +9,7 @@ namespace UnityEngine
     /// <summary>
     /// One frame (Host.Frame): time advances; pending asynchronous operations complete; Start for
     /// behaviours that have not started; FixedUpdate once, then the physics step; Update; Invoke
-    /// calls that are due; coroutines (null, WaitForSeconds, ...); LateUpdate; OnGUI;
+    /// calls that are due; coroutines (null, WaitForSeconds, ...); LateUpdate; OnRenderImage; OnGUI;
     /// Host.EndOfFrameHooks; WaitForEndOfFrame coroutines; pending Destroy calls.
     /// Only awake, enabled behaviours on active scene objects get the per-frame messages, in the
     /// order they woke up. An exception in a message is logged and the frame goes on.
@@ -259,7 +259,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Runs the change, then Awake/OnEnable or OnDisable on every object of the subtree whose
-        /// activeInHierarchy changed. Nothing is sent for objects outside the scene.
+        /// activeInHierarchy changed. Nothing is sent for objects outside the scene. As in Unity, a
+        /// change of an object while its own activation messages run is refused with an error.
         /// </summary>
         internal static void ChangeHierarchy(GameObject go, Action change)
         {
@@ -268,32 +269,48 @@ namespace UnityEngine
                 change();
                 return;
             }
+            if (go.activating__)
+            {
+                Debug.LogError("GameObject is already being activated or deactivated.");
+                return;
+            }
             List<GameObject> nodes = Subtree(go);
             bool[] before = new bool[nodes.Count];
             for (int i = 0; i < nodes.Count; i++)
             {
                 before[i] = nodes[i].activeInHierarchy;
+                nodes[i].activating__ = true;
             }
-            change();
-            for (int i = 0; i < nodes.Count; i++)
+            try
             {
-                GameObject node = nodes[i];
-                if (node.destroyed__)
+                change();
+                for (int i = 0; i < nodes.Count; i++)
                 {
-                    continue;
+                    GameObject node = nodes[i];
+                    if (node.destroyed__)
+                    {
+                        continue;
+                    }
+                    bool now = node.activeInHierarchy;
+                    if (now == before[i])
+                    {
+                        continue;
+                    }
+                    if (now)
+                    {
+                        ActivateNode(node);
+                    }
+                    else
+                    {
+                        DeactivateNode(node);
+                    }
                 }
-                bool now = node.activeInHierarchy;
-                if (now == before[i])
+            }
+            finally
+            {
+                foreach (GameObject node in nodes)
                 {
-                    continue;
-                }
-                if (now)
-                {
-                    ActivateNode(node);
-                }
-                else
-                {
-                    DeactivateNode(node);
+                    node.activating__ = false;
                 }
             }
         }
@@ -335,8 +352,30 @@ namespace UnityEngine
             }
             if (mono.enabled__ && !mono.enableCalled__)
             {
-                mono.enableCalled__ = true;
+                SendOnEnable(mono);
+            }
+        }
+
+        /// <summary>
+        /// While a behaviour's OnEnable runs, changing its enabled flag sends nothing (no nested
+        /// OnEnable/OnDisable); if OnEnable left it disabled, OnDisable follows.
+        /// </summary>
+        private static void SendOnEnable(MonoBehaviour mono)
+        {
+            mono.enableCalled__ = true;
+            mono.inOnEnable__ = true;
+            try
+            {
                 Send(mono, "OnEnable");
+            }
+            finally
+            {
+                mono.inOnEnable__ = false;
+            }
+            if (!mono.enabled__ && mono.enableCalled__)
+            {
+                mono.enableCalled__ = false;
+                Send(mono, "OnDisable");
             }
         }
 
@@ -361,7 +400,7 @@ namespace UnityEngine
         internal static void OnEnabledChanged(Behaviour behaviour)
         {
             MonoBehaviour mono = behaviour as MonoBehaviour;
-            if ((object)mono == null || mono.destroyed__ || (object)mono.gameObject__ == null || !mono.gameObject__.inScene__)
+            if ((object)mono == null || mono.destroyed__ || (object)mono.gameObject__ == null || !mono.gameObject__.inScene__ || mono.inOnEnable__)
             {
                 return;
             }
@@ -369,8 +408,7 @@ namespace UnityEngine
             {
                 if (mono.awoken__ && !mono.enableCalled__ && mono.gameObject__.activeInHierarchy)
                 {
-                    mono.enableCalled__ = true;
-                    Send(mono, "OnEnable");
+                    SendOnEnable(mono);
                 }
             }
             else if (mono.enableCalled__)
@@ -687,7 +725,19 @@ namespace UnityEngine
                     }
                 }
 
+                // Rendering: OnRenderImage for the scripts on an enabled camera's object.
+                Graphics.Blits.Clear();
+                foreach (MonoBehaviour mono in behaviours__.ToArray())
+                {
+                    Camera camera = Eligible(mono) && mono.started__ && FindMessage(mono.GetType(), "OnRenderImage", 2) != null ? mono.GetComponent<Camera>() : null;
+                    if (camera != null && camera.enabled)
+                    {
+                        Send(mono, "OnRenderImage", new RenderTexture(), new RenderTexture());
+                    }
+                }
+
                 Canvas.UpdateRootCanvases();
+                GUILayout.Labels.Clear();
                 foreach (MonoBehaviour mono in behaviours__.ToArray())
                 {
                     if (Eligible(mono) && mono.started__)

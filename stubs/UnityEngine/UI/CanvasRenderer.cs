@@ -5,6 +5,17 @@ namespace UnityEngine
     {
         private Mesh mesh__;
         private Material material__;
+        private float alpha__ = 1f;
+
+        public float GetAlpha()
+        {
+            return alpha__;
+        }
+
+        public void SetAlpha(float alpha)
+        {
+            alpha__ = alpha;
+        }
 
         /// <summary>
         /// Keeps a copy, as Unity does: the Graphic rebuild reuses one worker mesh for every graphic.

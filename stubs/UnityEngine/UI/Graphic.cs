@@ -47,6 +47,9 @@ namespace UnityEngine.UI
         [NonSerialized]
         private Rect builtRect__;
 
+        [NonSerialized]
+        private Coroutine crossFade__;
+
         protected Graphic()
         {
         }
@@ -106,6 +109,11 @@ namespace UnityEngine.UI
             set { m_RaycastTarget = value; }
         }
 
+        /// <summary>
+        /// Kept only: the stand-in has one mesh generation.
+        /// </summary>
+        protected bool useLegacyMeshGeneration { get; set; } = true;
+
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
@@ -157,6 +165,30 @@ namespace UnityEngine.UI
             }
             materialDirty__ = true;
             QueueRebuild();
+        }
+
+        /// <summary>
+        /// Moves canvasRenderer's alpha linearly to alpha over duration seconds (game or real
+        /// time), one step per frame.
+        /// </summary>
+        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+            if (crossFade__ != null)
+            {
+                StopCoroutine(crossFade__);
+            }
+            crossFade__ = StartCoroutine(CrossFadeAlphaRoutine(canvasRenderer.GetAlpha(), alpha, duration, ignoreTimeScale));
+        }
+
+        private System.Collections.IEnumerator CrossFadeAlphaRoutine(float from, float to, float duration, bool ignoreTimeScale)
+        {
+            for (float elapsed = 0f; elapsed < duration; )
+            {
+                canvasRenderer.SetAlpha(Mathf.Lerp(from, to, elapsed / duration));
+                yield return null;
+                elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+            }
+            canvasRenderer.SetAlpha(to);
         }
 
         public Rect GetPixelAdjustedRect()

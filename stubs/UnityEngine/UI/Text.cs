@@ -20,6 +20,16 @@ namespace UnityEngine.UI
         [SerializeField]
         protected string m_Text = string.Empty;
 
+        public TextAnchor alignment { get; set; }
+
+        public FontStyle fontStyle { get; set; }
+
+        public HorizontalWrapMode horizontalOverflow { get; set; }
+
+        public VerticalWrapMode verticalOverflow { get; set; }
+
+        public float lineSpacing { get; set; } = 1f;
+
         private readonly UIVertex[] quad__ = new UIVertex[4];
 
         public virtual string text

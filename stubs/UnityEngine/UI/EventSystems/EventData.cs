@@ -9,6 +9,11 @@ namespace UnityEngine.EventSystems
         {
             eventSystem__ = eventSystem;
         }
+
+        public BaseInputModule currentInputModule
+        {
+            get { return eventSystem__.currentInputModule; }
+        }
     }
 
     public class PointerEventData : BaseEventData

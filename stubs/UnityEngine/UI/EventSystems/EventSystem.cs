@@ -28,6 +28,11 @@ namespace UnityEngine.EventSystems
             }
         }
 
+        public BaseInputModule currentInputModule
+        {
+            get { return GetComponent<BaseInputModule>(); }
+        }
+
         /// <summary>
         /// The mouse (pointer id -1) is over a UI object.
         /// </summary>

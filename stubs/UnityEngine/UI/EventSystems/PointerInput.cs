@@ -24,39 +24,54 @@ namespace UnityEngine.EventSystems
         /// </summary>
         internal static void Click(GameObject target, Vector2 position, int pointerId = MouseId)
         {
+            Send(target, "OnPointerClick", position, pointerId);
+        }
+
+        /// <summary>
+        /// A pointer event (the handler method's name, e.g. "OnPointerDown") at the screen position.
+        /// Enter and exit go to every object from the target up, with a handler; the other events
+        /// to the nearest one that has a handler, as in Unity.
+        /// </summary>
+        internal static void Send(GameObject target, string handlerName, Vector2 position, int pointerId = MouseId)
+        {
             EventSystem eventSystem = EventSystem.current;
             if (eventSystem == null || target == null || !target.activeInHierarchy)
             {
                 return;
             }
             MarkOver(pointerId);
-
             PointerEventData eventData = new PointerEventData(eventSystem);
             eventData.pointerId = pointerId;
             eventData.position = position;
             eventData.pressPosition = position;
-            eventData.delta = Vector2.zero;
-            eventData.button = PointerEventData.InputButton.Left;
-
+            bool all = handlerName == "OnPointerEnter" || handlerName == "OnPointerExit";
             for (Transform t = target.transform; t != null; t = t.parent)
             {
-                List<IPointerClickHandler> handlers = GetHandlers<IPointerClickHandler>(t.gameObject);
-                if (handlers.Count == 0)
+                bool handled = false;
+                foreach (IEventSystemHandler handler in GetHandlers<IEventSystemHandler>(t.gameObject))
                 {
-                    continue;
+                    foreach (Type type in handler.GetType().GetInterfaces())
+                    {
+                        System.Reflection.MethodInfo method = type.GetMethod(handlerName, new[] { typeof(PointerEventData) });
+                        if (method == null)
+                        {
+                            continue;
+                        }
+                        handled = true;
+                        try
+                        {
+                            method.Invoke(handler, System.Reflection.BindingFlags.DoNotWrapExceptions, null, new object[] { eventData }, null);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
+                    }
                 }
-                foreach (IPointerClickHandler handler in handlers)
+                if (handled && !all)
                 {
-                    try
-                    {
-                        handler.OnPointerClick(eventData);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
+                    return;
                 }
-                return;
             }
         }
 
