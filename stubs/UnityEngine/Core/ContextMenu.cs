@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): ContextMenu, the attribute naming an Inspector menu item for a method (no editor here).
+// Stand-in for the Unity engine (see README.md): ContextMenu, an editor menu entry (no effect at run time).
 using System;
 
 namespace UnityEngine
@@ -6,11 +6,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-
         public ContextMenu(string itemName)
         {
-            menuItem = itemName;
         }
     }
 }

@@ -1,61 +1,10 @@
-// Stand-in for the Unity engine (see README.md): AnimationClip (float curves on component properties, events), AnimationCurve, Keyframe, AnimationEvent.
+// Stand-in for the Unity engine (see README.md): AnimationClip (float curves on component properties, events) and AnimationEvent.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    public struct Keyframe
-    {
-        public float time;
-        public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
-    }
-
-    /// <summary>
-    /// Linear between keys (Unity's tangents are not simulated), constant outside them.
-    /// </summary>
-    public class AnimationCurve
-    {
-        public Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0)
-            {
-                return 0f;
-            }
-            if (time <= keys[0].time)
-            {
-                return keys[0].value;
-            }
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    float span = keys[i].time - keys[i - 1].time;
-                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, span > 0f ? (time - keys[i - 1].time) / span : 1f);
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
-    }
-
     public class AnimationEvent
     {
         public float time { get; set; }

@@ -1,23 +1,32 @@
-// Stand-in for the Unity engine (see README.md): ParticleSystem (its loop flag and whether it plays; no particles are simulated).
+// Stand-in for the Unity engine (see README.md): ParticleSystem, its loop and emission flags and play state (no particles are simulated).
 using System;
 
 namespace UnityEngine
 {
-    public class ParticleSystem : Component
+    public sealed class ParticleSystem : Component
     {
-        private bool playing__;
-
         [Obsolete("loop property is deprecated. Use main.loop instead.")]
         public bool loop { get; set; } = true;
 
-        public bool isPlaying
-        {
-            get { return playing__; }
-        }
+        [Obsolete("enableEmission property is deprecated. Use emission.enabled instead.")]
+        public bool enableEmission { get; set; } = true;
+
+        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            playing__ = true;
+            Play(true);
+        }
+
+        /// <summary>
+        /// Plays this system and, when asked, the systems of its children.
+        /// </summary>
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem ps in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            {
+                ps.isPlaying = true;
+            }
         }
     }
 }

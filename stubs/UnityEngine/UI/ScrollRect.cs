@@ -33,6 +33,9 @@ namespace UnityEngine.UI
         [SerializeField]
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
+        [SerializeField]
+        private RectTransform m_Viewport;
+
         [NonSerialized]
         private Vector2 prevPosition__;
 
@@ -40,6 +43,12 @@ namespace UnityEngine.UI
         {
             get { return m_Content; }
             set { m_Content = value; }
+        }
+
+        public RectTransform viewport
+        {
+            get { return m_Viewport; }
+            set { m_Viewport = value; }
         }
 
         public bool horizontal
