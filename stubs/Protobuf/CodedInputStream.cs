@@ -17,10 +17,6 @@ namespace Google.Protobuf
         private uint lastTag;
         private int recursionDepth;
 
-        public CodedInputStream(byte[] buffer) : this(buffer, 0, buffer == null ? 0 : buffer.Length)
-        {
-        }
-
         public CodedInputStream(byte[] buffer, int offset, int length)
         {
             if (buffer == null)
@@ -34,22 +30,6 @@ namespace Google.Protobuf
             this.buffer = buffer;
             this.position = offset;
             this.limit = offset + length;
-        }
-
-        /// <summary>
-        /// Reads the rest of the stream at once and parses from that copy.
-        /// </summary>
-        public CodedInputStream(Stream input)
-        {
-            if (input == null)
-            {
-                throw new ArgumentNullException("input");
-            }
-            MemoryStream copy = new MemoryStream();
-            input.CopyTo(copy);
-            this.buffer = copy.ToArray();
-            this.position = 0;
-            this.limit = this.buffer.Length;
         }
 
         internal uint LastTag
@@ -124,16 +104,6 @@ namespace Google.Protobuf
         {
             // A negative int32 is written sign-extended to ten bytes; the low 32 bits are the value.
             return (int)this.ReadRawVarint64();
-        }
-
-        public long ReadInt64()
-        {
-            return (long)this.ReadRawVarint64();
-        }
-
-        public bool ReadBool()
-        {
-            return this.ReadRawVarint64() != 0;
         }
 
         public float ReadFloat()

@@ -28,20 +28,6 @@ namespace Google.Protobuf
             this.limit = flatArray.Length;
         }
 
-        /// <summary>
-        /// Buffers and passes the bytes on to the stream when the buffer fills and on Flush.
-        /// </summary>
-        public CodedOutputStream(Stream output)
-        {
-            if (output == null)
-            {
-                throw new ArgumentNullException("output");
-            }
-            this.output = output;
-            this.buffer = new byte[StreamBufferSize];
-            this.limit = StreamBufferSize;
-        }
-
         public void WriteRawTag(byte b1)
         {
             this.WriteRawByte(b1);
@@ -58,16 +44,6 @@ namespace Google.Protobuf
                 // Negative values are sign-extended to 64 bits: always ten bytes.
                 this.WriteRawVarint64((ulong)(long)value);
             }
-        }
-
-        public void WriteInt64(long value)
-        {
-            this.WriteRawVarint64((ulong)value);
-        }
-
-        public void WriteBool(bool value)
-        {
-            this.WriteRawByte(value ? (byte)1 : (byte)0);
         }
 
         public void WriteFloat(float value)
@@ -129,16 +105,6 @@ namespace Google.Protobuf
             return 10;
         }
 
-        public static int ComputeInt64Size(long value)
-        {
-            return ComputeRawVarint64Size((ulong)value);
-        }
-
-        public static int ComputeBoolSize(bool value)
-        {
-            return 1;
-        }
-
         public static int ComputeStringSize(string value)
         {
             int byteCount = Encoding.UTF8.GetByteCount(value);
@@ -180,17 +146,6 @@ namespace Google.Protobuf
         internal void WriteLength(int length)
         {
             this.WriteRawVarint64((uint)length);
-        }
-
-        /// <summary>
-        /// Over an array, every byte must have been written (CalculateSize agreed with WriteTo).
-        /// </summary>
-        internal void CheckNoSpaceLeft()
-        {
-            if (this.output == null && this.position != this.limit)
-            {
-                throw new InvalidOperationException("Did not write as much data as expected.");
-            }
         }
 
         private void WriteRawVarint64(ulong value)

@@ -22,10 +22,5 @@ namespace Google.Protobuf
         {
             return (int)(tag >> 3);
         }
-
-        public static uint MakeTag(int fieldNumber, int wireType)
-        {
-            return (uint)(fieldNumber << 3) | (uint)wireType;
-        }
     }
 }

@@ -101,22 +101,6 @@ namespace UnityEngine
             Runtime.Clear();
         }
 
-        /// <summary>
-        /// OnApplicationFocus(hasFocus) to every behaviour on an active object.
-        /// </summary>
-        public static void SetFocus(bool hasFocus)
-        {
-            Runtime.Broadcast("OnApplicationFocus", hasFocus);
-        }
-
-        /// <summary>
-        /// OnApplicationPause(paused) to every behaviour on an active object.
-        /// </summary>
-        public static void SetPause(bool paused)
-        {
-            Runtime.Broadcast("OnApplicationPause", paused);
-        }
-
         // ---- input ----
 
         /// <summary>
@@ -142,11 +126,6 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down)
         {
             Input.SetKey(key, down);
-        }
-
-        public static void SetAxis(string axisName, float value)
-        {
-            Input.SetAxis(axisName, value);
         }
 
         /// <summary>

@@ -32,11 +32,6 @@ namespace UnityEngine
             return LoadFromFile(path, 0u, 0ul);
         }
 
-        public static AssetBundle LoadFromFile(string path, uint crc)
-        {
-            return LoadFromFile(path, crc, 0ul);
-        }
-
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
             string found = Locate(path);
@@ -78,27 +73,12 @@ namespace UnityEngine
             return LoadFromFileAsync(path, 0u, 0ul);
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc)
-        {
-            return LoadFromFileAsync(path, crc, 0ul);
-        }
-
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
         {
             AssetBundleCreateRequest request = new AssetBundleCreateRequest();
             request.assetBundle__ = LoadFromFile(path, crc, offset);
             request.CompleteNextFrame();
             return request;
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            List<string> names = new List<string>();
-            foreach (string entry in Entries())
-            {
-                names.Add(entry.ToLowerInvariant());
-            }
-            return names.ToArray();
         }
 
         public bool Contains(string name)
@@ -109,17 +89,6 @@ namespace UnityEngine
         public Object[] LoadAllAssets()
         {
             return LoadAllAssets(typeof(Object));
-        }
-
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            Object[] all = LoadAllAssets(typeof(T));
-            T[] result = new T[all.Length];
-            for (int i = 0; i < all.Length; i++)
-            {
-                result[i] = (T)all[i];
-            }
-            return result;
         }
 
         public Object[] LoadAllAssets(Type type)
@@ -139,16 +108,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public Object LoadAsset(string name)
-        {
-            return LoadAsset(name, typeof(Object));
-        }
-
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return (T)LoadAsset(name, typeof(T));
-        }
-
         /// <summary>
         /// By asset name, file name or path inside the bundle; null when there is none.
         /// </summary>
@@ -158,38 +117,12 @@ namespace UnityEngine
             return entry == null ? null : LoadEntry(entry, type);
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name)
-        {
-            return LoadAssetAsync(name, typeof(Object));
-        }
-
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object
-        {
-            return LoadAssetAsync(name, typeof(T));
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string name, Type type)
-        {
-            Object asset = LoadAsset(name, type);
-            return AssetBundleRequest.Make(asset == null ? new Object[0] : new[] { asset });
-        }
-
         /// <summary>
         /// The assets are loaded at once; the request completes on the next frame.
         /// </summary>
         public AssetBundleRequest LoadAllAssetsAsync()
         {
             return AssetBundleRequest.Make(LoadAllAssets());
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object
-        {
-            return AssetBundleRequest.Make(LoadAllAssets(typeof(T)));
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync(Type type)
-        {
-            return AssetBundleRequest.Make(LoadAllAssets(type));
         }
 
         /// <summary>

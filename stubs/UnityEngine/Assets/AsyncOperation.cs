@@ -26,10 +26,6 @@ namespace UnityEngine
             get { return isDone__ ? 1f : Progress(); }
         }
 
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
-
         public event Action<AsyncOperation> completed
         {
             add

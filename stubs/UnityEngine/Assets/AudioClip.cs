@@ -20,16 +20,6 @@ namespace UnityEngine
             get { return length__; }
         }
 
-        public int frequency
-        {
-            get { return frequency__; }
-        }
-
-        public int channels
-        {
-            get { return channels__; }
-        }
-
         public int samples
         {
             get { return (int)(length__ * frequency__); }

@@ -71,17 +71,6 @@ namespace UnityEngine
             return new Vector2(offset.x, offset.y);
         }
 
-        public int renderQueue
-        {
-            get { return renderQueue__; }
-            set { renderQueue__ = value; }
-        }
-
-        public bool HasProperty(string name)
-        {
-            return colors__.ContainsKey(name) || floats__.ContainsKey(name) || vectors__.ContainsKey(name) || textures__.ContainsKey(name);
-        }
-
         public void SetColor(string name, Color value)
         {
             colors__[name] = value;
@@ -145,21 +134,6 @@ namespace UnityEngine
         {
             Texture value;
             return textures__.TryGetValue(name, out value) ? value : null;
-        }
-
-        public void EnableKeyword(string keyword)
-        {
-            keywords__.Add(keyword);
-        }
-
-        public void DisableKeyword(string keyword)
-        {
-            keywords__.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return keywords__.Contains(keyword);
         }
 
         public void CopyPropertiesFromMaterial(Material mat)

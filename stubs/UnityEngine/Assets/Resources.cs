@@ -87,13 +87,6 @@ namespace UnityEngine
                 other => LoadFile(folder, fileName, other));
         }
 
-        /// <summary>
-        /// Kept for the callers: the cache is dropped by Host.Reset.
-        /// </summary>
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         internal static Object ResolveAsset(string path, Type type)
         {
             return Load(path, type ?? typeof(Object));

@@ -41,29 +41,9 @@ namespace UnityEngine
             get { return rect__; }
         }
 
-        public Rect textureRect
-        {
-            get { return rect__; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return pivot__; }
-        }
-
         public float pixelsPerUnit
         {
             get { return pixelsPerUnit__; }
-        }
-
-        public Vector4 border
-        {
-            get { return border__; }
-        }
-
-        public bool packed
-        {
-            get { return false; }
         }
     }
 }

@@ -21,11 +21,6 @@ namespace UnityEngine.U2D
             get { return name; }
         }
 
-        public bool isVariant
-        {
-            get { return false; }
-        }
-
         public int spriteCount
         {
             get { return sprites__.Count; }
@@ -42,23 +37,6 @@ namespace UnityEngine.U2D
                 sprites[i] = Copy(sprites__[i]);
             }
             return count;
-        }
-
-        public Sprite GetSprite(string name)
-        {
-            foreach (Sprite sprite in sprites__)
-            {
-                if (sprite.name == name)
-                {
-                    return Copy(sprite);
-                }
-            }
-            return null;
-        }
-
-        public bool CanBindTo(Sprite sprite)
-        {
-            return sprite != null && sprites__.Exists(s => s.name == sprite.name || s.name + "(Clone)" == sprite.name);
         }
 
         internal void Add(Sprite sprite)
@@ -80,7 +58,5 @@ namespace UnityEngine.U2D
     public static class SpriteAtlasManager
     {
         public static event Action<string, Action<SpriteAtlas>> atlasRequested;
-
-        public static event Action<SpriteAtlas> atlasRegistered;
     }
 }

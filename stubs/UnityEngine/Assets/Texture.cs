@@ -32,22 +32,5 @@ namespace UnityEngine
             width__ = width;
             height__ = height;
         }
-
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                if (whiteTexture__ == null)
-                {
-                    whiteTexture__ = new Texture2D(4, 4);
-                    whiteTexture__.name = "UnityWhite";
-                }
-                return whiteTexture__;
-            }
-        }
-
-        public void Apply()
-        {
-        }
     }
 }

@@ -25,29 +25,6 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool mute { get; set; }
-
-        public bool playOnAwake { get; set; } = true;
-
-        public float spatialBlend { get; set; }
-
-        public int priority { get; set; } = 128;
-
-        public bool ignoreListenerPause { get; set; }
-
-        public bool ignoreListenerVolume { get; set; }
-
-        public bool isPlaying
-        {
-            get { return isPlaying__ && !paused__; }
-        }
-
-        public float time
-        {
-            get { return time__; }
-            set { time__ = value; }
-        }
-
         public void Play()
         {
             PlayDelayed(0f);
@@ -64,26 +41,6 @@ namespace UnityEngine
             {
                 playing__.Add(this);
             }
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            Host.RecordPlay(clip);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            Host.RecordPlay(clip);
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            Host.RecordPlay(clip);
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
-            Host.RecordPlay(clip);
         }
 
         public void Stop()

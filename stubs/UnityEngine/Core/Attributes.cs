@@ -11,24 +11,8 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
     public abstract class PropertyAttribute : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string header)
-        {
-            this.header = header;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -75,13 +59,6 @@ namespace UnityEngine
             m_Type0 = requiredComponent;
             m_Type1 = requiredComponent2;
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
@@ -103,22 +80,6 @@ namespace UnityEngine
         public AddComponentMenu(string menuName)
         {
             addComponentMenu__ = menuName;
-        }
-
-        public AddComponentMenu(string menuName, int order)
-        {
-            addComponentMenu__ = menuName;
-            order__ = order;
-        }
-
-        public string componentMenu
-        {
-            get { return addComponentMenu__; }
-        }
-
-        public int componentOrder
-        {
-            get { return order__; }
         }
     }
 

@@ -41,11 +41,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return gameObject__.CompareTag(tag);
-        }
-
         /// <summary>
         /// Called once the component is on its GameObject (engine components register here).
         /// </summary>
@@ -73,34 +68,9 @@ namespace UnityEngine
             return gameObject__.GetComponents<T>();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            gameObject__.GetComponents(results);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return gameObject__.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObject__.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return gameObject__.GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return gameObject__.GetComponentInChildren(type, includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -118,24 +88,9 @@ namespace UnityEngine
             return gameObject__.GetComponentInParent<T>(false);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentInParent<T>(includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return gameObject__.GetComponentInParent(type);
-        }
-
         public T[] GetComponentsInParent<T>()
         {
             return gameObject__.GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentsInParent<T>(includeInactive);
         }
     }
 

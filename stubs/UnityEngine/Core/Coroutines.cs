@@ -15,11 +15,6 @@ namespace UnityEngine
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds__;
-
-        public WaitForSeconds(float seconds)
-        {
-            seconds__ = seconds;
-        }
     }
 
     /// <summary>
@@ -182,17 +177,6 @@ namespace UnityEngine
             running__.RemoveAll(c => c.done__);
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in running__)
-            {
-                if (coroutine.owner__ == owner && ReferenceEquals(coroutine.routine__, routine))
-                {
-                    coroutine.done__ = true;
-                }
-            }
-        }
-
         internal static void Stop(MonoBehaviour owner, Coroutine routine)
         {
             if (routine != null && ReferenceEquals(routine.owner__, owner))
@@ -259,18 +243,6 @@ namespace UnityEngine
                 }
             }
             entries__.RemoveAll(e => e.Cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Entry entry in entries__)
-            {
-                if (!entry.Cancelled && ReferenceEquals(entry.Owner, owner) && (method == null || entry.Method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void Run()

@@ -199,19 +199,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            foreach (Component c in components__)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    result.Add(c);
-                }
-            }
-            return result.ToArray();
-        }
-
         /// <summary>
         /// This object first, then the children depth first; inactive objects only when asked.
         /// </summary>
@@ -237,33 +224,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (GameObject node in Runtime.Subtree(this))
-            {
-                if (!includeInactive && !node.activeInHierarchy)
-                {
-                    continue;
-                }
-                Component found = node.GetComponent(type);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
@@ -284,14 +244,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        /// <summary>
-        /// This object, then its parents upwards; only active objects unless asked.
-        /// </summary>
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentInParent<T>(false);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             for (Transform t = transform__; (object)t != null; t = t.parent__)
@@ -308,29 +260,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = transform__; (object)t != null; t = t.parent__)
-            {
-                GameObject node = t.gameObject__;
-                if (!node.activeInHierarchy)
-                {
-                    continue;
-                }
-                Component found = node.GetComponent(type);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
         }
 
         public T[] GetComponentsInParent<T>(bool includeInactive)
@@ -398,33 +327,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject root in Runtime.SceneRoots())
-            {
-                foreach (GameObject node in Runtime.Subtree(root))
-                {
-                    if (node.tag__ == tag && node.activeInHierarchy)
-                    {
-                        result.Add(node);
-                    }
-                }
-            }
-            return result.ToArray();
         }
     }
 }

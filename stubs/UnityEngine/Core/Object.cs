@@ -130,38 +130,6 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        /// <summary>
-        /// A GameObject (or a Component's GameObject) is cloned with its whole tree into the scene
-        /// (see Cloner); the root copy is named "name(Clone)", and Awake/OnEnable run before this
-        /// returns when it is active. Without a parent the copy is a root at the original's world
-        /// position and rotation; under a parent it keeps the original's local values (its world
-        /// ones with instantiateInWorldSpace). Any other object is copied with "(Clone)" added.
-        /// </summary>
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, false, null, null);
@@ -170,21 +138,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Cloner.Instantiate(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, position, rotation);
         }
 
         // ---- Destroy ----
@@ -214,21 +167,10 @@ namespace UnityEngine
             Runtime.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            Runtime.DestroyNow(obj);
-        }
-
         [Obsolete("use Object.Destroy instead.")]
         public static void DestroyObject(Object obj)
         {
             Destroy(obj, 0f);
-        }
-
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t)
-        {
-            Destroy(obj, t);
         }
 
         /// <summary>
@@ -248,23 +190,6 @@ namespace UnityEngine
         }
 
         // ---- Find ----
-
-        /// <summary>
-        /// The first component of the type on an active scene GameObject, null when there is none.
-        /// </summary>
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object found in Runtime.FindSceneObjects(type))
-            {
-                return found;
-            }
-            return null;
-        }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {

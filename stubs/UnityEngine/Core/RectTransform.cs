@@ -8,20 +8,6 @@ namespace UnityEngine
     /// </summary>
     public sealed class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1
-        }
-
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3
-        }
-
         private Vector2 anchorMin__ = new Vector2(0.5f, 0.5f);
         private Vector2 anchorMax__ = new Vector2(0.5f, 0.5f);
         private Vector2 pivot__ = new Vector2(0.5f, 0.5f);
@@ -73,40 +59,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The lower-left corner relative to the lower-left anchor.
-        /// </summary>
-        public Vector2 offsetMin
-        {
-            get
-            {
-                return new Vector2(anchoredPosition__.x - sizeDelta__.x * pivot__.x, anchoredPosition__.y - sizeDelta__.y * pivot__.y);
-            }
-            set
-            {
-                Vector2 offset = value - offsetMin;
-                sizeDelta__ = sizeDelta__ - offset;
-                anchoredPosition__ = anchoredPosition__ + new Vector2(offset.x * (1f - pivot__.x), offset.y * (1f - pivot__.y));
-            }
-        }
-
-        /// <summary>
-        /// The upper-right corner relative to the upper-right anchor.
-        /// </summary>
-        public Vector2 offsetMax
-        {
-            get
-            {
-                return new Vector2(anchoredPosition__.x + sizeDelta__.x * (1f - pivot__.x), anchoredPosition__.y + sizeDelta__.y * (1f - pivot__.y));
-            }
-            set
-            {
-                Vector2 offset = value - offsetMax;
-                sizeDelta__ = sizeDelta__ + offset;
-                anchoredPosition__ = anchoredPosition__ + new Vector2(offset.x * pivot__.x, offset.y * pivot__.y);
-            }
-        }
-
-        /// <summary>
         /// The rect in local space: size = parent size * (anchorMax - anchorMin) + sizeDelta, with
         /// the pivot at the origin.
         /// </summary>
@@ -116,23 +68,6 @@ namespace UnityEngine
             {
                 Vector2 size = Size();
                 return new Rect(-pivot__.x * size.x, -pivot__.y * size.y, size.x, size.y);
-            }
-        }
-
-        /// <summary>
-        /// Makes the size along the axis equal to size, keeping the anchors.
-        /// </summary>
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Vector2 parentSize = ParentRect().size;
-            int i = (int)axis;
-            if (i == 0)
-            {
-                sizeDelta__ = new Vector2(size - parentSize.x * (anchorMax__.x - anchorMin__.x), sizeDelta__.y);
-            }
-            else
-            {
-                sizeDelta__ = new Vector2(sizeDelta__.x, size - parentSize.y * (anchorMax__.y - anchorMin__.y));
             }
         }
 

@@ -451,11 +451,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool HasMessage(MonoBehaviour target, string message)
-        {
-            return FindMessage(target.GetType(), message, 0) != null;
-        }
-
         internal static MethodInfo FindMessage(Type type, string message, int argCount)
         {
             (Type, string, int) key = (type, message, argCount);

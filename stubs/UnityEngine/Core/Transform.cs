@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 
@@ -35,19 +34,6 @@ namespace UnityEngine
         {
             get { return parent__; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t.parent__ != null)
-                {
-                    t = t.parent__;
-                }
-                return t;
-            }
         }
 
         public int childCount
@@ -204,14 +190,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in children__.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
         public IEnumerator GetEnumerator()
         {
             for (int i = 0; i < children__.Count; i++)
@@ -310,12 +288,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = FromToRotation(Vector3.right, value); }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -330,46 +302,10 @@ namespace UnityEngine
             return (object)parent__ == null ? p : parent__.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = (object)parent__ == null ? position : parent__.InverseTransformPoint(position);
             return Div(Quaternion.Inverse(localRotation__) * (p - localPosition), localScale__);
-        }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 TransformDirection(float x, float y, float z)
-        {
-            return TransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 InverseTransformDirection(float x, float y, float z)
-        {
-            return InverseTransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            Vector3 v = localRotation__ * Mul(localScale__, vector);
-            return (object)parent__ == null ? v : parent__.TransformVector(v);
         }
 
         public Vector3 InverseTransformVector(Vector3 vector)
@@ -379,36 +315,6 @@ namespace UnityEngine
         }
 
         // ---- movement ----
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.World ? translation : TransformDirection(translation));
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position = position + ((object)relativeTo == null ? translation : relativeTo.TransformDirection(translation));
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
 
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
@@ -428,44 +334,11 @@ namespace UnityEngine
             Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRotation__ * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
         }
 
         public void LookAt(Vector3 worldPosition)

@@ -79,8 +79,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
-        public const string kHttpVerbPOST = "POST";
 
         private static readonly HttpClient client__ = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -105,11 +103,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest()
         {
             method = kHttpVerbGET;
-        }
-
-        public UnityWebRequest(string url) : this()
-        {
-            this.url = url;
         }
 
         public UnityWebRequest(string url, string method)
@@ -164,22 +157,6 @@ namespace UnityEngine.Networking
                 long expected = Interlocked.Read(ref expected__);
                 return expected > 0 ? Math.Min(1f, (float)Interlocked.Read(ref downloaded__) / expected) : 0f;
             }
-        }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            requestHeaders__[name] = value;
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string value;
-            return responseHeaders__.TryGetValue(name, out value) ? value : null;
-        }
-
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            return new Dictionary<string, string>(responseHeaders__);
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()

@@ -16,24 +16,6 @@ namespace UnityEngine
             set { enabled__ = value; }
         }
 
-        public bool isTrigger { get; set; }
-
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody body = t.GetComponent<Rigidbody>();
-                    if (body != null)
-                    {
-                        return body;
-                    }
-                }
-                return null;
-            }
-        }
-
         /// <summary>
         /// The distance along the (normalized) ray to the hit and the surface normal there.
         /// </summary>
@@ -132,21 +114,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; } = Vector3.zero;
-
-        public float radius { get; set; } = 0.5f;
-
-        internal override bool Intersect(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-        {
-            Transform t = transform;
-            Vector3 scale = t.lossyScale;
-            float r = radius * Math.Max(Math.Abs(scale.x), Math.Max(Math.Abs(scale.y), Math.Abs(scale.z)));
-            return Shapes.Sphere(origin, direction, t.TransformPoint(center), r, out distance, out normal);
-        }
-    }
-
     public class CapsuleCollider : Collider
     {
         public Vector3 center { get; set; } = Vector3.zero;
@@ -174,34 +141,6 @@ namespace UnityEngine
             Vector3 c = t.TransformPoint(center);
             Vector3 worldAxis = (t.rotation * axis).normalized;
             return Shapes.Capsule(origin, rayDirection, c - worldAxis * half, c + worldAxis * half, r, out distance, out normal);
-        }
-    }
-
-    /// <summary>
-    /// Taken as Unity's built-in plane: 10 x 10 in the local XZ plane, hit from above (+Y) only.
-    /// </summary>
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-
-        internal override bool Intersect(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal)
-        {
-            return IntersectLocal(origin, direction, Plane, out distance, out normal);
-        }
-
-        private static Tuple<float, Vector3> Plane(Vector3 o, Vector3 d)
-        {
-            if (d.y >= 0f || o.y < 0f)
-            {
-                return null;
-            }
-            float t = -o.y / d.y;
-            Vector3 p = o + d * t;
-            if (Math.Abs(p.x) > 5f || Math.Abs(p.z) > 5f)
-            {
-                return null;
-            }
-            return Tuple.Create(t, Vector3.up);
         }
     }
 

@@ -14,31 +14,9 @@ namespace UnityEngine
             set { point__ = value; }
         }
 
-        public Vector3 normal
-        {
-            get { return normal__; }
-            set { normal__ = value; }
-        }
-
-        public float distance
-        {
-            get { return distance__; }
-            set { distance__ = value; }
-        }
-
-        public Collider collider
-        {
-            get { return collider__; }
-        }
-
         public Transform transform
         {
             get { return collider__ == null ? null : collider__.transform; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider__ == null ? null : collider__.attachedRigidbody; }
         }
     }
 
@@ -48,11 +26,7 @@ namespace UnityEngine
     /// </summary>
     public class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Vector3 origin, Vector3 direction)
         {
@@ -139,29 +113,9 @@ namespace UnityEngine
         internal Collider thisCollider__;
         internal Collider otherCollider__;
 
-        public Vector3 point
-        {
-            get { return point__; }
-        }
-
         public Vector3 normal
         {
             get { return normal__; }
-        }
-
-        public Collider thisCollider
-        {
-            get { return thisCollider__; }
-        }
-
-        public Collider otherCollider
-        {
-            get { return otherCollider__; }
-        }
-
-        public float separation
-        {
-            get { return 0f; }
         }
     }
 
@@ -193,34 +147,9 @@ namespace UnityEngine
             get { return gameObject__ == null ? null : gameObject__.transform; }
         }
 
-        public Collider collider
-        {
-            get { return gameObject__ == null ? null : gameObject__.GetComponent<Collider>(); }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return gameObject__ == null ? null : gameObject__.GetComponent<Rigidbody>(); }
-        }
-
-        public Vector3 relativeVelocity
-        {
-            get { return Vector3.zero; }
-        }
-
         public ContactPoint[] contacts
         {
             get { return (ContactPoint[])contacts__.Clone(); }
-        }
-
-        public int contactCount
-        {
-            get { return contacts__.Length; }
-        }
-
-        public ContactPoint GetContact(int index)
-        {
-            return contacts__[index];
         }
     }
 }

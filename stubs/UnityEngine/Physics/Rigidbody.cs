@@ -26,45 +26,11 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 angularVelocity
-        {
-            get { return angularVelocity__; }
-            set
-            {
-                angularVelocity__ = value;
-                sleeping__ = false;
-            }
-        }
-
         public bool isKinematic { get; set; }
-
-        public bool useGravity { get; set; } = true;
-
-        public float mass { get; set; } = 1f;
 
         public float drag { get; set; }
 
-        public float angularDrag { get; set; } = 0.05f;
-
         public bool freezeRotation { get; set; }
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            movePosition__ = position;
-            hasMovePosition__ = true;
-        }
 
         public void MoveRotation(Quaternion rot)
         {
@@ -80,11 +46,6 @@ namespace UnityEngine
         public void Sleep()
         {
             sleeping__ = true;
-        }
-
-        public bool IsSleeping()
-        {
-            return sleeping__;
         }
 
         internal void Step(float dt)

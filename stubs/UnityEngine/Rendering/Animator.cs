@@ -17,17 +17,6 @@ namespace UnityEngine
         public string name { get; set; }
 
         public AnimatorControllerParameterType type { get; set; }
-
-        public int nameHash
-        {
-            get { return Animator.StringToHash(name); }
-        }
-
-        public float defaultFloat { get; set; }
-
-        public int defaultInt { get; set; }
-
-        public bool defaultBool { get; set; }
     }
 
     /// <summary>
@@ -89,27 +78,6 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal int shortNameHash__;
-        internal float normalizedTime__;
-
-        public int shortNameHash
-        {
-            get { return shortNameHash__; }
-        }
-
-        public float normalizedTime
-        {
-            get { return normalizedTime__; }
-        }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == shortNameHash__;
-        }
-    }
-
     /// <summary>
     /// Triggers stay set until ResetTrigger (no state machine consumes them); GetBool reads a
     /// trigger too, as in Unity. Play records the state name for GetCurrentAnimatorStateInfo.
@@ -145,18 +113,11 @@ namespace UnityEngine
             }
         }
 
-        public int parameterCount
-        {
-            get { return controller__ == null ? 0 : controller__.parameters__.Count; }
-        }
-
         public float speed
         {
             get { return speed__; }
             set { speed__ = value; }
         }
-
-        public bool applyRootMotion { get; set; }
 
         public void SetTrigger(string name)
         {
@@ -168,37 +129,10 @@ namespace UnityEngine
             bools__[name] = false;
         }
 
-        public void SetBool(string name, bool value)
-        {
-            bools__[name] = value;
-        }
-
         public bool GetBool(string name)
         {
             bool value;
             return bools__.TryGetValue(name, out value) && value;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            floats__[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            float value;
-            return floats__.TryGetValue(name, out value) ? value : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            ints__[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int value;
-            return ints__.TryGetValue(name, out value) ? value : 0;
         }
 
         public void Play(string stateName)
@@ -215,31 +149,6 @@ namespace UnityEngine
         {
             state__ = stateName ?? string.Empty;
             stateTime__ = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimatorStateInfo info = new AnimatorStateInfo();
-            info.shortNameHash__ = StringToHash(state__);
-            info.normalizedTime__ = stateTime__;
-            return info;
-        }
-
-        /// <summary>
-        /// The CRC-32 of the UTF-8 name, as Unity does.
-        /// </summary>
-        public static int StringToHash(string name)
-        {
-            uint crc = 0xFFFFFFFFu;
-            foreach (byte b in Encoding.UTF8.GetBytes(name ?? string.Empty))
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++)
-                {
-                    crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
-                }
-            }
-            return (int)~crc;
         }
     }
 }

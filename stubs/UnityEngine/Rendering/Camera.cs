@@ -42,18 +42,6 @@ namespace UnityEngine
             set { fieldOfView__ = value; }
         }
 
-        public float nearClipPlane
-        {
-            get { return nearClipPlane__; }
-            set { nearClipPlane__ = value; }
-        }
-
-        public float farClipPlane
-        {
-            get { return farClipPlane__; }
-            set { farClipPlane__ = value; }
-        }
-
         public bool orthographic
         {
             get { return orthographic__; }
@@ -64,18 +52,6 @@ namespace UnityEngine
         {
             get { return orthographicSize__; }
             set { orthographicSize__ = value; }
-        }
-
-        public float depth
-        {
-            get { return depth__; }
-            set { depth__ = value; }
-        }
-
-        public int cullingMask
-        {
-            get { return cullingMask__; }
-            set { cullingMask__ = value; }
         }
 
         /// <summary>
@@ -112,11 +88,6 @@ namespace UnityEngine
                 aspect__ = value;
                 aspectSet__ = true;
             }
-        }
-
-        public void ResetAspect()
-        {
-            aspectSet__ = false;
         }
 
         /// <summary>
@@ -159,19 +130,6 @@ namespace UnityEngine
             float ny = pixelHeight > 0 ? (position.y - Screen.height * rect__.y) / pixelHeight * 2f - 1f : 0f;
             Vector3 local = new Vector3(nx * halfWidth, ny * halfHeight, position.z);
             return t.position + t.rotation * local;
-        }
-
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 s = WorldToScreenPoint(position);
-            return new Vector3(pixelWidth > 0 ? (s.x - Screen.width * rect__.x) / pixelWidth : 0f,
-                pixelHeight > 0 ? (s.y - Screen.height * rect__.y) / pixelHeight : 0f, s.z);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return ScreenToWorldPoint(new Vector3(Screen.width * rect__.x + position.x * pixelWidth,
-                Screen.height * rect__.y + position.y * pixelHeight, position.z));
         }
 
         /// <summary>

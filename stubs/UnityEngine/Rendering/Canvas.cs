@@ -49,16 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public float planeDistance
-        {
-            get { return planeDistance__; }
-            set
-            {
-                planeDistance__ = value;
-                Place();
-            }
-        }
-
         public float scaleFactor
         {
             get { return scaleFactor__; }
@@ -69,23 +59,11 @@ namespace UnityEngine
             }
         }
 
-        public float referencePixelsPerUnit { get; set; } = 100f;
-
         public int sortingOrder
         {
             get { return sortingOrder__; }
             set { sortingOrder__ = value; }
         }
-
-        public bool overrideSorting
-        {
-            get { return overrideSorting__; }
-            set { overrideSorting__ = value; }
-        }
-
-        public string sortingLayerName { get; set; } = "Default";
-
-        public bool pixelPerfect { get; set; }
 
         /// <summary>
         /// No canvas above it (among the parents on active objects).
@@ -102,52 +80,6 @@ namespace UnityEngine
                     }
                 }
                 return true;
-            }
-        }
-
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (Transform t = transform.parent; t != null; t = t.parent)
-                {
-                    Canvas c = t.GetComponent<Canvas>();
-                    if (c != null)
-                    {
-                        root = c;
-                    }
-                }
-                return root;
-            }
-        }
-
-        public static Material GetDefaultCanvasMaterial()
-        {
-            if (defaultMaterial__ == null)
-            {
-                defaultMaterial__ = new Material(Shader.Find("UI/Default"));
-                defaultMaterial__.name = "Default UI Material";
-            }
-            return defaultMaterial__;
-        }
-
-        /// <summary>
-        /// Places the root canvases and runs the UI rebuild (Host.EndOfFrameHooks) now.
-        /// </summary>
-        public static void ForceUpdateCanvases()
-        {
-            UpdateRootCanvases();
-            foreach (System.Action hook in Host.EndOfFrameHooks.ToArray())
-            {
-                try
-                {
-                    hook();
-                }
-                catch (System.Exception e)
-                {
-                    Debug.LogException(e);
-                }
             }
         }
 
@@ -216,11 +148,5 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-
-        public bool interactable { get; set; } = true;
-
-        public bool blocksRaycasts { get; set; } = true;
-
-        public bool ignoreParentGroups { get; set; }
     }
 }

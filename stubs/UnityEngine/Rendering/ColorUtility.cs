@@ -49,16 +49,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static string ToHtmlStringRGB(Color color)
-        {
-            return Byte(color.r) + Byte(color.g) + Byte(color.b);
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            return Byte(color.r) + Byte(color.g) + Byte(color.b) + Byte(color.a);
-        }
-
         private static string Byte(float f)
         {
             int v = (int)Math.Round(Math.Max(0f, Math.Min(1f, f)) * 255f);

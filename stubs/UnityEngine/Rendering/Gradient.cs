@@ -47,22 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return (GradientAlphaKey[])alphaKeys__.Clone(); }
-            set
-            {
-                alphaKeys__ = value == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])value.Clone();
-                Array.Sort(alphaKeys__, (a, b) => a.time.CompareTo(b.time));
-            }
-        }
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
         public Color Evaluate(float time)
         {
             float t = float.IsNaN(time) ? 0f : Math.Max(0f, Math.Min(1f, time));

@@ -17,15 +17,6 @@ namespace UnityEngine
             set { enabled__ = value; }
         }
 
-        public bool isVisible
-        {
-            get { return enabled__ && gameObject.activeInHierarchy; }
-        }
-
-        public int sortingOrder { get; set; }
-
-        public string sortingLayerName { get; set; } = "Default";
-
         public Material sharedMaterial
         {
             get { return materials__.Length > 0 ? materials__[0] : null; }

@@ -5,19 +5,6 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
-    }
-
     public sealed class Application
     {
         private static string dataPath__;
@@ -53,40 +40,6 @@ namespace UnityEngine
         public static string unityVersion
         {
             get { return "2018.4.0f1"; }
-        }
-
-        /// <summary>
-        /// The player of the machine it runs on (WindowsPlayer, OSXPlayer or LinuxPlayer).
-        /// </summary>
-        public static RuntimePlatform platform
-        {
-            get
-            {
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
-                {
-                    return RuntimePlatform.WindowsPlayer;
-                }
-                if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
-                {
-                    return RuntimePlatform.OSXPlayer;
-                }
-                return RuntimePlatform.LinuxPlayer;
-            }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return false; }
         }
 
         /// <summary>

@@ -18,13 +18,7 @@ namespace UnityEngine
 
         public Vector2 position { get; set; }
 
-        public Vector2 rawPosition { get; set; }
-
         public Vector2 deltaPosition { get; set; }
-
-        public float deltaTime { get; set; }
-
-        public int tapCount { get; set; }
 
         public TouchPhase phase { get; set; }
     }
@@ -45,19 +39,9 @@ namespace UnityEngine
 
         public float updateInterval { get; set; }
 
-        public Vector3 rotationRate
-        {
-            get { return rotationRate__; }
-        }
-
         public Vector3 rotationRateUnbiased
         {
             get { return rotationRateUnbiased__; }
-        }
-
-        public Quaternion attitude
-        {
-            get { return Quaternion.identity; }
         }
     }
 
@@ -92,41 +76,6 @@ namespace UnityEngine
             return keysFrame__.Contains(key) && !keysPrevious__.Contains(key);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !keysFrame__.Contains(key) && keysPrevious__.Contains(key);
-        }
-
-        public static bool anyKey
-        {
-            get { return keysFrame__.Count > 0 || mouseFrame__; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (KeyCode key in keysFrame__)
-                {
-                    if (!keysPrevious__.Contains(key))
-                    {
-                        return true;
-                    }
-                }
-                return mouseFrame__ && !mousePrevious__;
-            }
-        }
-
-        public static Vector3 mousePosition
-        {
-            get { return mousePosition__; }
-        }
-
-        public static bool mousePresent
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// Only the left button (0) is fed by the host.
         /// </summary>
@@ -135,35 +84,14 @@ namespace UnityEngine
             return button == 0 && mouseFrame__;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && mouseFrame__ && !mousePrevious__;
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && !mouseFrame__ && mousePrevious__;
         }
 
-        public static float GetAxis(string axisName)
-        {
-            float value;
-            return axes__.TryGetValue(axisName, out value) ? value : 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
         public static int touchCount
         {
             get { return touchesFrame__.Length; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])touchesFrame__.Clone(); }
         }
 
         public static Touch GetTouch(int index)
@@ -174,13 +102,6 @@ namespace UnityEngine
             }
             return touchesFrame__[index];
         }
-
-        public static bool touchSupported
-        {
-            get { return true; }
-        }
-
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static Gyroscope gyro
         {
@@ -211,11 +132,6 @@ namespace UnityEngine
         {
             touchesHost__ = touches == null ? new Touch[0] : (Touch[])touches.Clone();
             touchesSet__ = true;
-        }
-
-        internal static void SetAxis(string axisName, float value)
-        {
-            axes__[axisName] = value;
         }
 
         internal static void SetGyro(Vector3 rotationRate, Vector3 rotationRateUnbiased)

@@ -42,15 +42,6 @@ namespace UnityEngine
             return -1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= names__.Length)
-            {
-                return string.Empty;
-            }
-            return names__[layer] ?? string.Empty;
-        }
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

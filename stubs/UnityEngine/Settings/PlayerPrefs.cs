@@ -42,68 +42,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            Load();
-            int value;
-            return ints__.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Load();
-            Forget(key);
-            ints__[key] = value;
-            Save();
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            Load();
-            float value;
-            return floats__.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Load();
-            Forget(key);
-            floats__[key] = value;
-            Save();
-        }
-
-        public static bool HasKey(string key)
-        {
-            Load();
-            return strings__.ContainsKey(key) || ints__.ContainsKey(key) || floats__.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Load();
-            Forget(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Load();
-            strings__.Clear();
-            ints__.Clear();
-            floats__.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             Load();

@@ -17,11 +17,6 @@ namespace UnityEngine
             get { return height__; }
         }
 
-        public static float dpi
-        {
-            get { return 96f; }
-        }
-
         /// <summary>
         /// Kept only (SleepTimeout.NeverSleep or SystemSetting or seconds).
         /// </summary>

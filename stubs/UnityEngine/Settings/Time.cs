@@ -33,11 +33,6 @@ namespace UnityEngine
             get { return time__; }
         }
 
-        public static float unscaledTime
-        {
-            get { return unscaledTime__; }
-        }
-
         public static float timeScale
         {
             get { return timeScale__; }
@@ -61,21 +56,6 @@ namespace UnityEngine
         public static float fixedUnscaledDeltaTime
         {
             get { return timeScale__ > 0f ? fixedDeltaTime__ / timeScale__ : fixedDeltaTime__; }
-        }
-
-        public static float fixedTime
-        {
-            get { return time__; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return realtime__; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return time__; }
         }
 
         internal static void BeginFrame(float dt)

@@ -50,11 +50,6 @@ namespace UnityEngine
             material__ = material;
         }
 
-        public Material GetMaterial()
-        {
-            return material__;
-        }
-
         public void Clear()
         {
             mesh__ = null;

@@ -11,18 +11,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected Vector2 m_Spacing = Vector2.zero;
 
-        public Vector2 cellSize
-        {
-            get { return m_CellSize; }
-            set { m_CellSize = value; }
-        }
-
-        public Vector2 spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; }
-        }
-
         protected override void SetLayout(List<RectTransform> children, float width)
         {
             int columns = Mathf.Max(1, Mathf.FloorToInt((width + m_Spacing.x + 0.001f) / (m_CellSize.x + m_Spacing.x)));

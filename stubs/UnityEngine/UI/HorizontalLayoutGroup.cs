@@ -8,12 +8,6 @@ namespace UnityEngine.UI
         [SerializeField]
         protected float m_Spacing;
 
-        public float spacing
-        {
-            get { return m_Spacing; }
-            set { m_Spacing = value; }
-        }
-
         protected override void SetLayout(List<RectTransform> children, float width)
         {
             float x = 0f;

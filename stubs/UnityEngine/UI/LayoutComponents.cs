@@ -24,14 +24,11 @@ namespace UnityEngine.UI
         {
             ConstantPixelSize,
             ScaleWithScreenSize,
-            ConstantPhysicalSize
         }
 
         public enum ScreenMatchMode
         {
             MatchWidthOrHeight = 0,
-            Expand = 1,
-            Shrink = 2
         }
 
         public ScaleMode uiScaleMode { get; set; }

@@ -16,11 +16,6 @@ namespace UnityEngine
         {
         }
 
-        public int vertexCount
-        {
-            get { return vertices__.Length; }
-        }
-
         public Vector3[] vertices
         {
             get { return (Vector3[])vertices__.Clone(); }
@@ -43,12 +38,6 @@ namespace UnityEngine
         {
             get { return (Color32[])colors32__.Clone(); }
             set { colors32__ = value == null ? new Color32[0] : (Color32[])value.Clone(); }
-        }
-
-        public Vector2[] uv
-        {
-            get { return ToVector2(uv0__); }
-            set { uv0__ = ToVector4(value); }
         }
 
         public int[] triangles

@@ -8,12 +8,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_Interactable = true;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
         /// <summary>
         /// Only the control's own flag (CanvasGroup.interactable is not consulted).
         /// </summary>

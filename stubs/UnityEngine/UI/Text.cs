@@ -47,20 +47,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public Font font
-        {
-            get { return m_Font; }
-            set
-            {
-                if (m_Font == value)
-                {
-                    return;
-                }
-                m_Font = value;
-                SetAllDirty();
-            }
-        }
-
         public int fontSize
         {
             get { return m_FontSize; }

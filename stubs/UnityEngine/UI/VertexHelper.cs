@@ -148,23 +148,6 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Replaces the contents with a plain triangle list: every three vertices make one triangle.
-        /// </summary>
-        public void AddUIVertexTriangleStream(List<UIVertex> verts)
-        {
-            if (verts == null)
-            {
-                return;
-            }
-            Clear();
-            for (int i = 0; i < verts.Count; i++)
-            {
-                AddVert(verts[i]);
-                indices__.Add(i);
-            }
-        }
-
-        /// <summary>
         /// One entry per index, so a quad gives six vertices.
         /// </summary>
         public void GetUIVertexStream(List<UIVertex> stream)

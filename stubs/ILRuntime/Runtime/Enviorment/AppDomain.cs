@@ -24,11 +24,6 @@ namespace ILRuntime.Runtime.Enviorment
         {
         }
 
-        public void LoadAssembly(Stream stream)
-        {
-            this.LoadAssembly(stream, null, null);
-        }
-
         /// <summary>
         /// Loads the assembly image (and its symbols, if given, for line numbers in stack traces).
         /// The symbol reader is accepted and not needed.

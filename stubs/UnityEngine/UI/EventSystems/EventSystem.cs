@@ -34,14 +34,6 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>
-        /// The mouse (pointer id -1) is over a UI object.
-        /// </summary>
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(PointerInput.MouseId);
-        }
-
-        /// <summary>
         /// There is no screen raycast in the stand-in: a pointer is over a UI object when the host
         /// routed a pointer event to one for that pointer id (see PointerInput), until the next end
         /// of frame.

@@ -21,12 +21,6 @@ namespace UnityEngine.Events
             calls__.Add(call);
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            // Like Unity, every registration of the same target and method goes.
-            calls__.RemoveAll(d => d.Equals(call));
-        }
-
         /// <summary>
         /// A snapshot, so listeners added or removed during Invoke take effect from the next Invoke.
         /// </summary>
@@ -59,11 +53,6 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate call in GetCalls())
@@ -79,11 +68,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            RemoveCall(call);
         }
 
         public void Invoke(T0 arg0)
