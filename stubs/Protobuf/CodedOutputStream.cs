@@ -8,8 +8,6 @@ namespace Google.Protobuf
 {
     public sealed class CodedOutputStream : IDisposable
     {
-        private const int StreamBufferSize = 4096;
-
         private readonly byte[] buffer;
         private readonly int limit;
         private readonly Stream output;

@@ -19,10 +19,5 @@ namespace UnityEngine
         {
             get { return length__; }
         }
-
-        public int samples
-        {
-            get { return (int)(length__ * frequency__); }
-        }
     }
 }

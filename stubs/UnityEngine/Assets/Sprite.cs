@@ -7,7 +7,6 @@ namespace UnityEngine
         private Rect rect__;
         private Vector2 pivot__;
         private float pixelsPerUnit__ = 100f;
-        private Vector4 border__ = Vector4.zero;
 
         internal Sprite()
         {

@@ -25,8 +25,6 @@ namespace UnityEngine
     /// </summary>
     public sealed class Texture2D : Texture
     {
-        private static Texture2D whiteTexture__;
-
         public Texture2D(int width, int height)
         {
             width__ = width;

@@ -75,7 +75,6 @@ namespace UnityEngine
     public sealed class AddComponentMenu : Attribute
     {
         private readonly string addComponentMenu__;
-        private readonly int order__;
 
         public AddComponentMenu(string menuName)
         {

@@ -149,12 +149,6 @@ namespace UnityEngine
             return current;
         }
 
-        [Obsolete("FindChild has been deprecated. Use Find instead (UnityUpgradable) -> Find([mscorlib] System.String)", false)]
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
         public int GetSiblingIndex()
         {
             return (object)parent__ == null ? Runtime.RootIndex(this) : parent__.children__.IndexOf(this);

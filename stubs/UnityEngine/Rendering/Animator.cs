@@ -87,10 +87,6 @@ namespace UnityEngine
         private RuntimeAnimatorController controller__;
         private float speed__ = 1f;
         private readonly Dictionary<string, bool> bools__ = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> floats__ = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> ints__ = new Dictionary<string, int>();
-        private string state__ = string.Empty;
-        private float stateTime__;
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -133,22 +129,6 @@ namespace UnityEngine
         {
             bool value;
             return bools__.TryGetValue(name, out value) && value;
-        }
-
-        public void Play(string stateName)
-        {
-            Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
-        }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            state__ = stateName ?? string.Empty;
-            stateTime__ = float.IsInfinity(normalizedTime) ? 0f : normalizedTime;
         }
     }
 }

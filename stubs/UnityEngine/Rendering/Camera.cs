@@ -9,11 +9,8 @@ namespace UnityEngine
     {
         private float fieldOfView__ = 60f;
         private float nearClipPlane__ = 0.3f;
-        private float farClipPlane__ = 1000f;
         private bool orthographic__;
         private float orthographicSize__ = 5f;
-        private float depth__;
-        private int cullingMask__ = -1;
         private Rect rect__ = new Rect(0f, 0f, 1f, 1f);
         private float aspect__;
         private bool aspectSet__;

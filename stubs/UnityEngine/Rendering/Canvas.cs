@@ -20,14 +20,11 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
-        private static Material defaultMaterial__;
-
         private RenderMode renderMode__ = RenderMode.ScreenSpaceOverlay;
         private Camera worldCamera__;
         private float planeDistance__ = 100f;
         private float scaleFactor__ = 1f;
         private int sortingOrder__;
-        private bool overrideSorting__;
 
         public RenderMode renderMode
         {

@@ -49,12 +49,6 @@ namespace UnityEngine
             return true;
         }
 
-        private static string Byte(float f)
-        {
-            int v = (int)Math.Round(Math.Max(0f, Math.Min(1f, f)) * 255f);
-            return v.ToString("X2", CultureInfo.InvariantCulture);
-        }
-
         private static bool TryNamed(string name, out Color color)
         {
             string hex;

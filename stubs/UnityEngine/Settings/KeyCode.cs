@@ -20,8 +20,5 @@ namespace UnityEngine
         S = 115,
         T = 116,
         W = 119,
-        F1 = 282,
-        F2 = 283,
-        F3 = 284,
     }
 }

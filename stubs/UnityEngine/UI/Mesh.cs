@@ -76,25 +76,5 @@ namespace UnityEngine
                 uv1__ = (Vector4[])uvs.Clone();
             }
         }
-
-        private static Vector2[] ToVector2(Vector4[] source)
-        {
-            Vector2[] result = new Vector2[source.Length];
-            for (int i = 0; i < result.Length; i++)
-            {
-                result[i] = new Vector2(source[i].x, source[i].y);
-            }
-            return result;
-        }
-
-        private static Vector4[] ToVector4(Vector2[] source)
-        {
-            Vector4[] result = new Vector4[source == null ? 0 : source.Length];
-            for (int i = 0; i < result.Length; i++)
-            {
-                result[i] = new Vector4(source[i].x, source[i].y, 0f, 0f);
-            }
-            return result;
-        }
     }
 }

@@ -12,9 +12,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         [SerializeField]
-        private Font m_Font;
-
-        [SerializeField]
         private int m_FontSize = 14;
 
         [SerializeField]
