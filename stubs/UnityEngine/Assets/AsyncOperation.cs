@@ -139,11 +139,6 @@ namespace UnityEngine
             return request;
         }
 
-        public Object asset
-        {
-            get { return isDone && allAssets__.Length > 0 ? allAssets__[0] : null; }
-        }
-
         public Object[] allAssets
         {
             get { return isDone ? allAssets__ : new Object[0]; }

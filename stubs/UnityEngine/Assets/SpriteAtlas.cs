@@ -16,11 +16,6 @@ namespace UnityEngine.U2D
         {
         }
 
-        public string tag
-        {
-            get { return name; }
-        }
-
         public int spriteCount
         {
             get { return sprites__.Count; }

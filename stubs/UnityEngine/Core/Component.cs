@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (see README.md): Component (a part of a GameObject) and Behaviour (a component that can be enabled).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,12 +15,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (object)gameObject__ == null ? null : gameObject__.transform__; }
-        }
-
-        public string tag
-        {
-            get { return gameObject__.tag; }
-            set { gameObject__.tag = value; }
         }
 
         internal override string GetName()

@@ -282,12 +282,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = FromToRotation(Vector3.up, value); }
-        }
-
         // ---- conversions ----
 
         public Vector3 TransformPoint(Vector3 position)
@@ -378,31 +372,6 @@ namespace UnityEngine
                 return Quaternion.identity;
             }
             return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-        }
-
-        /// <summary>
-        /// The shortest rotation turning direction from onto direction to.
-        /// </summary>
-        internal static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 a = from.normalized;
-            Vector3 b = to.normalized;
-            float dot = Vector3.Dot(a, b);
-            if (dot > 0.999999f)
-            {
-                return Quaternion.identity;
-            }
-            if (dot < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, a);
-                if (axis.magnitude < 1e-6f)
-                {
-                    axis = Vector3.Cross(Vector3.up, a);
-                }
-                return Quaternion.AngleAxis(180f, axis.normalized);
-            }
-            float angle = (float)(Math.Acos(dot) * 180.0 / Math.PI);
-            return Quaternion.AngleAxis(angle, Vector3.Cross(a, b).normalized);
         }
     }
 }

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public bool isKinematic { get; set; }
 
-        public float drag { get; set; }
-
         public bool freezeRotation { get; set; }
 
         public void MoveRotation(Quaternion rot)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (see README.md): Animator (kept parameters, triggers and the state asked for; nothing animates) and its controller types.
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {

@@ -51,15 +51,6 @@ namespace UnityEngine
             set { orthographicSize__ = value; }
         }
 
-        /// <summary>
-        /// The viewport rect (0..1 of the screen).
-        /// </summary>
-        public Rect rect
-        {
-            get { return rect__; }
-            set { rect__ = value; }
-        }
-
         public int pixelWidth
         {
             get { return (int)(Screen.width * rect__.width); }

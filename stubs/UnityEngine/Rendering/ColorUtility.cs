@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (see README.md): ColorUtility, HTML colour strings.
-using System;
 using System.Globalization;
 
 namespace UnityEngine

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine (see README.md): Application (the folders the host sets, Quit, platform and player settings).
-using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
