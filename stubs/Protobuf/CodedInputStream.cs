@@ -1,4 +1,4 @@
-// Stand-in for Google.Protobuf (see README.md): reads the protobuf wire format from a byte range or a stream.
+// Stand-in for Google.Protobuf (see README.md): reads the protobuf wire format from a byte range.
 using System;
 using System.Buffers.Binary;
 using System.IO;

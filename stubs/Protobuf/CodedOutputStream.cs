@@ -1,4 +1,4 @@
-// Stand-in for Google.Protobuf (see README.md): writes the protobuf wire format into a byte array or a stream.
+// Stand-in for Google.Protobuf (see README.md): writes the protobuf wire format into a byte array.
 using System;
 using System.Buffers.Binary;
 using System.IO;

@@ -74,11 +74,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
     public sealed class AddComponentMenu : Attribute
     {
-        private readonly string addComponentMenu__;
-
         public AddComponentMenu(string menuName)
         {
-            addComponentMenu__ = menuName;
         }
     }
 

@@ -83,7 +83,6 @@ namespace UnityEngine.Networking
         private static readonly HttpClient client__ = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
         private readonly Dictionary<string, string> requestHeaders__ = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private Dictionary<string, string> responseHeaders__ = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private Task<Result> task__;
         private CancellationTokenSource cancel__;
         private UnityWebRequestAsyncOperation operation__;
@@ -208,7 +207,6 @@ namespace UnityEngine.Networking
         {
             Result result = task__.IsCompletedSuccessfully ? task__.Result : new Result { Error = "Request aborted", NetworkError = true };
             responseCode = result.Code;
-            responseHeaders__ = result.Headers;
             error = result.Error;
             isNetworkError = result.NetworkError;
             isHttpError = !result.NetworkError && result.Code >= 400;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): the colliders that Physics.Raycast can hit (box, sphere, capsule, and a mesh taken as Unity's 10 x 10 plane).
+// Stand-in for the Unity engine (see README.md): the colliders that Physics.Raycast can hit (box and capsule).
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): Application (the folders the host sets, Quit, platform and player settings).
+// Stand-in for the Unity engine (see README.md): Application (the folders the host sets, Quit and player settings).
 using System.IO;
 
 namespace UnityEngine

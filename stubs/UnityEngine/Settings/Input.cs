@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): Input (keys, mouse, touches, axes, gyroscope) as the host feeds them.
+// Stand-in for the Unity engine (see README.md): Input (keys, mouse buttons, touches, gyroscope) as the host feeds them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -46,8 +46,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A frame sees the state the host set before it (Host.SetKey, SetMouse, SetTouches,
-    /// SetAxis). GetKeyDown/GetKeyUp (and the mouse ones) compare with the previous frame. Touches
+    /// A frame sees the state the host set before it (Host.SetKey, SetMouse,
+    /// SetTouches). GetKeyDown (and the mouse ones) compare with the previous frame. Touches
     /// the host did not set again move on by themselves: Began and Moved become Stationary, Ended
     /// and Canceled go away.
     /// </summary>
@@ -56,8 +56,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> keysHost__ = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysFrame__ = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysPrevious__ = new HashSet<KeyCode>();
-        private static readonly Dictionary<string, float> axes__ = new Dictionary<string, float>();
-        private static Vector3 mousePosition__ = Vector3.zero;
         private static bool mouseHost__;
         private static bool mouseFrame__;
         private static bool mousePrevious__;
@@ -124,7 +122,6 @@ namespace UnityEngine
 
         internal static void SetMouse(Vector3 position, bool down)
         {
-            mousePosition__ = position;
             mouseHost__ = down;
         }
 
@@ -171,8 +168,6 @@ namespace UnityEngine
             keysHost__.Clear();
             keysFrame__ = new HashSet<KeyCode>();
             keysPrevious__ = new HashSet<KeyCode>();
-            axes__.Clear();
-            mousePosition__ = Vector3.zero;
             mouseHost__ = false;
             mouseFrame__ = false;
             mousePrevious__ = false;

@@ -11,11 +11,9 @@ namespace UnityEngine
         private static float deltaTime__;
         private static float unscaledDeltaTime__;
         private static float time__;
-        private static float unscaledTime__;
         private static float timeScale__ = 1f;
         private static int frameCount__;
         private static float fixedDeltaTime__ = 0.02f;
-        private static float realtime__;
         internal static bool inFixedStep__;
 
         public static float deltaTime
@@ -64,8 +62,6 @@ namespace UnityEngine
             unscaledDeltaTime__ = dt;
             deltaTime__ = dt * timeScale__;
             time__ += deltaTime__;
-            unscaledTime__ += dt;
-            realtime__ += dt;
         }
 
         internal static void Reset()
@@ -73,11 +69,9 @@ namespace UnityEngine
             deltaTime__ = 0f;
             unscaledDeltaTime__ = 0f;
             time__ = 0f;
-            unscaledTime__ = 0f;
             timeScale__ = 1f;
             frameCount__ = 0;
             fixedDeltaTime__ = 0.02f;
-            realtime__ = 0f;
             inFixedStep__ = false;
         }
     }

@@ -1,10 +1,9 @@
-// Stand-in for the Unity engine's UI (see README.md): CanvasRenderer, which keeps the mesh and material of the last Graphic rebuild.
+// Stand-in for the Unity engine's UI (see README.md): CanvasRenderer, which keeps the mesh of the last Graphic rebuild.
 namespace UnityEngine
 {
     public sealed class CanvasRenderer : Component
     {
         private Mesh mesh__;
-        private Material material__;
         private float alpha__ = 1f;
 
         public float GetAlpha()
@@ -47,13 +46,11 @@ namespace UnityEngine
 
         public void SetMaterial(Material material, int index)
         {
-            material__ = material;
         }
 
         public void Clear()
         {
             mesh__ = null;
-            material__ = null;
         }
     }
 }
