@@ -13,11 +13,6 @@ namespace UnityEngine
             set { mask__ = value; }
         }
 
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.mask__;
-        }
-
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask mask = new LayerMask();
