@@ -1,4 +1,4 @@
-// Stand-in for Google.Protobuf (see README.md): writes the protobuf wire format into a byte array or a stream.
+// Stand-in for Google.Protobuf (see README.md): writes the protobuf wire format into a byte array.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -8,8 +8,6 @@ namespace Google.Protobuf
 {
     public sealed class CodedOutputStream : IDisposable
     {
-        private const int StreamBufferSize = 4096;
-
         private readonly byte[] buffer;
         private readonly int limit;
         private readonly Stream output;
@@ -28,20 +26,6 @@ namespace Google.Protobuf
             this.limit = flatArray.Length;
         }
 
-        /// <summary>
-        /// Buffers and passes the bytes on to the stream when the buffer fills and on Flush.
-        /// </summary>
-        public CodedOutputStream(Stream output)
-        {
-            if (output == null)
-            {
-                throw new ArgumentNullException("output");
-            }
-            this.output = output;
-            this.buffer = new byte[StreamBufferSize];
-            this.limit = StreamBufferSize;
-        }
-
         public void WriteRawTag(byte b1)
         {
             this.WriteRawByte(b1);
@@ -58,16 +42,6 @@ namespace Google.Protobuf
                 // Negative values are sign-extended to 64 bits: always ten bytes.
                 this.WriteRawVarint64((ulong)(long)value);
             }
-        }
-
-        public void WriteInt64(long value)
-        {
-            this.WriteRawVarint64((ulong)value);
-        }
-
-        public void WriteBool(bool value)
-        {
-            this.WriteRawByte(value ? (byte)1 : (byte)0);
         }
 
         public void WriteFloat(float value)
@@ -129,16 +103,6 @@ namespace Google.Protobuf
             return 10;
         }
 
-        public static int ComputeInt64Size(long value)
-        {
-            return ComputeRawVarint64Size((ulong)value);
-        }
-
-        public static int ComputeBoolSize(bool value)
-        {
-            return 1;
-        }
-
         public static int ComputeStringSize(string value)
         {
             int byteCount = Encoding.UTF8.GetByteCount(value);
@@ -180,17 +144,6 @@ namespace Google.Protobuf
         internal void WriteLength(int length)
         {
             this.WriteRawVarint64((uint)length);
-        }
-
-        /// <summary>
-        /// Over an array, every byte must have been written (CalculateSize agreed with WriteTo).
-        /// </summary>
-        internal void CheckNoSpaceLeft()
-        {
-            if (this.output == null && this.position != this.limit)
-            {
-                throw new InvalidOperationException("Did not write as much data as expected.");
-            }
         }
 
         private void WriteRawVarint64(ulong value)

@@ -26,10 +26,6 @@ namespace UnityEngine
             get { return isDone__ ? 1f : Progress(); }
         }
 
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
-
         public event Action<AsyncOperation> completed
         {
             add
@@ -141,11 +137,6 @@ namespace UnityEngine
             request.allAssets__ = assets;
             request.CompleteNextFrame();
             return request;
-        }
-
-        public Object asset
-        {
-            get { return isDone && allAssets__.Length > 0 ? allAssets__[0] : null; }
         }
 
         public Object[] allAssets

@@ -7,7 +7,6 @@ namespace UnityEngine
         private Rect rect__;
         private Vector2 pivot__;
         private float pixelsPerUnit__ = 100f;
-        private Vector4 border__ = Vector4.zero;
 
         internal Sprite()
         {
@@ -41,29 +40,9 @@ namespace UnityEngine
             get { return rect__; }
         }
 
-        public Rect textureRect
-        {
-            get { return rect__; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return pivot__; }
-        }
-
         public float pixelsPerUnit
         {
             get { return pixelsPerUnit__; }
-        }
-
-        public Vector4 border
-        {
-            get { return border__; }
-        }
-
-        public bool packed
-        {
-            get { return false; }
         }
     }
 }

@@ -25,29 +25,10 @@ namespace UnityEngine
     /// </summary>
     public sealed class Texture2D : Texture
     {
-        private static Texture2D whiteTexture__;
-
         public Texture2D(int width, int height)
         {
             width__ = width;
             height__ = height;
-        }
-
-        public static Texture2D whiteTexture
-        {
-            get
-            {
-                if (whiteTexture__ == null)
-                {
-                    whiteTexture__ = new Texture2D(4, 4);
-                    whiteTexture__.name = "UnityWhite";
-                }
-                return whiteTexture__;
-            }
-        }
-
-        public void Apply()
-        {
         }
     }
 }

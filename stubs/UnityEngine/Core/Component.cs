@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (see README.md): Component (a part of a GameObject) and Behaviour (a component that can be enabled).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -18,12 +17,6 @@ namespace UnityEngine
             get { return (object)gameObject__ == null ? null : gameObject__.transform__; }
         }
 
-        public string tag
-        {
-            get { return gameObject__.tag; }
-            set { gameObject__.tag = value; }
-        }
-
         internal override string GetName()
         {
             return (object)gameObject__ == null ? base.GetName() : gameObject__.name;
@@ -39,11 +32,6 @@ namespace UnityEngine
             {
                 gameObject__.name = value;
             }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject__.CompareTag(tag);
         }
 
         /// <summary>
@@ -73,34 +61,9 @@ namespace UnityEngine
             return gameObject__.GetComponents<T>();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            gameObject__.GetComponents(results);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return gameObject__.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObject__.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return gameObject__.GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return gameObject__.GetComponentInChildren(type, includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -118,24 +81,9 @@ namespace UnityEngine
             return gameObject__.GetComponentInParent<T>(false);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentInParent<T>(includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return gameObject__.GetComponentInParent(type);
-        }
-
         public T[] GetComponentsInParent<T>()
         {
             return gameObject__.GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return gameObject__.GetComponentsInParent<T>(includeInactive);
         }
     }
 

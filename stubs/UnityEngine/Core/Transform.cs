@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 
@@ -35,19 +34,6 @@ namespace UnityEngine
         {
             get { return parent__; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while ((object)t.parent__ != null)
-                {
-                    t = t.parent__;
-                }
-                return t;
-            }
         }
 
         public int childCount
@@ -163,12 +149,6 @@ namespace UnityEngine
             return current;
         }
 
-        [Obsolete("FindChild has been deprecated. Use Find instead (UnityUpgradable) -> Find([mscorlib] System.String)", false)]
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
         public int GetSiblingIndex()
         {
             return (object)parent__ == null ? Runtime.RootIndex(this) : parent__.children__.IndexOf(this);
@@ -202,14 +182,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children__.ToArray())
-            {
-                child.SetParent(null, true);
-            }
         }
 
         public IEnumerator GetEnumerator()
@@ -310,18 +282,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = FromToRotation(Vector3.up, value); }
-        }
-
         // ---- conversions ----
 
         public Vector3 TransformPoint(Vector3 position)
@@ -330,46 +290,10 @@ namespace UnityEngine
             return (object)parent__ == null ? p : parent__.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = (object)parent__ == null ? position : parent__.InverseTransformPoint(position);
             return Div(Quaternion.Inverse(localRotation__) * (p - localPosition), localScale__);
-        }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 TransformDirection(float x, float y, float z)
-        {
-            return TransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 InverseTransformDirection(float x, float y, float z)
-        {
-            return InverseTransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            Vector3 v = localRotation__ * Mul(localScale__, vector);
-            return (object)parent__ == null ? v : parent__.TransformVector(v);
         }
 
         public Vector3 InverseTransformVector(Vector3 vector)
@@ -379,36 +303,6 @@ namespace UnityEngine
         }
 
         // ---- movement ----
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.World ? translation : TransformDirection(translation));
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position = position + ((object)relativeTo == null ? translation : relativeTo.TransformDirection(translation));
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
 
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
@@ -428,44 +322,11 @@ namespace UnityEngine
             Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRotation__ * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
         }
 
         public void LookAt(Vector3 worldPosition)
@@ -511,31 +372,6 @@ namespace UnityEngine
                 return Quaternion.identity;
             }
             return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-        }
-
-        /// <summary>
-        /// The shortest rotation turning direction from onto direction to.
-        /// </summary>
-        internal static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 a = from.normalized;
-            Vector3 b = to.normalized;
-            float dot = Vector3.Dot(a, b);
-            if (dot > 0.999999f)
-            {
-                return Quaternion.identity;
-            }
-            if (dot < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, a);
-                if (axis.magnitude < 1e-6f)
-                {
-                    axis = Vector3.Cross(Vector3.up, a);
-                }
-                return Quaternion.AngleAxis(180f, axis.normalized);
-            }
-            float angle = (float)(Math.Acos(dot) * 180.0 / Math.PI);
-            return Quaternion.AngleAxis(angle, Vector3.Cross(a, b).normalized);
         }
     }
 }

@@ -79,13 +79,10 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
-        public const string kHttpVerbPOST = "POST";
 
         private static readonly HttpClient client__ = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
         private readonly Dictionary<string, string> requestHeaders__ = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        private Dictionary<string, string> responseHeaders__ = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private Task<Result> task__;
         private CancellationTokenSource cancel__;
         private UnityWebRequestAsyncOperation operation__;
@@ -105,11 +102,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest()
         {
             method = kHttpVerbGET;
-        }
-
-        public UnityWebRequest(string url) : this()
-        {
-            this.url = url;
         }
 
         public UnityWebRequest(string url, string method)
@@ -166,22 +158,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public void SetRequestHeader(string name, string value)
-        {
-            requestHeaders__[name] = value;
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            string value;
-            return responseHeaders__.TryGetValue(name, out value) ? value : null;
-        }
-
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            return new Dictionary<string, string>(responseHeaders__);
-        }
-
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (operation__ != null)
@@ -231,7 +207,6 @@ namespace UnityEngine.Networking
         {
             Result result = task__.IsCompletedSuccessfully ? task__.Result : new Result { Error = "Request aborted", NetworkError = true };
             responseCode = result.Code;
-            responseHeaders__ = result.Headers;
             error = result.Error;
             isNetworkError = result.NetworkError;
             isHttpError = !result.NetworkError && result.Code >= 400;

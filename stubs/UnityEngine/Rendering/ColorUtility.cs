@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (see README.md): ColorUtility, HTML colour strings.
-using System;
 using System.Globalization;
 
 namespace UnityEngine
@@ -47,22 +46,6 @@ namespace UnityEngine
             }
             color = new Color(((value >> 24) & 0xFF) / 255f, ((value >> 16) & 0xFF) / 255f, ((value >> 8) & 0xFF) / 255f, (value & 0xFF) / 255f);
             return true;
-        }
-
-        public static string ToHtmlStringRGB(Color color)
-        {
-            return Byte(color.r) + Byte(color.g) + Byte(color.b);
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            return Byte(color.r) + Byte(color.g) + Byte(color.b) + Byte(color.a);
-        }
-
-        private static string Byte(float f)
-        {
-            int v = (int)Math.Round(Math.Max(0f, Math.Min(1f, f)) * 255f);
-            return v.ToString("X2", CultureInfo.InvariantCulture);
         }
 
         private static bool TryNamed(string name, out Color color)

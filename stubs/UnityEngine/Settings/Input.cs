@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): Input (keys, mouse, touches, axes, gyroscope) as the host feeds them.
+// Stand-in for the Unity engine (see README.md): Input (keys, mouse buttons, touches, gyroscope) as the host feeds them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,13 +18,7 @@ namespace UnityEngine
 
         public Vector2 position { get; set; }
 
-        public Vector2 rawPosition { get; set; }
-
         public Vector2 deltaPosition { get; set; }
-
-        public float deltaTime { get; set; }
-
-        public int tapCount { get; set; }
 
         public TouchPhase phase { get; set; }
     }
@@ -45,25 +39,15 @@ namespace UnityEngine
 
         public float updateInterval { get; set; }
 
-        public Vector3 rotationRate
-        {
-            get { return rotationRate__; }
-        }
-
         public Vector3 rotationRateUnbiased
         {
             get { return rotationRateUnbiased__; }
         }
-
-        public Quaternion attitude
-        {
-            get { return Quaternion.identity; }
-        }
     }
 
     /// <summary>
-    /// A frame sees the state the host set before it (Host.SetKey, SetMouse, SetTouches,
-    /// SetAxis). GetKeyDown/GetKeyUp (and the mouse ones) compare with the previous frame. Touches
+    /// A frame sees the state the host set before it (Host.SetKey, SetMouse,
+    /// SetTouches). GetKeyDown (and the mouse ones) compare with the previous frame. Touches
     /// the host did not set again move on by themselves: Began and Moved become Stationary, Ended
     /// and Canceled go away.
     /// </summary>
@@ -72,8 +56,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> keysHost__ = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysFrame__ = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysPrevious__ = new HashSet<KeyCode>();
-        private static readonly Dictionary<string, float> axes__ = new Dictionary<string, float>();
-        private static Vector3 mousePosition__ = Vector3.zero;
         private static bool mouseHost__;
         private static bool mouseFrame__;
         private static bool mousePrevious__;
@@ -92,41 +74,6 @@ namespace UnityEngine
             return keysFrame__.Contains(key) && !keysPrevious__.Contains(key);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !keysFrame__.Contains(key) && keysPrevious__.Contains(key);
-        }
-
-        public static bool anyKey
-        {
-            get { return keysFrame__.Count > 0 || mouseFrame__; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (KeyCode key in keysFrame__)
-                {
-                    if (!keysPrevious__.Contains(key))
-                    {
-                        return true;
-                    }
-                }
-                return mouseFrame__ && !mousePrevious__;
-            }
-        }
-
-        public static Vector3 mousePosition
-        {
-            get { return mousePosition__; }
-        }
-
-        public static bool mousePresent
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// Only the left button (0) is fed by the host.
         /// </summary>
@@ -135,35 +82,14 @@ namespace UnityEngine
             return button == 0 && mouseFrame__;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && mouseFrame__ && !mousePrevious__;
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && !mouseFrame__ && mousePrevious__;
         }
 
-        public static float GetAxis(string axisName)
-        {
-            float value;
-            return axes__.TryGetValue(axisName, out value) ? value : 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
         public static int touchCount
         {
             get { return touchesFrame__.Length; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return (Touch[])touchesFrame__.Clone(); }
         }
 
         public static Touch GetTouch(int index)
@@ -174,13 +100,6 @@ namespace UnityEngine
             }
             return touchesFrame__[index];
         }
-
-        public static bool touchSupported
-        {
-            get { return true; }
-        }
-
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static Gyroscope gyro
         {
@@ -203,7 +122,6 @@ namespace UnityEngine
 
         internal static void SetMouse(Vector3 position, bool down)
         {
-            mousePosition__ = position;
             mouseHost__ = down;
         }
 
@@ -211,11 +129,6 @@ namespace UnityEngine
         {
             touchesHost__ = touches == null ? new Touch[0] : (Touch[])touches.Clone();
             touchesSet__ = true;
-        }
-
-        internal static void SetAxis(string axisName, float value)
-        {
-            axes__[axisName] = value;
         }
 
         internal static void SetGyro(Vector3 rotationRate, Vector3 rotationRateUnbiased)
@@ -255,8 +168,6 @@ namespace UnityEngine
             keysHost__.Clear();
             keysFrame__ = new HashSet<KeyCode>();
             keysPrevious__ = new HashSet<KeyCode>();
-            axes__.Clear();
-            mousePosition__ = Vector3.zero;
             mouseHost__ = false;
             mouseFrame__ = false;
             mousePrevious__ = false;

@@ -13,11 +13,6 @@ namespace UnityEngine
             set { mask__ = value; }
         }
 
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.mask__;
-        }
-
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask mask = new LayerMask();
@@ -40,15 +35,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= names__.Length)
-            {
-                return string.Empty;
-            }
-            return names__[layer] ?? string.Empty;
         }
 
         public static int GetMask(params string[] layerNames)

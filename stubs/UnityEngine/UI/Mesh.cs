@@ -16,11 +16,6 @@ namespace UnityEngine
         {
         }
 
-        public int vertexCount
-        {
-            get { return vertices__.Length; }
-        }
-
         public Vector3[] vertices
         {
             get { return (Vector3[])vertices__.Clone(); }
@@ -43,12 +38,6 @@ namespace UnityEngine
         {
             get { return (Color32[])colors32__.Clone(); }
             set { colors32__ = value == null ? new Color32[0] : (Color32[])value.Clone(); }
-        }
-
-        public Vector2[] uv
-        {
-            get { return ToVector2(uv0__); }
-            set { uv0__ = ToVector4(value); }
         }
 
         public int[] triangles
@@ -86,26 +75,6 @@ namespace UnityEngine
             {
                 uv1__ = (Vector4[])uvs.Clone();
             }
-        }
-
-        private static Vector2[] ToVector2(Vector4[] source)
-        {
-            Vector2[] result = new Vector2[source.Length];
-            for (int i = 0; i < result.Length; i++)
-            {
-                result[i] = new Vector2(source[i].x, source[i].y);
-            }
-            return result;
-        }
-
-        private static Vector4[] ToVector4(Vector2[] source)
-        {
-            Vector4[] result = new Vector4[source == null ? 0 : source.Length];
-            for (int i = 0; i < result.Length; i++)
-            {
-                result[i] = new Vector4(source[i].x, source[i].y, 0f, 0f);
-            }
-            return result;
         }
     }
 }

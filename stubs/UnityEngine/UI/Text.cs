@@ -12,9 +12,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         [SerializeField]
-        private Font m_Font;
-
-        [SerializeField]
         private int m_FontSize = 14;
 
         [SerializeField]
@@ -44,20 +41,6 @@ namespace UnityEngine.UI
                 }
                 m_Text = newText;
                 SetVerticesDirty();
-            }
-        }
-
-        public Font font
-        {
-            get { return m_Font; }
-            set
-            {
-                if (m_Font == value)
-                {
-                    return;
-                }
-                m_Font = value;
-                SetAllDirty();
             }
         }
 
