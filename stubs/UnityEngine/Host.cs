@@ -21,6 +21,14 @@ namespace UnityEngine
         internal static string ResourcesPath;
 
         /// <summary>
+        /// The event ids sent with GL.IssuePluginEvent, in order.
+        /// </summary>
+        public static IReadOnlyList<int> PluginEvents
+        {
+            get { return GL.pluginEvents__; }
+        }
+
+        /// <summary>
         /// Set by Application.Quit.
         /// </summary>
         public static bool QuitRequested { get; internal set; }
@@ -54,6 +62,9 @@ namespace UnityEngine
             SystemInfo.supportsGyroscope__ = false;
             AudioSource.Reset();
             playedClips__.Clear();
+            GL.pluginEvents__.Clear();
+            GUILayout.clicks__.Clear();
+            AndroidJavaObject.Reset();
             QuitRequested = false;
         }
 
@@ -173,6 +184,14 @@ namespace UnityEngine
         public static void Click(GameObject target, Vector2 position)
         {
             UnityEngine.EventSystems.PointerInput.Click(target, position);
+        }
+
+        /// <summary>
+        /// The next GUILayout.Button with this text (in an OnGUI) returns true.
+        /// </summary>
+        public static void ClickGUIButton(string text)
+        {
+            GUILayout.clicks__.Add(text);
         }
 
         // ---- messages the engine does not simulate ----

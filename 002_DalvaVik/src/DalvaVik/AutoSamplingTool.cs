@@ -200,9 +200,9 @@ namespace DalvaVik
 
         public bool RecordId(int sampleId)
         {
+            maxSampleId = Math.Max(sampleId, maxSampleId);
             if (_state == SampleState.Analyzing)
             {
-                maxSampleId = Math.Max(sampleId, maxSampleId);
                 if (_perFrameAnalyze && SampleMask[sampleId] == 0)
                 {
                     // analyze per frame
@@ -256,6 +256,7 @@ namespace DalvaVik
                 {
                     SampleMask[idx] = byte.Parse(arr[0]);
                     SampleCount[idx] = uint.Parse(arr[1]);
+                    maxSampleId = Math.Max(idx, maxSampleId);
                 }
                 line = sr.ReadLine();
                 ++idx;

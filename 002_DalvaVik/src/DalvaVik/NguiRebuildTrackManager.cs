@@ -147,11 +147,11 @@ namespace DalvaVik
                 {
                     return;
                 }
-                if (null != _wrapType)
-                {
+            }
+            if (null != _wrapType)
+            {
                     _callBackMakeTagField = _wrapType.GetField("Make2TagMethod", BindingFlags.Static | BindingFlags.Public);
                     _enabledField = _wrapType.GetField("Enabled", BindingFlags.Static | BindingFlags.Public);
-                }
             }
 
             if (null == _wrapType || null == _callBackMakeTagField || null == _enabledField)

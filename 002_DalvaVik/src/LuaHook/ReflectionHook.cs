@@ -121,8 +121,8 @@ namespace LuaHook
             stopWatch = new Stopwatch();
             stopWatch.Start();
             AssemblyName assemblyName = new AssemblyName("Test");
-            var asmBuild = AppDomain.CurrentDomain.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.RunAndSave);
-            var modBuild = asmBuild.DefineDynamicModule("Main", "Main.dll");
+            var asmBuild = AssemblyBuilder.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.Run);
+            var modBuild = asmBuild.DefineDynamicModule("Main");
             
             for (var idx = 0; idx < mAssembly.GetTypes().Length; idx++)
             {

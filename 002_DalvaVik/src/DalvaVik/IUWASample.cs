@@ -1,0 +1,7 @@
+namespace DalvaVik
+{
+    public interface IUWASample
+    {
+        bool RecordId(int sampleId);
+    }
+}
