@@ -1,16 +1,14 @@
 // Stand-in for Google.Protobuf (see README.md): writes the protobuf wire format into a byte array.
 using System;
 using System.Buffers.Binary;
-using System.IO;
 using System.Text;
 
 namespace Google.Protobuf
 {
-    public sealed class CodedOutputStream : IDisposable
+    public sealed class CodedOutputStream
     {
         private readonly byte[] buffer;
         private readonly int limit;
-        private readonly Stream output;
         private int position;
 
         /// <summary>
@@ -71,27 +69,6 @@ namespace Google.Protobuf
         {
             this.WriteLength(value.CalculateSize());
             value.WriteTo(this);
-        }
-
-        /// <summary>
-        /// Passes buffered bytes on to the stream (nothing to do over an array).
-        /// </summary>
-        public void Flush()
-        {
-            if (this.output != null && this.position > 0)
-            {
-                this.output.Write(this.buffer, 0, this.position);
-                this.position = 0;
-                this.output.Flush();
-            }
-        }
-
-        /// <summary>
-        /// Flushes; the stream itself is left open.
-        /// </summary>
-        public void Dispose()
-        {
-            this.Flush();
         }
 
         public static int ComputeInt32Size(int value)
@@ -160,12 +137,7 @@ namespace Google.Protobuf
         {
             if (this.position == this.limit)
             {
-                if (this.output == null)
-                {
-                    throw new InvalidOperationException("CodedOutputStream was writing to a flat byte array and ran out of space.");
-                }
-                this.output.Write(this.buffer, 0, this.position);
-                this.position = 0;
+                throw new InvalidOperationException("CodedOutputStream was writing to a flat byte array and ran out of space.");
             }
             this.buffer[this.position++] = value;
         }
