@@ -45,12 +45,7 @@ namespace Tests
 
         private static void RunUntil(Func<bool> done)
         {
-            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && watch.Elapsed.TotalSeconds < 20)
-            {
-                Host.Frame(1f / 30f);
-                System.Threading.Thread.Sleep(2);
-            }
+            StartTests.RunUntil(done, 0, 20);
         }
 
         /// <summary>
