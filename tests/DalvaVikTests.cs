@@ -118,7 +118,17 @@ namespace Tests
             UnityEngine.Object.Destroy(service.GetComponent<NativeRender>());
             Host.RunFrames(29, 0.03f);
             Assert.NotNull(service.GetComponent<NativeRender>());
-            DalvaVikStarter.Get().Stop();
+
+            // A scene change destroys the service: the next Get() goes on tracking.
+            UnityEngine.Object.Destroy(service);
+            Host.Frame(0.03f);
+            GameObject next = DalvaVikStarter.Get().gameObject;
+            int events = Host.PluginEvents.Count;
+            Host.RunFrames(5, 0.03f);
+            Assert.NotNull(next.GetComponent<NativeRender>());
+            Assert.True(Host.PluginEvents.Count > events);
+            Assert.Equal(37, Data("gl.log").Split('\n').Length - 1);
+            Host.Quit();
             Assert.Equal("0,/0\n30,/30\n", Data("track.screen"));
             Assert.StartsWith("P2\n1280 720", Data("30.pgm"));
             Assert.Equal(new[] { 110, 111, 112 }, Host.PluginEvents.Take(3));

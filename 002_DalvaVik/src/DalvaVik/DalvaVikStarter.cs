@@ -32,6 +32,7 @@ namespace DalvaVik
             _service = this;
             if (Trackers.Count > 0)
             {
+                StartCoroutine(EndOfFrames());
                 return;
             }
             Directory.CreateDirectory(CoreUtils.FinalDataPath);
