@@ -178,6 +178,8 @@ namespace Tests
             Assert.True(resources.HasAsset("login", "title"));
             resources.UnloadBundle("login");
             Assert.False(resources.HasAsset("login", "title"));
+            Await(resources.LoadBundleHotUpdateAsync("login"));
+            Assert.True(resources.HasAsset("login", "title"));
         }
 
         [Fact]

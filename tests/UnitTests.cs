@@ -336,7 +336,6 @@ public class UnitTests : IDisposable
 
         // Cache mode: no effect while preloading; then pooled.
         Define.IsCacheModel = true;
-        Game.Scene.AddComponent<ResourcesLoaderComponent>();
         CacheComponent.Instance.Preloading(new List<string> { "vfx_hit_01" });
         Assert.True(CacheComponent.Instance.IsPreloading("vfx_hit_01"));
         Assert.Equal(-1, EffectFactory.Create(Vector3.zero, Vector3.zero, "vfx_hit_01", 1f, 0f, 1f, 0f).Result);

@@ -66,6 +66,7 @@ namespace ETModel
                 Game.Scene.AddComponent<UnitComponent>();
                 Game.Scene.AddComponent<CacheComponent>();
                 Game.Scene.AddComponent<ResourcesComponent>();
+                Game.Scene.AddComponent<ResourcesLoaderComponent>();
 
                 // Fired after every component exists, so loading handlers can use any of them.
                 Game.EventSystem.Run("LoadingBegin");

@@ -427,7 +427,6 @@ namespace ETModel
                 // The pending entry is removed before the task completes, so a later call does not
                 // wait on a finished task.
                 this.asyncTasks.Remove(assetBundleName);
-                tcs.SetResult(true);
             }
             else
             {
@@ -450,6 +449,8 @@ namespace ETModel
             {
                 this.CachedBundles[tmpName] = abInfo;
             }
+            // Completed once the bundle is registered: the waiting callers only add a reference.
+            tcs.SetResult(true);
         }
         
         /// <summary>
