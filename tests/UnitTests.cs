@@ -27,7 +27,6 @@ public class UnitTests : IDisposable
         var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform;
         camera.position = new Vector3(0, 10, -10);
         camera.LookAt(Vector3.zero);
-        GameObject.Find("Global/Camera/UICamera").transform.position = new Vector3(0, 0, -100);
         XXHotfixInfo.Instance.MainPlayerId = 1;
     }
 
