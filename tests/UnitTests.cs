@@ -301,7 +301,8 @@ public class UnitTests : IDisposable
         }
         Assert.Equal(new[] { "5 6", "暴7", "9", "3" }, new[] { "PhDamage", "MgDamage", "Damage", "AddBlood" }.Select(k => string.Join(" ", Clones(elite, k).Select(c => c.transform.Find("Text").GetComponent<Text>().text))));
         Assert.Equal("ui_zy_miss", Sprite(Clones(elite, "ImageBuffTag").Single()));
-        Run(40);
+        Run(100);
+        Assert.Empty(Clones(elite, "ImageBuffTag"));
         elite.UpdateDamage(0, 1, false, false, 0f);
         elite.UpdateDamage(0, 2, true, false, 0.2f);
         Assert.Equal((1, 2), (Clones(elite, "PhDamage").Length, Clones(elite, "PhDamage", false).Length));
