@@ -188,9 +188,11 @@ public class UnitTests : IDisposable
         hero.EnableMoveDelay(0.2f);
         hero.MoveEnable = true;
         Run(8);
+        Vector3 start = hero.Position;
         Joystick.Instance.OnMove(92f);
         Run(20);
-        Assert.True(hero.MoveEnable && hero.Position.x > 1.5f && sent >= 1);
+        // About 2/3 s at speed 5.
+        Assert.True(hero.MoveEnable && Vector3.Distance(hero.Position, start) > 3f && sent >= 1);
         Assert.Equal(((int)E_MoveType.Change, 5f), (hero.MsgState, (float)Math.Round(hero.MsgSpeed, 2)));
         Joystick.Instance.OnMoveEnd();
         Assert.Equal(((int)E_MoveType.Stop, 0f), (hero.MsgState, hero.MsgSpeed));

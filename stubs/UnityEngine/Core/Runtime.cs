@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// One frame (Host.Frame): time advances; pending asynchronous operations complete; Start for
-    /// behaviours that have not started; FixedUpdate once, then the physics step; Update; Invoke
+    /// behaviours that have not started; FixedUpdate and the physics step once per fixedDeltaTime of
+    /// frame time (what is left waits for the next frame); Update; Invoke
     /// calls that are due; coroutines (null, WaitForSeconds, ...); LateUpdate; OnRenderImage; OnGUI;
     /// Host.EndOfFrameHooks; WaitForEndOfFrame coroutines; pending Destroy calls.
     /// Only awake, enabled behaviours on active scene objects get the per-frame messages, in the
@@ -678,14 +679,17 @@ namespace UnityEngine
                 Time.inFixedStep__ = true;
                 try
                 {
-                    foreach (MonoBehaviour mono in behaviours__.ToArray())
+                    while (Time.TakeFixedStep())
                     {
-                        if (Eligible(mono) && mono.started__)
+                        foreach (MonoBehaviour mono in behaviours__.ToArray())
                         {
-                            Send(mono, "FixedUpdate");
+                            if (Eligible(mono) && mono.started__)
+                            {
+                                Send(mono, "FixedUpdate");
+                            }
                         }
+                        Physics.Step(Time.fixedDeltaTime);
                     }
-                    Physics.Step(Time.fixedDeltaTime);
                 }
                 finally
                 {

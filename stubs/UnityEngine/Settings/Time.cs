@@ -14,6 +14,7 @@ namespace UnityEngine
         private static float timeScale__ = 1f;
         private static int frameCount__;
         private static float fixedDeltaTime__ = 0.02f;
+        private static double fixedPending__;
         internal static bool inFixedStep__;
 
         public static float deltaTime
@@ -62,6 +63,21 @@ namespace UnityEngine
             unscaledDeltaTime__ = dt;
             deltaTime__ = dt * timeScale__;
             time__ += deltaTime__;
+            fixedPending__ += deltaTime__;
+        }
+
+        /// <summary>
+        /// Takes one fixed step from the frame time not yet stepped; false when less than
+        /// fixedDeltaTime is left (the rest waits for the next frame).
+        /// </summary>
+        internal static bool TakeFixedStep()
+        {
+            if (fixedPending__ < fixedDeltaTime__)
+            {
+                return false;
+            }
+            fixedPending__ -= fixedDeltaTime__;
+            return true;
         }
 
         internal static void Reset()
@@ -72,6 +88,7 @@ namespace UnityEngine
             timeScale__ = 1f;
             frameCount__ = 0;
             fixedDeltaTime__ = 0.02f;
+            fixedPending__ = 0;
             inFixedStep__ = false;
         }
     }
