@@ -182,6 +182,9 @@ namespace Tests
             Near(0.35f, slider.imageSlider0.fillAmount);
             Host.RunFrames(3, 0.5f);
             Near(0.5f, slider.imageSlider0.fillAmount);
+            slider.SetValue(10, 40, 100);
+            Host.RunFrames(3, 0.5f);
+            Near(0.5f, slider.imageSlider0.fillAmount);
         }
 
         [Fact]

@@ -25,6 +25,7 @@ public class TowSlider : MonoBehaviour
         this.add = add;
         this.max = max;
         temp = current;
+        timer = 0;
         change = true;
     }
 
