@@ -290,7 +290,10 @@ namespace Tests
             Set(chart, "tsCenterPoint", center);
             Set(chart, "listMaxPoint", max);
             Set(chart, "listCurrentPoint", markers);
+            RectGo("Quad", null, 10, 10).gameObject.AddComponent<Image>();
             go.SetActive(true);
+            Host.Frame(0.1f);
+            Assert.Empty(MeshOf(chart).vertices);
 
             float[] values = { 50, 150, -5, 100, 25 };
             chart.SetMaxValue(100, 100, 100, 100, 100);

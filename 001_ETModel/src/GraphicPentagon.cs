@@ -28,13 +28,12 @@ public class GraphicPentagon : Graphic
 
     protected override void OnPopulateMesh(VertexHelper vh)
     {
+        vh.Clear();
         // Nothing is drawn until both SetMaxValue and SetCurrentValue have been called.
         if (null == arrayCurrentPosition
             || null == arrayMaxValue
             || null == arrayCurrentValue)
         { return; }
-
-        vh.Clear();
 
         float per;
         for (int i = 0; i < size; i++)
