@@ -500,7 +500,6 @@ namespace Tests
 
             go.SetActive(false);
             go.SetActive(true);
-            Array.ForEach(items, i => i.SetSiblingIndex(int.Parse(i.name.Substring(4))));
             view.Init(20, 200, 3, 3, false, 1);
             view.OnDrag(new PointerEventData(null) { delta = new Vector2(-220, 0) });
             Host.Frame(0.05f);

@@ -235,6 +235,9 @@ public class ScaleScrollView : ScrollRect
 
     void InitItemList()
     {
+        // On a re-Init SortDepth has reordered the siblings: the items go back to index order.
+        for (int i = 0; items != null && i < items.Count; i++)
+            items[i].SetSiblingIndex(i);
         itemList = new List<Item>();
         items = new List<RectTransform>();
         for (int i = 0; i < itemCount; i++)
