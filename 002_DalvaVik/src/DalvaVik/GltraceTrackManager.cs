@@ -14,9 +14,10 @@ namespace DalvaVik
             runtime.Call<AndroidJavaObject>("exec", new object[] { clearCmd });
 
             var captureCmd = new[] { "logcat", "-f", file, "libEGL:D *:S" };
-            runtime.Call<AndroidJavaObject>("exec", new object[] { captureCmd });
+            logProcess = runtime.Call<AndroidJavaObject>("exec", new object[] { captureCmd });
         }
 
+        private static AndroidJavaObject logProcess;
         private AndroidJavaClass logClass;
 
         public GltraceTrackManager(string extension, int bufferSize = 200)
@@ -29,6 +30,12 @@ namespace DalvaVik
         {
             base.StartTrack();
             ReadLogToFile(CoreUtils.FinalDataPath + "/gl.log");
+        }
+
+        public override void StopTrack()
+        {
+            base.StopTrack();
+            logProcess.Call("destroy");
         }
 
         protected override void DoUpdateAtEnd()

@@ -44,6 +44,10 @@ namespace LuaHook
 
         public static void SetFile(string fileName)
         {
+            if (sw != null)
+            {
+                sw.Close();
+            }
             sw = new StreamWriter(fileName);
         }
 
@@ -108,7 +112,7 @@ namespace LuaHook
         private static void GenerateNewMethod2(ref ILGenerator newil, MethodInfo hookMethod, WrapInfo wrap)
         {
             newil.Emit(OpCodes.Nop);
-            newil.Emit(OpCodes.Ldstr, wrap.ProxyMethod.Name);
+            newil.Emit(OpCodes.Ldstr, wrap.T.Name + "_" + wrap.SourceMethod.Name);
             newil.Emit(OpCodes.Call, hookMethod);
             newil.Emit(OpCodes.Ldarg_0);
             newil.Emit(OpCodes.Call, wrap.ProxyMethod);
@@ -158,7 +162,7 @@ namespace LuaHook
             var typeBuilderProxy = modBuild.DefineType("ProxyFunction", TypeAttributes.Public);
             foreach (var wrap in hookWraps)
             {
-                wrap.ProxyName = wrap.T.Name + "_" + wrap.SourceMethod.Name;
+                wrap.ProxyName = wrap.T.FullName + "_" + wrap.SourceMethod.Name;
                 MethodBuilder mBuilder = typeBuilderProxy.DefineMethod(wrap.ProxyName,
                     MethodAttributes.Public | MethodAttributes.Static, wrap.SourceMethod.ReturnType, new Type[] {typeof (IntPtr)});
 
@@ -182,7 +186,7 @@ namespace LuaHook
             foreach (var wrap in hookWraps)
             {
                 wrap.ProxyMethod = t0.GetMethod(wrap.ProxyName, BindingFlags.Static | BindingFlags.Public);
-                wrap.ReplName = "Welvano_" + wrap.T.Name + "_" + wrap.SourceMethod.Name;
+                wrap.ReplName = "Welvano_" + wrap.T.FullName + "_" + wrap.SourceMethod.Name;
 
                 MethodBuilder mBuilder = typeBuilderRepl.DefineMethod(wrap.ReplName,
                     MethodAttributes.Public | MethodAttributes.Static, wrap.SourceMethod.ReturnType, new Type[] { typeof(IntPtr) });

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (see README.md): AndroidJavaObject. There is no JVM: the few Java calls the scripts make are done here (Runtime.exec of logcat, Log.d into the captured log file).
+// Stand-in for the Unity engine (see README.md): AndroidJavaObject. There is no JVM: the few Java calls the scripts make are done here (Runtime.exec of logcat, Process.destroy ending the capture, Log.d into the captured log file).
 using System;
 using System.IO;
 using System.Linq;
@@ -21,6 +21,11 @@ namespace UnityEngine
             return (T)Invoke(className__ + "." + methodName, args);
         }
 
+        public void Call(string methodName, params object[] args)
+        {
+            Invoke(className__ + "." + methodName, args);
+        }
+
         internal static object Invoke(string method, object[] args)
         {
             switch (method)
@@ -39,6 +44,9 @@ namespace UnityEngine
                         logcatFilter__ = cmd.Skip(3).SelectMany(a => a.Split(' ')).ToArray();
                     }
                     return new AndroidJavaObject("java.lang.Process");
+                case "java.lang.Process.destroy":
+                    logcatFile__ = null;
+                    return null;
                 case "android.util.Log.d":
                     string line = "D/" + args[0] + ": " + args[1];
                     if (logcatFile__ != null && (logcatFilter__.Contains(args[0] + ":D") || logcatFilter__.Contains(args[0] + ":V")))
