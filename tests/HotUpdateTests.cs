@@ -161,7 +161,7 @@ namespace Tests
             Console.SetOut(log);
             try
             {
-                Await(resources.LoadBundleAsync("login"));
+                Await(Task.WhenAll(resources.LoadBundleAsync("login"), resources.LoadBundleAsync("Login")));
                 Host.RunFrames(5, 1f / 30f);
             }
             finally
@@ -171,6 +171,16 @@ namespace Tests
             Assert.Equal("Log in", resources.GetString("login", "title"));
             Assert.DoesNotContain("[Error]", log.ToString());
             resources.UnloadBundle("login");
+            Assert.True(resources.HasAsset("login", "title"));
+            resources.UnloadBundle("login");
+
+            // A bundle that is not there fails each load, the second too.
+            for (int i = 0; i < 2; i++)
+            {
+                Task missing = resources.LoadBundleHotUpdateAsync("missing");
+                Host.RunFrames(3, 1f / 30f);
+                Assert.True(missing.IsFaulted);
+            }
 
             // Two loads at once share one bundle and hold two references.
             Await(Task.WhenAll(resources.LoadBundleHotUpdateAsync("login"), resources.LoadBundleHotUpdateAsync("Login")));

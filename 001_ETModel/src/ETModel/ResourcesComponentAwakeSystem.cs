@@ -414,6 +414,14 @@ namespace ETModel
                 // unloads can run between these awaits.
                 assetBundle = await requestAsync.LoadAsync(abPath);
                 requestAsync.Dispose();
+                if (assetBundle == null)
+                {
+                    // The waiting callers fail too, and a later call loads again.
+                    Exception e = new Exception($"assets bundle not found: {assetBundleName}");
+                    this.asyncTasks.Remove(assetBundleName);
+                    tcs.SetException(e);
+                    throw e;
+                }
 
                 AssetsLoaderAsync assetsLoaderAsync = ComponentFactory.Create<AssetsLoaderAsync, AssetBundle>(assetBundle);
                 UnityEngine.Object[] assets = await assetsLoaderAsync.LoadAllAssetsAsync();
@@ -478,10 +486,28 @@ namespace ETModel
 
             AssetBundle assetBundle = null;
 
+            // A load of this name already under way is awaited, and its bundle gets one more
+            // reference.
+            if (this.asyncTasks.TryGetValue(assetBundleName, out TaskCompletionSource<bool> tcs))
+            {
+                await tcs.Task;
+                this.bundles[assetBundleName].RefCount++;
+                return;
+            }
+            tcs = new TaskCompletionSource<bool>();
+            this.asyncTasks[assetBundleName] = tcs;
+
             // 使用资源加载系统
             AssetsBundleLoaderAsync requestAsync = ComponentFactory.Create<AssetsBundleLoaderAsync>();
             assetBundle = await requestAsync.LoadAsync(abPath);
             requestAsync.Dispose();
+            if (assetBundle == null)
+            {
+                Exception e = new Exception($"assets bundle not found: {assetBundleName}");
+                this.asyncTasks.Remove(assetBundleName);
+                tcs.SetException(e);
+                throw e;
+            }
 
             AssetsLoaderAsync assetsLoaderAsync = ComponentFactory.Create<AssetsLoaderAsync, AssetBundle>(assetBundle);
             UnityEngine.Object[] assets = await assetsLoaderAsync.LoadAllAssetsAsync();
@@ -494,6 +520,8 @@ namespace ETModel
 
             abInfo = ComponentFactory.Create<ABInfo, string, AssetBundle>(assetBundleName, assetBundle);
             this.bundles[assetBundleName] = abInfo;
+            this.asyncTasks.Remove(assetBundleName);
+            tcs.SetResult(true);
         }
 
         /// <summary>
