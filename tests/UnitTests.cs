@@ -324,11 +324,13 @@ public class UnitTests : IDisposable
         var m = Spawn<Monster>(6, Info("M"));
         var effects = m.GetComponent<EffectComponent>();
         var head = m.GetDummyNode(E_DummyType.Head);
-        EffectFactory.Create(m, "vfx_sys_04", 0.5f, 0.5f, head);
+        var timed = EffectFactory.Create(m, "vfx_sys_04", 0.5f, 0.5f, head);
         var kept = EffectFactory.Create(m, "vfx_jxyp01", -1, 0, null);
+        var world = EffectFactory.Create(Vector3.zero, Vector3.zero, "vfx_jxyp01", -1, 0f, 1f, 0f);
         Run(3);
         GameObject model = head.Find("vfx_sys_04(Clone)").gameObject, still = effects.Get("vfx_jxyp01").EffectModel;
-        Assert.True(!model.activeSelf && kept.Result == effects.Get("vfx_jxyp01").Id);
+        Assert.True(!model.activeSelf && kept.Result == effects.Get("vfx_jxyp01").Id && timed.Result != kept.Result);
+        Assert.Equal(world.Result, EffectFactory.Create(Vector3.zero, Vector3.zero, "vfx_jxyp01", -1, 0f, 1f, 0f).Result);
         Run(15);
         Assert.True(model.activeSelf);
         Run(20);

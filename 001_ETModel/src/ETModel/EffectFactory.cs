@@ -33,9 +33,9 @@ namespace ETModel
             }
             // The increment happens before the await, so overlapping calls still receive distinct
             // ids.
-            Id++;
+            long id = ++Id;
             GameObject gameObject = await load_effect(effectname);
-            Effect effect = ComponentFactory.CreateWithId<Effect>(Id);
+            Effect effect = ComponentFactory.CreateWithId<Effect>(id);
             effect.EffectModel = gameObject;
             // The model starts inactive, and nothing in this factory activates it.
             effect.EffectModel.SetActive(false);
@@ -80,9 +80,9 @@ namespace ETModel
                     return eff_find.Id;
                 }
             }
-            Id++;
+            long id = ++Id;
             GameObject gameObject = await load_effect(effectname);
-            Effect effect = ComponentFactory.CreateWithId<Effect>(Id);
+            Effect effect = ComponentFactory.CreateWithId<Effect>(id);
             effect.EffectModel = gameObject;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
@@ -106,16 +106,20 @@ namespace ETModel
                 return -1;
             }
             // World-position effects belong to the scene, and the component is added on first use.
-            // These overloads never reuse an effect because of lifetime -1.
+            // Lifetime -1 reuses the effect of that name, as on a unit.
             EffectComponent effectComponent = Game.Scene.GetComponent<EffectComponent>();
             if (null == effectComponent)
             {
                 effectComponent = Game.Scene.AddComponent<EffectComponent>();
             }
+            if (lifetime == -1 && null != effectComponent.Get(effectname))
+            {
+                return effectComponent.Get(effectname).Id;
+            }
 
-            Id++;
+            long id = ++Id;
             GameObject gameObject = await load_effect(effectname);
-            Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(Id, effectname, lifetime);
+            Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(id, effectname, lifetime);
             effect.EffectModel = gameObject;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
@@ -139,9 +143,13 @@ namespace ETModel
             {
                 effectComponent = Game.Scene.AddComponent<EffectComponent>();
             }
-            Id++;
+            if (lifetime == -1 && null != effectComponent.Get(effectname))
+            {
+                return effectComponent.Get(effectname).Id;
+            }
+            long id = ++Id;
             GameObject gameObject = await load_effect(effectname);
-            Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(Id, effectname, lifetime);
+            Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(id, effectname, lifetime);
             effect.EffectModel = gameObject;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
