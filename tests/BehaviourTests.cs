@@ -345,7 +345,7 @@ namespace Tests
             content.gameObject.AddComponent<ContentSizeFitter>();
             Component fx = content.gameObject.AddComponent(effect);
             Host.Frame(0.1f);
-            Assert.Equal(new[] { "Item4", "Item3", "Item2", "Item1", "Item0" }, Enumerable.Range(0, 5).Select(i => content.GetChild(i).name));
+            Assert.Equal(new[] { "Item0", "Item1", "Item2", "Item3", "Item4" }, Enumerable.Range(0, 5).Select(i => content.GetChild(i).name));
             Assert.Equal(new[] { true, false, false, false, false }, items.Select(i => i.activeSelf));
             Assert.False(scroll.enabled);
             Vector3 end = items[0].transform.localPosition;
@@ -362,6 +362,9 @@ namespace Tests
                 Assert.True(shown <= outIndex + 1 || shown == 5);
             }
             Assert.True(scroll.enabled);
+            // The layout is back and places the items in their order again.
+            Host.Frame(0.1f);
+            Assert.True(content.GetComponent<ContentSizeFitter>().enabled && ((Behaviour)content.GetComponent(group)).enabled);
             Assert.All(items, g => Assert.Equal(1f, g.GetComponent<CanvasGroup>().alpha));
             Assert.Equal(end, items[0].transform.localPosition);
             Assert.Equal(new Vector3(-100, 0, 0), items[1].transform.localPosition);

@@ -231,14 +231,14 @@ namespace Tests
             }
             content.AddComponent<VerticalLayoutItemEffect>();
             Host.Frame(0.1f);
-            Assert.Equal(new[] { "Item2", "Item1", "Item0" }, content.transform.Cast<Transform>().Select(t => t.name));
+            Assert.Equal(new[] { "Item0", "Item1", "Item2" }, content.transform.Cast<Transform>().Select(t => t.name));
             Assert.False(view.GetComponent<ScrollRect>().enabled);
             Host.Frame(0.1f);
             Near(1f / 3, items[0].GetComponent<CanvasGroup>().alpha);
             Assert.Equal(new Vector3(0, 20, 0), items[0].localPosition);
             Assert.False(items[1].gameObject.activeSelf);
             Host.RunFrames(20, 0.1f);
-            Assert.True(view.GetComponent<ScrollRect>().enabled);
+            Assert.True(view.GetComponent<ScrollRect>().enabled && content.GetComponent<VerticalLayoutGroup>().enabled && content.GetComponent<ContentSizeFitter>().enabled);
             Assert.All(items, t => Assert.Equal(1f, t.GetComponent<CanvasGroup>().alpha));
         }
 

@@ -105,7 +105,7 @@ public class GridLayoutItemEffect : MonoBehaviour
                 if (null == currentTrans || listTrans.Count == 0) { return; }
 
                 // After outIndex items have played, the rest are shown at once with full alpha and
-                // scrolling is turned back on.
+                // layout and scrolling are turned back on.
                 if (currentIndex >= outIndex || currentIndex >= listTrans.Count)
                 {
                     currentTrans.localPosition = endPos;
@@ -120,6 +120,8 @@ public class GridLayoutItemEffect : MonoBehaviour
 
                     IsFirst = false;
 
+                    CSF.enabled = true;
+                    GLG.enabled = true;
                     SR.enabled = true;
                     return;
                 }
@@ -213,10 +215,10 @@ public class GridLayoutItemEffect : MonoBehaviour
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            tempT = transform.GetChild(i);
-            // Moving each visited child to the front still visits every child once but reverses
-            // the hierarchy. A,B,C becomes C,B,A, while listTrans keeps A,B,C.
-            tempT.SetAsFirstSibling();
+            tempT = transform.GetChild(0);
+            // Moving each visited child to the back visits every child once, in order, and leaves
+            // the hierarchy as it was: A,B,C stays A,B,C, as in listTrans.
+            tempT.SetAsLastSibling();
 
             // Inactive children are left out of the effect.
             if (!tempT.gameObject.activeSelf)

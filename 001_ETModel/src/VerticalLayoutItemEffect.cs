@@ -103,7 +103,7 @@ public class VerticalLayoutItemEffect : MonoBehaviour
                 return;
             }
             // Once outIndex items or the whole list are done, the rest are shown at once without
-            // animation and scrolling is switched back on.
+            // animation and layout and scrolling are switched back on.
             if (currentIndex >= outIndex || currentIndex >= listTrans.Count)
             {
                 //对剩余子节点设为完成
@@ -117,6 +117,8 @@ public class VerticalLayoutItemEffect : MonoBehaviour
                 }
                 IsFirst = false;
                 /*父节点滑动开启*/
+                CSF.enabled = true;
+                VLG.enabled = true;
                 SR.enabled = true;
                 return;
             }
@@ -167,7 +169,7 @@ public class VerticalLayoutItemEffect : MonoBehaviour
     private void SetStartTransPos()
     {
         // Layout and scrolling are switched off so they do not override the animated positions.
-        // Scrolling comes back when the reveal ends.
+        // Both come back when the reveal ends.
         if (listTrans.Count > 0)
         {
             CSF.enabled = false;
@@ -206,10 +208,10 @@ public class VerticalLayoutItemEffect : MonoBehaviour
         Vector3 tempEndPos = Vector3.zero;
         for (int i = 0; i < transform.childCount; i++)
         {
-            child = transform.GetChild(i);
-            // GetChild(i) is always the next unvisited child, so every original child is still
-            // visited once. Sibling order ends up reversed.
-            child.SetAsFirstSibling();
+            child = transform.GetChild(0);
+            // GetChild(0) is always the next unvisited child, so every original child is visited
+            // once, in order. Sibling order ends up as it was.
+            child.SetAsLastSibling();
             // Inactive children are left out of the reveal and keep their state.
             if (!child.gameObject.activeSelf)
             {
