@@ -80,6 +80,13 @@ namespace Tests
             Assert.Equal(1, calls);
             Assert.False(fade.Working() || fade.gameObject.activeSelf);
             Assert.Equal(0f, fade.FadeInMat.GetFloat("_Fade"));
+
+            // A fade-in that goes on with a colour fade, which then holds the colour.
+            fade.FadeIn(() => fade.FadeColor(Color.red, () => fade.ColorForever(Color.red)));
+            Host.RunFrames(4, 0.25f);
+            Assert.Equal(0f, fade.FadeColorMat.GetFloat("_Fade"));
+            Host.RunFrames(6, 0.25f);
+            Assert.True(fade.Working() && fade.FadeColorMat.GetFloat("_Fade") == 1f);
         }
 
         [Fact]

@@ -102,29 +102,31 @@ public class SceneFade : MonoBehaviour
     }
 
     /// <summary>
-    /// The mode is cleared before callbacks run, so Working() is already false inside them.
+    /// The mode and the materials are cleared before callbacks run, so Working() is already false
+    /// inside them, and a fade or colour that a callback starts is kept. Only the callbacks set
+    /// before the call run.
     /// </summary>
     void end()
     {
         this.gameObject.SetActive(false);
         fadeMode__ = eSceneFadeMode.Invalid;
+        FadeColorMat.SetFloat("_Fade", 0);
+        FadeInMat.SetFloat("_Fade", 0);
+        System.Action fadeOutEnd = FadeOutEnd, fadeColorEnd = FadeColorEnd;
         if (FadeInEnd != null)
         {
             FadeInEnd();
         }
 
-        if (FadeOutEnd != null)
+        if (fadeOutEnd != null)
         {
-            FadeOutEnd();
+            fadeOutEnd();
         }
 
-        if (FadeColorEnd != null)
+        if (fadeColorEnd != null)
         {
-            FadeColorEnd();
+            fadeColorEnd();
         }
-
-        FadeColorMat.SetFloat("_Fade", 0);
-        FadeInMat.SetFloat("_Fade", 0);
     }
 
 	void Update() 
