@@ -501,6 +501,8 @@ namespace Tests
             Assert.Equal(new[] { 1.125f, 1.25f, 1.125f }, items.Select(i => i.localScale.x));
             Assert.Equal(2, items[1].GetSiblingIndex());
 
+            // Disabled while a snap runs.
+            view.SetPos(0);
             go.SetActive(false);
             go.SetActive(true);
             view.Init(20, 200, 3, 3, false, 1);
@@ -511,6 +513,14 @@ namespace Tests
             Assert.Equal(-140f, view.content.anchoredPosition.x);
             Assert.Equal(new[] { 2 }, indices);
             Assert.Equal(new[] { 1f, 1.125f, 1.25f }, items.Select(i => i.localScale.x));
+
+            // No index callback set.
+            view.OnIndexChanged = null;
+            view.OnDrag(new PointerEventData(null) { delta = new Vector2(220, 0) });
+            Host.Frame(0.05f);
+            view.OnEndDrag(new PointerEventData(null));
+            Host.RunFrames(6, 0.05f);
+            Assert.Equal(80f, view.content.anchoredPosition.x);
         }
     }
 }

@@ -422,6 +422,12 @@ namespace Tests
             label.Height = 5;
             Host.Frame(0.1f);
             Assert.Equal(new Vector3(0, 5, 0), ((RectTransform)labelGo.transform).anchoredPosition3D);
+            label.Target.position = new Vector3(0, 0, -10);
+            Host.Frame(0.1f);
+            Assert.False(canvas.enabled);
+            label.Target.position = new Vector3(0, 0, 10);
+            Host.Frame(0.1f);
+            Assert.True(canvas.enabled);
             label.Target.position = new Vector3(1000, 0, 10);
             Host.Frame(0.1f);
             Assert.False(canvas.enabled);

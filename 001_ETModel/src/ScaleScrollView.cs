@@ -147,13 +147,14 @@ public class ScaleScrollView : ScrollRect
 
     /// <summary>
     /// Init must be called again after re-enabling, because drag, move and snap handling all check
-    /// isInited.
+    /// isInited. A snap still running stops, and Init starts a new one.
     /// </summary>
     protected override void OnDisable()
     {
         base.OnDisable();
         EventCancel();
         isInited = false;
+        autoSetPos = false;
     }
 
     public override void OnDrag(PointerEventData eventData)
@@ -284,8 +285,7 @@ public class ScaleScrollView : ScrollRect
         for (int i = 0; i < itemCount; i++)
         {
             // currentIndex changes only within ±currentIndexInterval (10) of a slot, so the
-            // callback fires as an item is nearly centred. OnIndexChanged is called without a null
-            // check.
+            // callback fires as an item is nearly centred.
             if (content.anchoredPosition.x < contentPosList[i] + currentIndexInterval)
             {
                 if (content.anchoredPosition.x >= contentPosList[i] - currentIndexInterval)
@@ -293,7 +293,7 @@ public class ScaleScrollView : ScrollRect
                     if (i != currentIndex)
                     {
                         currentIndex = i;
-                        OnIndexChanged(currentIndex);
+                        OnIndexChanged?.Invoke(currentIndex);
                         SetLimitStatus();
                     }
                     break;
@@ -326,7 +326,7 @@ public class ScaleScrollView : ScrollRect
             if (autoIndex != currentIndex)
             {
                 currentIndex = autoIndex;
-                OnIndexChanged(currentIndex);
+                OnIndexChanged?.Invoke(currentIndex);
                 SetLimitStatus();
             }
             autoSetPos = false;

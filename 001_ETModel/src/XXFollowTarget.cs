@@ -31,7 +31,8 @@ public class XXFollowTarget : MonoBehaviour
         if(UICamera == null)return ;
 
         screenPos =  MainCamera.WorldToScreenPoint(Target.position);
-        if(screenPos.x < 0 || screenPos.x > Screen.width || screenPos.y < 0 || screenPos.y > Screen.height)
+        // A target behind the camera (negative depth) is off screen too.
+        if(screenPos.z < 0 || screenPos.x < 0 || screenPos.x > Screen.width || screenPos.y < 0 || screenPos.y > Screen.height)
         {
             bVisible = false;
             canvas.enabled = false;

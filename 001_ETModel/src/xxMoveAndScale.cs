@@ -119,7 +119,11 @@ public class XXMoveAndScale : MonoBehaviour
 
         if (bMove || bZoom)
         {
+            // The OnEnable that this sends must not call Move again.
+            bool play = enabelPlay;
+            enabelPlay = false;
             setEnabel(true);
+            enabelPlay = play;
         }
     }
 
