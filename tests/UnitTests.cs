@@ -194,6 +194,13 @@ public class UnitTests : IDisposable
         // About 2/3 s at speed 5.
         Assert.True(hero.MoveEnable && Vector3.Distance(hero.Position, start) > 3f && sent >= 1);
         Assert.Equal(((int)E_MoveType.Change, 5f), (hero.MsgState, (float)Math.Round(hero.MsgSpeed, 2)));
+        // The speed-up skill adds 5: about 2/3 s at speed 10.
+        GlobalConfig.Correction = 0.0001f;
+        hero.UseSpeedUpSkill(10000);
+        start = hero.Position;
+        Run(20);
+        Assert.True(Vector3.Distance(hero.Position, start) > 6f);
+        hero.UseSpeedUpSkill(-10000);
         Joystick.Instance.OnMoveEnd();
         Assert.Equal(((int)E_MoveType.Stop, 0f), (hero.MsgState, hero.MsgSpeed));
 
@@ -308,9 +315,10 @@ public class UnitTests : IDisposable
         elite.UpdateDamage(0, 1, false, false, 0f);
         elite.UpdateDamage(0, 2, true, false, 0.2f);
         Assert.Equal((1, 2), (Clones(elite, "PhDamage").Length, Clones(elite, "PhDamage", false).Length));
-        // A number still pending finds the head display disposed.
+        // A number still pending, and a shield update, find the head display disposed.
         UnitComponent.Instance.Remove(4);
         Run(10);
+        elite.UpdateShield(3);
         friend.UpdateHp(0);
         Run(20);
         Assert.True(Fill(friend, "SliderHp") == 0f && Head(friend).activeSelf);

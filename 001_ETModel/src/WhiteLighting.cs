@@ -57,8 +57,9 @@ public class WhiteLighting : MonoBehaviour
         {
             Count = 1;
         }
-        // enabled is the running flag, so Update does nothing until Change is called.
-        bStarted__ = false;
+        // enabled is the running flag, so Update does nothing until Change is called; a Change
+        // made before Start keeps its flash.
+        bStarted__ = nCurrent__ > 0;
     }
     // Update is called once per frame
     void Update()

@@ -51,6 +51,7 @@ namespace ETModel
 
         public override void UpdateTp(int tp)
         {
+            if (IsDisposed) { return; }
             sliderTp.SetValue(TargetUnit.MaxTp, tp, true);
         }
 

@@ -318,6 +318,7 @@ namespace ETModel
 
         public override void UpdateShield(int shield)
         {
+            if (IsDisposed) { return; }
             sliderShield.SetValue(TargetUnit.MaxShield, shield, true);
         }
 

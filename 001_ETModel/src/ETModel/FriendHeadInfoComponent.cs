@@ -41,11 +41,13 @@ namespace ETModel
 
         public override void UpdateLevel(int level)
         {
+            if (IsDisposed) { return; }
             textLevel.text = level.ToString();
         }
 
         public override void UpdateTp(int tp)
         {
+            if (IsDisposed) { return; }
             sliderTp.SetValue(TargetUnit.MaxTp, tp, true);
         }
 

@@ -24,6 +24,7 @@ namespace ETModel
             Log.Debug("VersionList: " + url);
             await request.DownloadAsync(url);
             string logInfo = request.Request.downloadHandler.text;
+            request.Dispose();
             
             VersionList.Instance.Fill(logInfo);
         }
@@ -38,6 +39,7 @@ namespace ETModel
             Log.Debug("GameNoticeConfig: " + url);
             await request.DownloadAsync(url);
             string logInfo = request.Request.downloadHandler.text;
+            request.Dispose();
 
             GameNoticeConfig.Instance.Fill(logInfo);
         }

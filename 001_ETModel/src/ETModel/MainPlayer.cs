@@ -449,7 +449,7 @@ namespace ETModel
 
         public void UseSpeedUpSkill(int speed)
         {
-            MoveSpeed -= (SPEED * speed * GlobalConfig.Correction);
+            MoveSpeed += (SPEED * speed * GlobalConfig.Correction);
         }
         private Queue<Vector2> queuePath = new Queue<Vector2>();
         private Vector3 findPathTarget = Vector3.zero;

@@ -293,7 +293,8 @@ namespace ETModel
 			ColliderEnabled = true;
 			IsProtect = false;
 			// MaxHp must come before Hp, or the clamp uses the previous MaxHp. If createInfo.Hp is
-			// 0, the Die path runs here.
+			// 0, the Die path runs here, with this unit's death voice.
+			deathVoice = createInfo.DeathVoice;
 			MaxHp = createInfo.MaxHp;
 			Hp = createInfo.Hp;
 			UnitName = createInfo.Name;
@@ -309,7 +310,6 @@ namespace ETModel
 			Title = createInfo.Title;
 			TemplateId = createInfo.TemplateId;
 			skillVoice = createInfo.SkillVoice;
-			deathVoice = createInfo.DeathVoice;
 			Body.transform.localScale = Vector3.one * createInfo.Size;
 			Position = XXCommonFunction.GetPos(createInfo.Pos);
 			// Faces along Dir from the adjusted spawn position. A zero Dir gives no usable facing.

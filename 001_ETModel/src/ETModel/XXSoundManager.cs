@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace ETModel
@@ -169,7 +170,8 @@ namespace ETModel
 		public static void SaveInfo()
 		{
 			// The trailing comma of the first part joins the two halves into one seven-field list.
-			string soundInfo = string.Format("{0},{1},{2},{3},",
+			// Invariant numbers, as Init reads them: a decimal comma would add fields.
+			string soundInfo = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},",
 				VolumeMusic,
 				VolumeSFX,
 				Volume,
