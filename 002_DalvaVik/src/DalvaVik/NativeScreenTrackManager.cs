@@ -18,7 +18,7 @@ namespace DalvaVik
 
         const string DllName = "welvano";
 
-        static bool EventId;
+        static bool _eventIdSupported;
 
         public static ETrackMode TrackMode = ETrackMode.Image;
 
@@ -70,16 +70,16 @@ namespace DalvaVik
             try
             {
                 SupportFeature("ScreenshotSuccess");
-                EventId = SupportFeature("EventId");
+                _eventIdSupported = SupportFeature("EventId");
             }
             catch (Exception)
             {
                 Debug.Log("old native plugin");
             }
 
-            if (EventId)
+            if (_eventIdSupported)
             {
-                SetEventId(110, 111, 112, 113, 114);
+                SetEventId((int) RenderEvent.NativeInit, (int) RenderEvent.BeginDraw, (int) RenderEvent.EndDraw, (int) RenderEvent.UseResolve, (int) RenderEvent.ForceES2);
             }
 
             CheckAndNewNativeService();
@@ -90,7 +90,7 @@ namespace DalvaVik
 
             if (_issuePluginEventSupported)
             {
-                GL.IssuePluginEvent(EventId ? (int) RenderEvent.NativeInit : 0);
+                GL.IssuePluginEvent(_eventIdSupported ? (int) RenderEvent.NativeInit : 0);
             }
             else
             {
@@ -152,7 +152,7 @@ namespace DalvaVik
         {
             if (_issuePluginEventSupported)
             {
-                GL.IssuePluginEvent(EventId ? (int) RenderEvent.BeginDraw : 1);
+                GL.IssuePluginEvent(_eventIdSupported ? (int) RenderEvent.BeginDraw : 1);
             }
             else
             {
@@ -164,7 +164,7 @@ namespace DalvaVik
         {
             if (_issuePluginEventSupported)
             {
-                GL.IssuePluginEvent(EventId ? (int) RenderEvent.EndDraw : 2);
+                GL.IssuePluginEvent(_eventIdSupported ? (int) RenderEvent.EndDraw : 2);
             }
             else
             {
