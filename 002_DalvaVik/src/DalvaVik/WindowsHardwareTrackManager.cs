@@ -9,9 +9,9 @@ namespace DalvaVik
 		const string DllName = "welvano";
 
 		[DllImport(DllName, CallingConvention = CallingConvention.Cdecl)]
-		private static extern int HardwareInit (string s, string i, int w);
+		private static extern int HardwareInit (string idmapPath, string frameinfoPath, int flushInterval);
 		[DllImport(DllName, CallingConvention = CallingConvention.Cdecl)]
-		private static extern int HardwareCheckAndWrite (int f, int m);
+		private static extern int HardwareCheckAndWrite (int frame, int mask);
 		[DllImport (DllName, CallingConvention = CallingConvention.Cdecl)]
 		private static extern int HardwareStop();
 
