@@ -18,10 +18,10 @@ namespace DalvaVik
         private static bool _canLoad = false;
 
         [System.Runtime.InteropServices.DllImportAttribute("welvano", EntryPoint = "AutoProfileCPU")]
-        public static extern void AutoProfileCPU(bool o);
+        public static extern void AutoProfileCPU(bool on);
 
         [System.Runtime.InteropServices.DllImportAttribute("welvano", EntryPoint = "SetSampleMask")]
-        public static extern void SetSampleMask(byte[] a, int l);
+        public static extern void SetSampleMask(byte[] mask, int length);
 
         public enum CpuProfileMode
         {
@@ -32,7 +32,7 @@ namespace DalvaVik
         }
 
         [System.Runtime.InteropServices.DllImportAttribute("welvano", EntryPoint = "WinProfileCPU")]
-        public static extern void WinProfileCPU(CpuProfileMode m);
+        public static extern void WinProfileCPU(CpuProfileMode mode);
 
         private const int MAX_SAMPLE_ID = 0x20000;
 
@@ -221,8 +221,7 @@ namespace DalvaVik
                 SampleCount[sampleId] += 1;
             }
 
-            bool shouldSample = SampleMask[sampleId] == 0;
-            return shouldSample;
+            return SampleMask[sampleId] == 0;
         }
 
         static String DebugString()
