@@ -69,9 +69,9 @@ namespace DalvaVik
                         var mb = panel as MonoBehaviour;
                         if (mb!= null)
                         {
-                            var b = mb.transform.parent;
-                            panelName = CoreUtils.StringReplace(((null == b)
-                                ? "Root" : ((UnityEngine.Object) b).name) + "/" + p.name);
+                            var parent = mb.transform.parent;
+                            panelName = CoreUtils.StringReplace(((null == parent)
+                                ? "Root" : parent.name) + "/" + p.name);
                         }
                         else
                         {
@@ -85,9 +85,9 @@ namespace DalvaVik
                         var mb = widget as MonoBehaviour;
                         if (mb != null)
                         {
-                            var b = mb.transform.parent;
-                            widgetName = CoreUtils.StringReplace(((null == b)
-                                ? "Root" : ((UnityEngine.Object) b).name) + "/" + w.name);
+                            var parent = mb.transform.parent;
+                            widgetName = CoreUtils.StringReplace(((null == parent)
+                                ? "Root" : parent.name) + "/" + w.name);
                         }
                         else
                         {
@@ -194,13 +194,13 @@ namespace DalvaVik
                 return;
             }
             _instance.TrackWriter.WriteToBuffer("#" + CoreUtils.frameId);
-            foreach (var i in PanelWidgetRebuildData)
+            foreach (var panel in PanelWidgetRebuildData)
             {
-                _instance.TrackWriter.WriteToBuffer("1," + i.Key + ",0,0,0");
-                foreach (var j in i.Value)
+                _instance.TrackWriter.WriteToBuffer("1," + panel.Key + ",0,0,0");
+                foreach (var widget in panel.Value)
                 {
                     _instance.TrackWriter.WriteToBuffer(string.Format("2,{0},{1},{2},{3}",
-                        j.Key, 0, j.Value.AddNum, j.Value.RemoveNum));
+                        widget.Key, 0, widget.Value.AddNum, widget.Value.RemoveNum));
                 }
             }
             PanelWidgetRebuildData.Clear();
