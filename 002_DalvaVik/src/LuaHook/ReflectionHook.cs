@@ -53,9 +53,9 @@ namespace LuaHook
 
         public static void UpdateStats(int frameId)
         {
-            foreach (var i in ShuttleTimes)
+            foreach (var count in ShuttleTimes)
             {
-                sw.WriteLine(frameId + "," + i.Key + "," + i.Value);
+                sw.WriteLine(frameId + "," + count.Key + "," + count.Value);
             }
             sw.Flush();
             ShuttleTimes.Clear();
@@ -177,7 +177,7 @@ namespace LuaHook
                 newil.Emit(OpCodes.Ldloc_0);
                 newil.Emit(OpCodes.Ret);
             }
-            var t0 = typeBuilderProxy.CreateType();
+            var proxyType = typeBuilderProxy.CreateType();
             UnityEngine.Debug.Log("Create proxy : " + stopWatch.ElapsedMilliseconds);
             stopWatch.Reset();
             stopWatch.Start();
@@ -185,7 +185,7 @@ namespace LuaHook
             var methodInfo = typeof(ReflectionHook).GetMethod("FuncCallback2", BindingFlags.Static | BindingFlags.Public);
             foreach (var wrap in hookWraps)
             {
-                wrap.ProxyMethod = t0.GetMethod(wrap.ProxyName, BindingFlags.Static | BindingFlags.Public);
+                wrap.ProxyMethod = proxyType.GetMethod(wrap.ProxyName, BindingFlags.Static | BindingFlags.Public);
                 wrap.ReplName = "Welvano_" + wrap.T.FullName + "_" + wrap.SourceMethod.Name;
 
                 MethodBuilder mBuilder = typeBuilderRepl.DefineMethod(wrap.ReplName,
@@ -194,13 +194,13 @@ namespace LuaHook
                 ILGenerator newil = mBuilder.GetILGenerator();
                 GenerateNewMethod2(ref newil, methodInfo, wrap);
             }
-            var t1 = typeBuilderRepl.CreateType();
+            var replType = typeBuilderRepl.CreateType();
             UnityEngine.Debug.Log("Create repl : " + stopWatch.ElapsedMilliseconds);
             stopWatch.Reset();
             stopWatch.Start();
             foreach (var wrap in hookWraps)
             {
-                wrap.ReplMethod = t1.GetMethod(wrap.ReplName, BindingFlags.Static | BindingFlags.Public);
+                wrap.ReplMethod = replType.GetMethod(wrap.ReplName, BindingFlags.Static | BindingFlags.Public);
                 MethodHooker.Install(wrap.SourceMethod, wrap.ReplMethod, wrap.ProxyMethod);
             }
             UnityEngine.Debug.Log("install hook : " + stopWatch.ElapsedMilliseconds);
