@@ -15,9 +15,7 @@ namespace ETModel
 				// ResourcesHelper.Load调用的ab.LoadAsset函数是会读取整个ab包的
 				TextAsset textAsset = GameObjectHelper.Get<TextAsset>(kv, "GlobalProto");
 				
-				string content = textAsset.text;
-
-				return content;
+				return textAsset.text;
 			}
 			catch (Exception e)
 			{
