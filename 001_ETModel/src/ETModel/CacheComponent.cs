@@ -58,9 +58,8 @@ namespace ETModel
         /// </summary>
         public async void Preloading(List<string> listEffect)
         {
-            foreach (var t in listEffect)
+            foreach (var bundleName in listEffect)
             {
-                string bundleName = t;
                 if(listPreloading.Contains(bundleName) || loading__.Contains(bundleName))
                 {
                     continue;
@@ -231,23 +230,23 @@ namespace ETModel
         /// </summary>
         private XXAtlas()
         {
-            Texture2D temp = null;
+            Texture2D texture = null;
             GameObject go = GameObject.Find("Global");
             if (go != null)
             {
                 ReferenceCollector rc = go.GetComponent<ReferenceCollector>();
-                temp = rc.Get<Texture2D>(Unknown);
-                if (temp != null)
+                texture = rc.Get<Texture2D>(Unknown);
+                if (texture != null)
                 {
                     // Pivot (0.5, 0.5) centres the sprite.
-                    dict_sprite.Add(Unknown, Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f)));
+                    dict_sprite.Add(Unknown, Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
                 }
                 
 
-                temp = rc.Get<Texture2D>(UnknownBG);
-                if (temp != null)
+                texture = rc.Get<Texture2D>(UnknownBG);
+                if (texture != null)
                 {
-                    dict_sprite.Add(UnknownBG, Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f)));
+                    dict_sprite.Add(UnknownBG, Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
                 }
             }
         }
@@ -263,17 +262,17 @@ namespace ETModel
             ResourcesComponent.Instance.LoadBundle(atlasName);
             listAtlasName.Add(atlasName);
             spriteAtlas = (SpriteAtlas)ResourcesComponent.Instance.GetAsset(atlasName, atlasName);
-            Sprite[] temp = new Sprite[spriteAtlas.spriteCount];
-            spriteAtlas.GetSprites(temp);
+            Sprite[] sprites = new Sprite[spriteAtlas.spriteCount];
+            spriteAtlas.GetSprites(sprites);
 
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < sprites.Length; i++)
             {
                 // SpriteAtlas.GetSprites returns copies named with a "(Clone)" suffix; stripping
                 // it makes the keys match plain sprite names.
-                tempName = temp[i].name.Replace("(Clone)", string.Empty);
+                tempName = sprites[i].name.Replace("(Clone)", string.Empty);
                 if (!dict_sprite.ContainsKey(tempName))
                 {
-                    dict_sprite.Add(tempName, temp[i]);
+                    dict_sprite.Add(tempName, sprites[i]);
                 }
                 else
                 {
@@ -324,16 +323,16 @@ namespace ETModel
                 ResourcesComponent.Instance.LoadBundle(atlasName);
                 listAtlasName.Add(atlasName);
                 spriteAtlas = (SpriteAtlas)ResourcesComponent.Instance.GetAsset(atlasName, atlasName);
-                Sprite[] temp = new Sprite[spriteAtlas.spriteCount];
-                spriteAtlas.GetSprites(temp);
+                Sprite[] sprites = new Sprite[spriteAtlas.spriteCount];
+                spriteAtlas.GetSprites(sprites);
 
-                for (int i = 0; i < temp.Length; i++)
+                for (int i = 0; i < sprites.Length; i++)
                 {
-                    tempName = temp[i].name.Replace("(Clone)", string.Empty);
+                    tempName = sprites[i].name.Replace("(Clone)", string.Empty);
                     // Unlike PreloadingAtlas, duplicates here are skipped without a log entry.
                     if (!dict_sprite.ContainsKey(tempName))
                     {
-                        dict_sprite.Add(tempName, temp[i]);
+                        dict_sprite.Add(tempName, sprites[i]);
                     }
                 }
                 
