@@ -23,10 +23,10 @@ namespace ETModel
             string url = PathHelper.PatchServerUrl + "/" + VersionConfig.VersionListName;
             Log.Debug("VersionList: " + url);
             await request.DownloadAsync(url);
-            string logInfo = request.Request.downloadHandler.text;
+            string text = request.Request.downloadHandler.text;
             request.Dispose();
             
-            VersionList.Instance.Fill(logInfo);
+            VersionList.Instance.Fill(text);
         }
         
         /// <summary>
@@ -38,10 +38,10 @@ namespace ETModel
             string url = PathHelper.PatchServerUrl + "/" + VersionConfig.AnnouncementConfig;
             Log.Debug("GameNoticeConfig: " + url);
             await request.DownloadAsync(url);
-            string logInfo = request.Request.downloadHandler.text;
+            string text = request.Request.downloadHandler.text;
             request.Dispose();
 
-            GameNoticeConfig.Instance.Fill(logInfo);
+            GameNoticeConfig.Instance.Fill(text);
         }
         
 
