@@ -268,10 +268,10 @@ namespace ETModel
                 fRepelTime = t;
                 fRepelSpeed = 0f;
             }
-            float fValue = distance / fRepelTime;
-            if(fValue > fRepelSpeed)
+            float speed = distance / fRepelTime;
+            if(speed > fRepelSpeed)
             {
-                fRepelSpeed = fValue;
+                fRepelSpeed = speed;
             }
             vRepelTarget = des;
         }
