@@ -35,9 +35,9 @@ namespace ETModel
                 callBack?.Invoke();
                 return;
             }
-            XXDelayWorker xx = ComponentFactory.Create<XXDelayWorker>();
-			xx.Create(callBack,frame);
-			WorkerList.Add(xx.Id,xx);
+            XXDelayWorker worker = ComponentFactory.Create<XXDelayWorker>();
+			worker.Create(callBack,frame);
+			WorkerList.Add(worker.Id,worker);
 		}
 
 		public void Awake()
