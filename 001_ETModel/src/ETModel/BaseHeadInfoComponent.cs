@@ -77,10 +77,10 @@ namespace ETModel
             this.TargetUnit = unit;
 
             ResourcesComponent.Instance.LoadBundle(strABName);
-            GameObject gameObject = (GameObject)ResourcesComponent.Instance.GetAsset(strABName, strABName);
+            GameObject prefab = (GameObject)ResourcesComponent.Instance.GetAsset(strABName, strABName);
 
             // The prefab is instantiated under the shared UI root and named after the unit.
-            goRoot = UnityEngine.Object.Instantiate(gameObject, CacheComponent.Instance.UIRoot);
+            goRoot = UnityEngine.Object.Instantiate(prefab, CacheComponent.Instance.UIRoot);
             goRoot.name = string.Format("Head_{0}", TargetUnit.UnitName);
             goRoot.transform.localRotation = Quaternion.identity;
             goRoot.transform.localScale = Vector3.one;
