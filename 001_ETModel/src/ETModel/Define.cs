@@ -53,7 +53,7 @@ namespace ETModel
         /// Manager through Map plus BenchmarkWebsocketServer: 127 + 67108864 = 67108991. Clients,
         /// Robot and Benchmark are not included.
         /// </summary>
-        AllServer                   =  1 | 1 << 1 | 1 << 2 | 1 << 3 | 1 << 4 | 1 << 5 | 1 << 6 | 1 << 26
+        AllServer                   =  Manager | Realm | Gate | Http | DB | Location | Map | BenchmarkWebsocketServer
     }
 
     public delegate void CallBack();
