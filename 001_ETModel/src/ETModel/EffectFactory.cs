@@ -34,9 +34,9 @@ namespace ETModel
             // The increment happens before the await, so overlapping calls still receive distinct
             // ids.
             long id = ++Id;
-            GameObject gameObject = await load_effect(effectname);
+            GameObject model = await load_effect(effectname);
             Effect effect = ComponentFactory.CreateWithId<Effect>(id);
-            effect.EffectModel = gameObject;
+            effect.EffectModel = model;
             // The model starts inactive, and nothing in this factory activates it.
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(parent);
@@ -81,9 +81,9 @@ namespace ETModel
                 }
             }
             long id = ++Id;
-            GameObject gameObject = await load_effect(effectname);
+            GameObject model = await load_effect(effectname);
             Effect effect = ComponentFactory.CreateWithId<Effect>(id);
-            effect.EffectModel = gameObject;
+            effect.EffectModel = model;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
             // The model is unparented and placed at the world position of the given dummy node on
@@ -118,9 +118,9 @@ namespace ETModel
             }
 
             long id = ++Id;
-            GameObject gameObject = await load_effect(effectname);
+            GameObject model = await load_effect(effectname);
             Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(id, effectname, lifetime);
-            effect.EffectModel = gameObject;
+            effect.EffectModel = model;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
             // Because there is no parent, these local values are the world position and rotation.
@@ -148,9 +148,9 @@ namespace ETModel
                 return effectComponent.Get(effectname).Id;
             }
             long id = ++Id;
-            GameObject gameObject = await load_effect(effectname);
+            GameObject model = await load_effect(effectname);
             Effect effect = ComponentFactory.CreateWithId<Effect, string, float>(id, effectname, lifetime);
-            effect.EffectModel = gameObject;
+            effect.EffectModel = model;
             effect.EffectModel.SetActive(false);
             effect.EffectModel.transform.SetParent(null);
             effect.EffectModel.transform.localPosition = pos;
@@ -170,10 +170,10 @@ namespace ETModel
         {
             if (Define.IsCacheModel)
             {
-                GameObject gameObject = CacheComponent.Instance.GetEffect(effectname);
-                if (gameObject!=null)
+                GameObject cached = CacheComponent.Instance.GetEffect(effectname);
+                if (cached!=null)
                 {
-                    return gameObject;
+                    return cached;
                 }
             }
 
