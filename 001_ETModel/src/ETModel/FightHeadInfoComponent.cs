@@ -165,20 +165,20 @@ namespace ETModel
             // The setter wraps any value above 2 back to -2, so the value stays within -2..2.
             // After Init sets -1, successive hits read 0, 1, 2, -2, -1, 0. All four damage kinds
             // share this one counter.
-            get { return di; }
+            get { return damageIndex; }
             set
             {
                 if (value > 2)
                 {
-                    di = -2;
+                    damageIndex = -2;
                 }
                 else
                 {
-                    di = value;
+                    damageIndex = value;
                 }
             }
         }
-        private int di;
+        private int damageIndex;
 
         /// <summary>
         /// 血条
