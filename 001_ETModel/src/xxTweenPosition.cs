@@ -11,7 +11,7 @@ public class xxTweenPosition : MonoBehaviour
 
   public float time;
 
-  public xxTweenPosition.Style type;
+  public Style type;
 
     /// <summary>
     /// Slope 1 at both ends makes this Hermite curve evaluate to its input, so motion is linear.
@@ -71,7 +71,7 @@ public class xxTweenPosition : MonoBehaviour
     else if (this.type == Style.Loop)
     {
       // Loop wraps, for example 1.25 becomes 0.25, so the object jumps back to the start.
-      if ((double) this.mFactor > 1.0) 
+      if (this.mFactor > 1f) 
         this.mFactor -= Mathf.Floor(this.mFactor);
       this.Sample(this.mFactor, false);
     }
@@ -79,13 +79,13 @@ public class xxTweenPosition : MonoBehaviour
     {
       if (this.type != Style.PingPong)
         return;
-      if ((double) this.mFactor > 1.0)
+      if (this.mFactor > 1f)
       {
         // Overshoot is reflected, 1.1 becomes 0.9, and the direction flips.
         this.mFactor = 1f - (this.mFactor - Mathf.Floor(this.mFactor));
         this.mAmountPerDelta = -this.mAmountPerDelta;
       }
-      else if ((double) this.mFactor < 0.0)
+      else if (this.mFactor < 0f)
       {
         // Undershoot is reflected, -0.1 becomes 0.1.
         this.mFactor = -this.mFactor;
@@ -98,8 +98,8 @@ public class xxTweenPosition : MonoBehaviour
 
   public void Sample(float factor, bool isFinished)
   {
-    float num = Mathf.Clamp01(factor);
-    this.OnUpdate(this.animationCurve != null ? this.animationCurve.Evaluate(num) : num, isFinished);
+    float clamped = Mathf.Clamp01(factor);
+    this.OnUpdate(this.animationCurve != null ? this.animationCurve.Evaluate(clamped) : clamped, isFinished);
   }
 
   private void OnUpdate(float factor, bool isFinished)
