@@ -11,7 +11,7 @@ public class xxTweenRotation : MonoBehaviour
 
   public float time;
 
-  public xxTweenRotation.Style type;
+  public Style type;
 
     /// <summary>
     /// Slope 1 at both ends makes this curve return its input unchanged.
@@ -52,10 +52,10 @@ public class xxTweenRotation : MonoBehaviour
   {
     get
     {
-      if ((double) this.mDuration != (double) this.time)
+      if (this.mDuration != this.time)
       {
         this.mDuration = this.time;
-          this.mAmountPerDelta = Mathf.Abs(this.time > 0.0 ? 1f / this.time : 1000f) * Mathf.Sign(this.mAmountPerDelta);
+          this.mAmountPerDelta = Mathf.Abs(this.time > 0f ? 1f / this.time : 1000f) * Mathf.Sign(this.mAmountPerDelta);
       }
       return this.mAmountPerDelta;
     }
@@ -76,7 +76,7 @@ public class xxTweenRotation : MonoBehaviour
     else if (this.type == Style.Loop)
     {
       // Loop wraps, for example 1.25 becomes 0.25, snapping back to from.
-      if ((double) this.mFactor > 1.0)
+      if (this.mFactor > 1f)
         this.mFactor -= Mathf.Floor(this.mFactor);
       this.Sample(this.mFactor, false);
     }
@@ -84,13 +84,13 @@ public class xxTweenRotation : MonoBehaviour
     {
       if (this.type != Style.PingPong)
         return;
-      if ((double) this.mFactor > 1.0)
+      if (this.mFactor > 1f)
       {
         // Reflects 1.1 to 0.9 and reverses direction.
         this.mFactor = 1f - (this.mFactor - Mathf.Floor(this.mFactor));
         this.mAmountPerDelta = -this.mAmountPerDelta;
       }
-      else if ((double) this.mFactor < 0.0)
+      else if (this.mFactor < 0f)
       {
         // Reflects -0.1 to 0.1 and reverses direction.
         this.mFactor = -this.mFactor;
@@ -103,11 +103,11 @@ public class xxTweenRotation : MonoBehaviour
 
   public void Sample(float factor, bool isFinished)
   {
-    float num = Mathf.Clamp01(factor);
+    float clamped = Mathf.Clamp01(factor);
     if (this.animationCurve != null)
-      this.OnUpdate(this.animationCurve.Evaluate(num), isFinished);
+      this.OnUpdate(this.animationCurve.Evaluate(clamped), isFinished);
     else
-      this.OnUpdate(num, isFinished);
+      this.OnUpdate(clamped, isFinished);
   }
 
   private void OnUpdate(float factor, bool isFinished)
