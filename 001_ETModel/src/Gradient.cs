@@ -95,10 +95,8 @@ public class Gradient : BaseMeshEffect
         switch (GradientType)
         {
             case GgradientType.Horizontal:
-                float left;
-                left = vertexList[0].position.x;
-                float right;
-                right = vertexList[0].position.x;
+                float left = vertexList[0].position.x;
+                float right = vertexList[0].position.x;
                 float tempPos = 0f;
                 for (int index = count - 1; index >= 1; --index)
                 {
@@ -113,8 +111,7 @@ public class Gradient : BaseMeshEffect
                     }
                 }
                 float width = 1 / (right - left);
-                UIVertex vertex;
-                vertex = new UIVertex();
+                UIVertex vertex = new UIVertex();
                 for (int i = 0; i < helper.currentVertCount; i++)
                 {
                     helper.PopulateUIVertex(ref vertex, i);
@@ -125,10 +122,8 @@ public class Gradient : BaseMeshEffect
                 }
                 break;
             case GgradientType.Vertical:
-                float bottom;
-                bottom = vertexList[0].position.y;
-                float top;
-                top = vertexList[0].position.y;
+                float bottom = vertexList[0].position.y;
+                float top = vertexList[0].position.y;
                 float tempV = 0f;
                 for (int index = count - 1; index >= 1; --index)
                 {
@@ -143,8 +138,7 @@ public class Gradient : BaseMeshEffect
                     }
                 }
                 float height = 1 / (top - bottom);
-                UIVertex _vertex;
-                _vertex = new UIVertex();
+                UIVertex _vertex = new UIVertex();
                 for (int i = 0; i < helper.currentVertCount; i++)
                 {
                     helper.PopulateUIVertex(ref _vertex, i);
