@@ -49,13 +49,11 @@ public class VerticalLayoutItemEffect : MonoBehaviour
         {
             Debug.LogError("This gameObject not include component ContentSizeFitter!");
         }
-        ScrollRect tempSR = null;
         // Only the first ScrollRect returned, searching from this object upward, is kept.
         ScrollRect[] tempSRs = this.GetComponentsInParent<ScrollRect>();
         for (int i = 0; i < tempSRs.Length; i++)
         {
-            tempSR = tempSRs[i];
-            SR = tempSR;
+            SR = tempSRs[i];
             break;
         }
         if (SR == null)
