@@ -33,22 +33,22 @@ public class XXDragUI : MonoBehaviour
     {
 		if (Input.touchCount <= 0) return;
 
-		var curTouch_ = Input.GetTouch(0);
-		if( curTouch_.phase == TouchPhase.Began )
+		var touch = Input.GetTouch(0);
+		if( touch.phase == TouchPhase.Began )
 		{
 			bDown = true;
-            vPos = curTouch_.position;
+            vPos = touch.position;
 			return ;
 		}
 		if( bDown )
 		{
 			// Only the first touch is read. Once it has moved 100 pixels from where it began, one
 			// swipe fires and bDown clears, so each touch gives at most one swipe.
-			if( curTouch_.phase == TouchPhase.Moved || curTouch_.phase == TouchPhase.Stationary )
+			if( touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary )
 			{
-				drag(curTouch_.position);
+				drag(touch.position);
 			}
-			else if( curTouch_.phase == TouchPhase.Ended || curTouch_.phase == TouchPhase.Canceled)
+			else if( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				bDown = false;
 			}
