@@ -116,13 +116,12 @@ public class CustomShape : MaskableGraphic
 
     private UIVertex GetVertext(Vector2 pos, Color c)
     {
-        UIVertex v = new UIVertex
+        return new UIVertex
         {
             position = pos,
             color = c,
             uv0 = Vector2.zero
         };
-        return v;
     }
 
     /// <summary>
