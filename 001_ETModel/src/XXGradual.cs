@@ -51,7 +51,7 @@ public class XXGradual : MonoBehaviour
 
     private int index;
 
-    Init initTransform = null;
+    Init initComponent = null;
 
     /// <summary>
     /// The joystick stays disabled during the splash. uiTextures needs at least one sprite, or Init
@@ -63,7 +63,7 @@ public class XXGradual : MonoBehaviour
         //结束变渐变
         logo = transform.Find("Logo").GetComponent<Image>();
 
-        initTransform = GetComponentInParent<Init>();
+        initComponent = GetComponentInParent<Init>();
 
         Init();
     }
@@ -109,7 +109,7 @@ public class XXGradual : MonoBehaviour
             {
                 // After the last sprite, the parent Init component is enabled and this object is
                 // destroyed.
-                initTransform.enabled = true;
+                initComponent.enabled = true;
 
                 StartCoroutine(delay_do());
                 
