@@ -8,8 +8,8 @@ namespace ILRuntime.Runtime.Generated
     /// </summary>
     unsafe class XXUnitBind_Binding
     {
-        static ILRuntime.Runtime.Enviorment.CLRFieldGetterDelegate cio;
-        static ILRuntime.Runtime.Enviorment.CLRFieldSetterDelegate cip;
+        static ILRuntime.Runtime.Enviorment.CLRFieldGetterDelegate idGetter;
+        static ILRuntime.Runtime.Enviorment.CLRFieldSetterDelegate idSetter;
         public XXUnitBind_Binding()
         {
         }
