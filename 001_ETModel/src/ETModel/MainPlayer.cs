@@ -235,7 +235,7 @@ namespace ETModel
             {
                 return;
             }
-            ActionTrigger?.Invoke((long)id.ID);
+            ActionTrigger?.Invoke(id.ID);
         }
         void npcTrigger(GameObject other)
         {
