@@ -103,10 +103,10 @@ namespace ETModel
 			{
 				// Clamps to [0, MaxHp]. For example, with MaxHp 100, a value of 150 becomes 100
 				// and -20 becomes 0. MaxHp must be set before Hp.
-				int temp = Mathf.Min(Mathf.Max(0, value), MaxHp);
+				int clamped = Mathf.Min(Mathf.Max(0, value), MaxHp);
 				// Die and Reborn fire only on the alive/dead transition, not on every change while
 				// dead or alive.
-				if (hp__ > 0 && temp <= 0)
+				if (hp__ > 0 && clamped <= 0)
 				{
 					IsMoving = false;
 					ColliderEnabled = false;
@@ -114,15 +114,15 @@ namespace ETModel
 					PlayDieVoice();
 					Play("Die");
 				}
-				else if (hp__ <= 0 && temp > 0)
+				else if (hp__ <= 0 && clamped > 0)
 				{
 					ColliderEnabled = true;
-					hp__ = temp;
+					hp__ = clamped;
 					Play("Reborn");
 				}
 				else
 				{
-					hp__ = temp;
+					hp__ = clamped;
 				}
 			}
 		}
@@ -541,7 +541,7 @@ namespace ETModel
 			dir.y = 0;//角色的方向只动水平方向，y轴不动
 			nextDir = dir.normalized;
 			// State 1, or a dead unit, snaps to pos and stops without playing Run.
-			if (state == 1 || Death)
+			if (state == (int)E_MoveType.Stop || Death)
 			{
 				Stop();
 				return;
@@ -601,7 +601,7 @@ namespace ETModel
 			foreach (E_DummyType t in Enum.GetValues(typeof(E_DummyType)))
 			{
 				// Enum value 0 is skipped here, and Ground is added explicitly above.
-				if ((int)t != 0)
+				if (t != E_DummyType.Ground)
 					dict_dummy__.Add(t, XXCommonFunction.FindTransform(Body.transform, EnumDescribe<E_DummyType>.GetEnumDesc(t)));
 			}
 		}
