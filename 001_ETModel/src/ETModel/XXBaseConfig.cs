@@ -130,10 +130,10 @@ namespace ETModel
                         }
                         // nKeyIndex counts into the GetFields() array, so it depends on the order
                         // in which reflection returns T's public fields.
-                        FieldInfo[] info2s = t.GetType().GetFields();
+                        FieldInfo[] keyFields = t.GetType().GetFields();
                         // Add throws on a duplicate or null key. That ends the whole load instead
                         // of being logged.
-                        m_Dictionary_Key_Data.Add((KeyT)info2s[nKeyIndex].GetValue(t), t);
+                        m_Dictionary_Key_Data.Add((KeyT)keyFields[nKeyIndex].GetValue(t), t);
                     }
                 }
             }
@@ -192,9 +192,9 @@ namespace ETModel
                 }
                 // Only direct children named sub_node are read. Each one becomes a sub_type
                 // object.
-                foreach (XmlNode xmlNode2 in xmlNode.ChildNodes)
+                foreach (XmlNode childNode in xmlNode.ChildNodes)
                 {
-                    if (xmlNode2.Name != sub_node)
+                    if (childNode.Name != sub_node)
                     {
                         continue;
                     }
@@ -203,73 +203,73 @@ namespace ETModel
                     ConstructorInfo constructor = sub_type.GetConstructor(new Type[0]);
                     if (constructor != null)
                     {
-                        object obj = constructor.Invoke(null);
-                        FieldInfo[] array2 = sub_type.GetFields();
-                        for (int j = 0; j < array2.Length; j++)
+                        object child = constructor.Invoke(null);
+                        FieldInfo[] childFields = sub_type.GetFields();
+                        for (int j = 0; j < childFields.Length; j++)
                         {
-                            FieldInfo fieldInfo2 = array2[j];
-                            foreach (XmlAttribute xmlAttribute2 in xmlNode2.Attributes)
+                            FieldInfo childField = childFields[j];
+                            foreach (XmlAttribute childAttribute in childNode.Attributes)
                             {
-                                if (xmlAttribute2.Name != fieldInfo2.Name)
+                                if (childAttribute.Name != childField.Name)
                                 {
                                     continue;
                                 }
                                 try
                                 {
-                                    if (fieldInfo2.FieldType.BaseType == typeof(object) && fieldInfo2.FieldType != typeof(string))
+                                    if (childField.FieldType.BaseType == typeof(object) && childField.FieldType != typeof(string))
                                     {
                                         continue;
                                     }
-                                    if (XXBaseFunction.ListIgnoreType.Contains(fieldInfo2.FieldType))
+                                    if (XXBaseFunction.ListIgnoreType.Contains(childField.FieldType))
                                     {
                                         continue;
                                     }
-                                    if (fieldInfo2.FieldType.BaseType == typeof(Enum))
+                                    if (childField.FieldType.BaseType == typeof(Enum))
                                     {
-                                        Int32 v = Int32.Parse(xmlAttribute2.Value);
-                                        fieldInfo2.SetValue(obj, v);
+                                        Int32 v = Int32.Parse(childAttribute.Value);
+                                        childField.SetValue(child, v);
                                     }
-                                    else if (fieldInfo2.FieldType == typeof(Boolean))
+                                    else if (childField.FieldType == typeof(Boolean))
                                     {
-                                        fieldInfo2.SetValue(obj, XXBaseFunction.ToBoolean(xmlAttribute2.Value));
+                                        childField.SetValue(child, XXBaseFunction.ToBoolean(childAttribute.Value));
                                     }
                                     else
                                     {
-                                        fieldInfo2.SetValue(obj, Convert.ChangeType(xmlAttribute2.Value, fieldInfo2.FieldType));
+                                        childField.SetValue(child, Convert.ChangeType(childAttribute.Value, childField.FieldType));
                                     }
                                 }
                                 catch (Exception ex)
                                 {
-                                    Log.Error("configure error" + fieldInfo2.Name + ex.ToString());
+                                    Log.Error("configure error" + childField.Name + ex.ToString());
                                 }
                             }
                         }
-                        FieldInfo[] info = t.GetType().GetFields();
+                        FieldInfo[] rowFields = t.GetType().GetFields();
                         // The object goes to the first field of T whose type has an "Add" method.
                         // That field must already hold an instance. If it is null, Invoke throws,
                         // the error is logged and the next field is tried.
-                        for (int j = 0; j < info.Length; j++)
+                        for (int j = 0; j < rowFields.Length; j++)
                         {
                             try
                             {
-                                var field = info[j];
-                                MethodInfo m1 = field.FieldType.GetMethod("Add");
-                                if (m1 != null)
+                                var field = rowFields[j];
+                                MethodInfo addMethod = field.FieldType.GetMethod("Add");
+                                if (addMethod != null)
                                 {
                                     object value = field.GetValue(t);
-                                    m1.Invoke(value, new object[] { obj });
+                                    addMethod.Invoke(value, new object[] { child });
                                     break;
                                 }
                             }
                             catch(Exception ex)
                             {
-                                Log.Error(string.Format("Configure error: {0} ", info[j].Name) + ex.ToString());
+                                Log.Error(string.Format("Configure error: {0} ", rowFields[j].Name) + ex.ToString());
                             }
                         }
                     }
                 }
-                FieldInfo[] info2 = t.GetType().GetFields();
-                m_Dictionary_Key_Data.Add((KeyT)info2[nKeyIndex].GetValue(t), t);
+                FieldInfo[] keyFields = t.GetType().GetFields();
+                m_Dictionary_Key_Data.Add((KeyT)keyFields[nKeyIndex].GetValue(t), t);
             }
         }
         /// <summary>
