@@ -371,10 +371,10 @@ namespace ETModel
 		{
 			public Unit RemoveUnit;
 			public bool CacheModel;
-			public RemoveInfo(Unit u, bool b)
+			public RemoveInfo(Unit unit, bool cacheModel)
 			{
-				RemoveUnit = u;
-				CacheModel = b;
+				RemoveUnit = unit;
+				CacheModel = cacheModel;
 			}
 		}
 	}
