@@ -105,8 +105,7 @@ namespace ETModel
             // that points at them is cleared.
             foreach (KeyValuePair<string, ABInfo> keyValuePair in this.bundles)
             {
-                ABInfo abInfo = keyValuePair.Value;
-                abInfo?.AssetBundle?.Unload(true);
+                keyValuePair.Value?.AssetBundle?.Unload(true);
             }
 
             this.ui_share?.Dispose();
@@ -279,7 +278,7 @@ namespace ETModel
         public void LoadBundleHotUpdate(string assetBundleName, bool unload = true)
         {
             // This is the lower-case name without the suffix, the key that CachedBundles uses.
-            string tmpName = assetBundleName.ToLower();
+            string cacheKey = assetBundleName.ToLower();
             assetBundleName = $"{assetBundleName}.unity3d".ToLower();
             if (this.bundles.TryGetValue(assetBundleName, out ABInfo abInfo))
             {
@@ -325,7 +324,7 @@ namespace ETModel
 
             if (!unload)
             {
-                this.CachedBundles[tmpName] = abInfo;
+                this.CachedBundles[cacheKey] = abInfo;
             }
         }
         
@@ -385,7 +384,7 @@ namespace ETModel
         /// </summary>
         public async Task LoadBundleHotUpdateAsync(string assetBundleName, bool unload = true)
         {
-            string tmpName = assetBundleName.ToLower();
+            string cacheKey = assetBundleName.ToLower();
             assetBundleName = $"{assetBundleName}.unity3d".ToLower();
             if (this.bundles.TryGetValue(assetBundleName, out ABInfo abInfo))
             {
@@ -455,7 +454,7 @@ namespace ETModel
             
             if (!unload)
             {
-                this.CachedBundles[tmpName] = abInfo;
+                this.CachedBundles[cacheKey] = abInfo;
             }
             // Completed once the bundle is registered: the waiting callers only add a reference.
             tcs.SetResult(true);
