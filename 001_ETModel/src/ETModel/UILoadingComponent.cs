@@ -237,8 +237,8 @@ namespace ETModel
                 this.textHint.text = value;
                 if (value != string.Empty && value.Length >= 3)
                 {
-                    string str3 = value.Substring(value.Length - 3, 3);
-                    if (str3 == "..." || str3 == "···")
+                    string ending = value.Substring(value.Length - 3, 3);
+                    if (ending == "..." || ending == "···")
                     {
                         this.typeWriter.enabled = true;
                         this.typeWriter.UpdateText(value);
