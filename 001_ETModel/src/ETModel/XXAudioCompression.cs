@@ -23,17 +23,17 @@ namespace ETModel
                 return new byte[0];
             }
 
-            var intData = new short[audioData.Length];
+            var pcmData = new short[audioData.Length];
 
-            ToShortArray(audioData, intData, 0, audioData.Length);
+            ToShortArray(audioData, pcmData, 0, audioData.Length);
 
             // Two bytes per sample is the raw PCM size and serves as the upper bound. The buffer
             // is then shrunk to the encoded length.
-            var outData = new byte[intData.Length * 2];
+            var outData = new byte[pcmData.Length * 2];
             // Only whole frames are encoded. With a frame size of 160, 500 samples encode 480 and
             // drop the last 20.
-            int inputLength = intData.Length - (intData.Length % encoder.FrameSize);
-            int len = encoder.Encode(intData, 0, inputLength, outData, 0, outData.Length);
+            int inputLength = pcmData.Length - (pcmData.Length % encoder.FrameSize);
+            int len = encoder.Encode(pcmData, 0, inputLength, outData, 0, outData.Length);
             System.Array.Resize(ref outData, len);
 
             return outData;
@@ -62,7 +62,7 @@ namespace ETModel
             {
                 // Samples are scaled to the short range and clamped. 0.5 becomes 16383, and 1.2
                 // would be 39320, so it is clamped to 32767.
-                output[i] = (short)Mathf.Clamp((int)(input[i + offset] * short.MaxValue), short.MinValue, short.MaxValue); ;
+                output[i] = (short)Mathf.Clamp((int)(input[i + offset] * short.MaxValue), short.MinValue, short.MaxValue);
             }
         }
 
