@@ -45,15 +45,14 @@ namespace ETModel
         /// </summary>
         public static string GetEnumDesc(Enum enumValue)
         {
-            string str = enumValue.ToString();
-            FieldInfo field = enumValue.GetType().GetField(str);
-            object[] objs = field.GetCustomAttributes(typeof(DescribeAttribute), false);    //获取描述属性
-            if (objs.Length == 0)    //当描述属性没有时，直接返回名称
+            string name = enumValue.ToString();
+            FieldInfo field = enumValue.GetType().GetField(name);
+            object[] attributes = field.GetCustomAttributes(typeof(DescribeAttribute), false);    //获取描述属性
+            if (attributes.Length == 0)    //当描述属性没有时，直接返回名称
             {
-                return str;
+                return name;
             }
-            DescribeAttribute descriptionAttribute = (DescribeAttribute)objs[0];
-            return descriptionAttribute.Name;
+            return ((DescribeAttribute)attributes[0]).Name;
         }
     }
 }
