@@ -192,12 +192,12 @@ namespace ETModel
         }
         void fight(GameObject other)
         {
-            XXUnitBind id = other.GetComponent<XXUnitBind>();
-            if (id == null)
+            XXUnitBind bind = other.GetComponent<XXUnitBind>();
+            if (bind == null)
             {
                 return;
             }
-            Unit u = UnitComponent.Instance.GetUnit(id.ID);
+            Unit u = UnitComponent.Instance.GetUnit(bind.ID);
             if (u == null || u.Death || u.IsProtect)
             {
                 return;
@@ -216,44 +216,44 @@ namespace ETModel
             {
                 return;
             }
-            ActionFight?.Invoke(id.ID);
+            ActionFight?.Invoke(bind.ID);
         }
         void trigger(GameObject other)
         {
-            XXUnitBind id = other.GetComponent<XXUnitBind>();
-            if (id == null)
+            XXUnitBind bind = other.GetComponent<XXUnitBind>();
+            if (bind == null)
             {
                 return;
             }
             // Triggers owned by this unit are ignored.
-            if (id.OwnerId == this.Id)
+            if (bind.OwnerId == this.Id)
             {
                 return;
             }
-            Unit u = UnitComponent.Instance.GetUnit(id.ID);
+            Unit u = UnitComponent.Instance.GetUnit(bind.ID);
             if (u == null)
             {
                 return;
             }
-            ActionTrigger?.Invoke(id.ID);
+            ActionTrigger?.Invoke(bind.ID);
         }
         void npcTrigger(GameObject other)
         {
-            XXUnitBind id = other.GetComponent<XXUnitBind>();
-            if(id == null)
+            XXUnitBind bind = other.GetComponent<XXUnitBind>();
+            if(bind == null)
             {
                 return;
             }
-            if (id.OwnerId == this.Id)
+            if (bind.OwnerId == this.Id)
             {
                 return;
             }
-            Unit u = UnitComponent.Instance.GetUnit(id.ID);
+            Unit u = UnitComponent.Instance.GetUnit(bind.ID);
             if(u == null)
             {
                 return;
             }
-            ActionTriggerNpc?.Invoke(id.ID);
+            ActionTriggerNpc?.Invoke(bind.ID);
         }
         public override void SetFightTag(bool tag)
         {
